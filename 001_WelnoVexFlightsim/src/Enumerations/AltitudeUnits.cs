@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace WelnoVex.Flightsim.Enumerations
+{
+    public enum AltitudeUnits
+    {
+        /// <summary>
+        /// The description text is the name shown for each unit.
+        /// </summary>
+        [DescriptionAttribute("Meters")] Meters, [DescriptionAttribute("Feet")] Feet
+    }
+}

@@ -1,0 +1,9 @@
+using WelnoVex.Flightsim.FileIO.Scanners;
+
+namespace WelnoVex.Flightsim.Helpers {
+    /// <summary>
+    /// Holds no members, so it contributes nothing at run time.
+    /// </summary>
+    public static class ScannerUtil {
+    }
+}
