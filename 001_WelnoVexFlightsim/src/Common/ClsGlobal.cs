@@ -1,4 +1,3 @@
-using welsaZa;
 
 namespace WelnoVex.Flightsim.Common
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace WelnoVex.Flightsim.Common
+namespace WelnoVex.Flightsim.Helpers
 {
     public static class FSUtil
     {

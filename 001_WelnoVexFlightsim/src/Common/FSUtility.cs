@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Drawing;
 
-namespace WelnoVex.Flightsim.Common
+namespace WelnoVex.Flightsim.Helpers
 {
 	public static class FSConvert
 	{

@@ -94,7 +94,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + value.ToString().ToUpper() + "\"/>\r\n");
         }
 
-        public void Attribute(string name, string value, bool optional)
+        public void Attribute(string name, string value, bool optional = false)
         {
             // An optional attribute is omitted entirely when it is null or empty, rather than
             // written as an empty value.
@@ -111,7 +111,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + EscapeString(value) + "\"\r\n");
         }
 
-        public void Attribute(string name, double value, string format, bool optional)
+        public void Attribute(string name, double value, string format, bool optional = false)
         {
             // For optional numbers zero means unset, so a real zero can only be written by passing
             // optional as false.
@@ -122,7 +122,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + value.ToString(format, NumberFormatInfo.InvariantInfo) + "\"\r\n");
         }
 
-        public void Attribute(string name, double value, bool optional)
+        public void Attribute(string name, double value, bool optional = false)
         {
             if (optional && value == 0)
             {
@@ -131,7 +131,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + value.ToString(NumberFormatInfo.InvariantInfo) + "\"\r\n");
         }
 
-        public void Attribute(string name, float value, string format, bool optional)
+        public void Attribute(string name, float value, string format, bool optional = false)
         {
             if (optional && value == 0)
             {
@@ -140,7 +140,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + value.ToString(format, NumberFormatInfo.InvariantInfo) + "\"\r\n");
         }
 
-        public void Attribute(string name, float value, bool optional)
+        public void Attribute(string name, float value, bool optional = false)
         {
             if (optional && value == 0)
             {
@@ -149,7 +149,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + value.ToString(NumberFormatInfo.InvariantInfo) + "\"\r\n");
         }
 
-        public void Attribute(string name, int value, string format, bool optional)
+        public void Attribute(string name, int value, string format, bool optional = false)
         {
             if (optional && value == 0)
             {
@@ -158,7 +158,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + value.ToString(format, NumberFormatInfo.InvariantInfo) + "\"\r\n");
         }
 
-        public void Attribute(string name, int value, bool optional)
+        public void Attribute(string name, int value, bool optional = false)
         {
             if (optional && value == 0)
             {
@@ -167,7 +167,7 @@ namespace WelnoVex.Flightsim.Common
             output.Append(name + "=\"" + value.ToString(NumberFormatInfo.InvariantInfo) + "\"\r\n");
         }
 
-        public void Attribute(string name, bool value, bool optional)
+        public void Attribute(string name, bool value, bool optional = false)
         {
             // An optional boolean is written only when true; false is left out.
             if (optional && !value)

@@ -1,13 +1,10 @@
 using System;
 using WelnoVex.CommonLib;
-using WelnoVex.CommonLib.Interfaces;
-using WelnoVex.CommonLib.Serializer;
 using WelnoVex.Flightsim.Enumerations;
-using WelnoVex.Flightsim.Scenery.FsxCommandLine;
 using WelnoVex.Flightsim.Scenery.Scanners;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
-using WelnoVex.Flightsim.Scenery.SceneryObject.Scasdat;
+using AirportRecord = WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.General.Repositories;
 using Microsoft.Win32;

@@ -3,14 +3,6 @@ using System.Linq;
 using System.Globalization;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
-using WelnoVex.Flightsim.Scenery.SceneryObject.Facility;
-using WelnoVex.Flightsim.Scenery.SceneryObject.HelipadRecord;
-using WelnoVex.Flightsim.Scenery.SceneryObject.ModelRecord;
-using WelnoVex.Flightsim.Scenery.SceneryObject.RunwayRecord;
-using WelnoVex.Flightsim.Scenery.SceneryObject.ScenObjectRecord;
-using WelnoVex.Flightsim.Scenery.SceneryObject.Scasdat;
-using WelnoVex.Flightsim.Scenery.SceneryObject.StartupRecord;
-using WelnoVex.Flightsim.Scenery.SceneryObject.WindsockRecord;
 using WelnoVex.Flightsim.Types;
 
 namespace WelnoVex.Flightsim.Helpers

@@ -1,4 +1,3 @@
-using WelnoVex.Flightsim.FileIO.Scanners;
 
 namespace WelnoVex.Flightsim.Helpers {
     /// <summary>

@@ -6,6 +6,7 @@ using Gavaghan.Geodesy;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Types;
+using WelnoVex.Flightsim.Helpers;
 
 namespace WelnoVex.Flightsim.Types
 {

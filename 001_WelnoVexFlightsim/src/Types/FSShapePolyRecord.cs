@@ -27,7 +27,7 @@ namespace WelnoVex.Flightsim.Types
 			type = arr[0];
 			tagName = arr[1];
 			// Older identifier text is converted first so the Guid constructor accepts it.
-			guid = new Guid(Common.FSConvert.ConvertOldGuid(arr[2]));
+			guid = new Guid(Helpers.FSConvert.ConvertOldGuid(arr[2]));
 			typeCodeName = arr[3];
 		}
 		

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using apocryph.BitmapManip;
-using Gibraltar;
 using ProtoBuf;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Scenery.Scanners;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
-using WelnoVex.Flightsim.Scenery.SceneryObject.Models;
 using WelnoVex.Flightsim.Types;
 
 #endregion

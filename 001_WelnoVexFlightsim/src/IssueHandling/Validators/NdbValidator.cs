@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
-using WelnoVex.Flightsim.Scenery.SceneryObject.WaypointObject;
-using WelnoVex.Flightsim.Scenery.SceneryObject.Waypoints;
 using WelnoVex.Flightsim.Types;
 
 #endregion

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
-using WelnoVex.Flightsim.Scenery.SceneryObject.GateObject;
 using WelnoVex.Flightsim.Types;
 
 #endregion

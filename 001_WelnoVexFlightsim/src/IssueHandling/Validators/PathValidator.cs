@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
-using WelnoVex.Flightsim.Scenery.SceneryObject.PathObject;
 using WelnoVex.Flightsim.Types;
 
 namespace WelnoVex.Flightsim.IssueHandling.Validators

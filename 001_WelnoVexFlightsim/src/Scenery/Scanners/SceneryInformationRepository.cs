@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using WelnoVex.General.Containers;
-using WelnoVex.General.Dialogs;
-using WelnoVex.General.IO;
 using WelnoVex.General.Messaging;
 using WelnoVex.General.Progress;
 using WelnoVex.General.Repositories;

@@ -5,13 +5,11 @@ using PropertyBagLib;
 using ProtoBuf;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
-using WelnoVex.Flightsim.IO.Drivers;
 using WelnoVex.Flightsim.Scenery;
 using WelnoVex.Flightsim.Scenery.SceneryElement;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.General;
-using jmCommonLib;
 using Point = System.Drawing.Point;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryElement

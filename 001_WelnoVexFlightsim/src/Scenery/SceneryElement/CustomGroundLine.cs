@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using PropertyBagLib;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Interface;

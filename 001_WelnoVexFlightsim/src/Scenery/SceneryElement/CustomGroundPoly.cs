@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Globalization;
 using System.Windows.Forms;
-using PropertyBagLib;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Interface;

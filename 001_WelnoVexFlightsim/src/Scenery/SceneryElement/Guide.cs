@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using WelnoVex.Logging;
 
 using PropertyBagLib;
 
@@ -12,7 +11,6 @@ using ProtoBuf;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Common;
-using WelnoVex.Flightsim.Common.Helpers.BGLHelper;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Scenery.SceneryFile;

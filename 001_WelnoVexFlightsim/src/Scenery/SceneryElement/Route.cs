@@ -4,7 +4,6 @@ using ProtoBuf;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
-using WelnoVex.Flightsim.Scenery.BGL;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Types;

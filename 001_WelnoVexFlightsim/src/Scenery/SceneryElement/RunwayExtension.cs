@@ -2,7 +2,6 @@ using System;
 using ProtoBuf;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
-using WelnoVex.Flightsim.Scenery.BGL;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Types;

@@ -7,16 +7,12 @@ using PropertyBagLib;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Common;
-using ASToFra.ObjectModel3D;
-using ASToFra.ObjectEditor;
 using System.Windows.Forms;
-using WelnoVex.Flightsim.Dialogs.TerrainSculptor;
 using WelnoVex.Flightsim.Interface;
 using ProtoBuf;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.General;
-using WelnoVex.General.Helpers;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 #endregion
 

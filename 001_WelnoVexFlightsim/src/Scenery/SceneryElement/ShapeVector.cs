@@ -8,7 +8,6 @@ using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Interface;
 using ProtoBuf;
 using WelnoVex.Flightsim.Helpers;
-using ASToFra.ObjectModel3D;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Types;

@@ -7,6 +7,7 @@ using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
+using AirportRecord = WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryElement
 {

@@ -1,6 +1,5 @@
 using System;
 using WelnoVex.Flightsim.Helpers;
-using WelnoVex.Flightsim.SimExceptions;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryElement;

@@ -4,16 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 
-using AMS.Profile;
 
-using ASToFra.ObjectEditor;
-using ASToFra.ObjectEditor.Editors;
-using ASToFra.ObjectEditor.Editors.Hybrid;
-using ASToFra.ObjectEditor.Editors.ComboBox;
 
 using ProtoBuf;
 
-using PropertyBagLib;
 
 using WelnoVex.General;
 using WelnoVex.Flightsim.Common;
@@ -24,7 +18,6 @@ using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord;
 using WelnoVex.Flightsim.Types;
 
-using TracerX;
 
 using FSCompiler = WelnoVex.Flightsim.Scenery.SceneryFile.FSCompiler;
 namespace WelnoVex.Flightsim.Scenery.SceneryObject {

@@ -5,7 +5,7 @@ using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using System.Drawing;
 using ProtoBuf;
-namespace WelnoVex.Flightsim.Scenery.SceneryObject
+namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 {
     /// <summary>
     /// Apron edge light set, decoded as vertices plus an edge list and split into EdgeLights

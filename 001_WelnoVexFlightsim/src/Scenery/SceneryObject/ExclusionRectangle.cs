@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 
-using PropertyBagLib;
 using ProtoBuf;
 
 using WelnoVex.Flightsim.Types;

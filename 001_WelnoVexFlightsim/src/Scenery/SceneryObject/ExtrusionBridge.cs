@@ -8,7 +8,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
     using ProtoBuf;
     using System;
     using WelnoVex.Flightsim.Scenery;
-    using PropertyBagLib;
     using WelnoVex.General;
     
     /// <summary>

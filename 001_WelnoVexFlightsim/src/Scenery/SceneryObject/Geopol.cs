@@ -8,7 +8,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
     using System;
     using WelnoVex.Flightsim.Scenery;
     using WelnoVex.Flightsim.Helpers;
-    using PropertyBagLib;
     using WelnoVex.General;
 
     /// <summary>

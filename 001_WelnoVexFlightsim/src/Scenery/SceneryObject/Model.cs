@@ -8,14 +8,12 @@ using ASToFra.ObjectEditor;
 using ASToFra.ObjectModel3D;
 using ASToFra.ObjectReader;
 using WelnoVex.Flightsim.Common;
-using WelnoVex.Flightsim.Compilers;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.IssueHandling.Validators;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.General;
 using WelnoVex.General.Messaging;
-using WelnoVex.General.Types;
 using System.ComponentModel;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 

@@ -6,7 +6,6 @@ using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.IssueHandling;
 using WelnoVex.Flightsim.IssueHandling.Validators;
-using WelnoVex.Flightsim.Serialiser;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Helpers;
 using System.Globalization;

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
-using WelnoVex.Flightsim.SDUI.Forms;
 using WelnoVex.Flightsim.Types;
 using ProtoBuf;
 

@@ -1,7 +1,6 @@
 using System;
 
 using WelnoVex.General;
-using PropertyBagLib;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
 using System.ComponentModel;

@@ -7,7 +7,6 @@ using WelnoVex.Flightsim.Common;
 using WelnoVex.General;
 using PropertyBagLib;
 using WelnoVex.Flightsim.Enumerations;
-using SystemWrapper.IO;
 using ProtoBuf;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryObject

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ASToFra.ObjectEditor;
 
 using PropertyBagLib;
 using WelnoVex.General;
@@ -8,7 +7,6 @@ using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
-using WelnoVex.Flightsim.DataModel;
 using WelnoVex.Flightsim.IssueHandling.Validators;
 using WelnoVex.Flightsim.Scenery.SceneryElement;
 using WelnoVex.Flightsim.Scenery.SceneryFile;

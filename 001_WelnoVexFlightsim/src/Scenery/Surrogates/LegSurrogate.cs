@@ -1,7 +1,6 @@
 using System;
 using WelnoVex.Flightsim.Scenery.SceneryElement;
 using WelnoVex.Flightsim.Types;
-using PropertyBagLib;
 using WelnoVex.General;
 using System.ComponentModel;
 

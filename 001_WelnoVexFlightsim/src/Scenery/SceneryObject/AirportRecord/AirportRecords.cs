@@ -1,4 +1,3 @@
-using ASToFra.ObjectModel3D.Types;
 using ProtoBuf;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
@@ -7,12 +6,9 @@ using System.ComponentModel;
 using System.Linq;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Types;
-using WelnoVex.Helpers;
-using ASToFra;
 using WelnoVex.Flightsim.IssueHandling.Validators;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.General;
-using WelnoVex.Flightsim.RunwayGen;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
-using WelnoVex.Flightsim.Export;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.IssueHandling.Validators;
 using WelnoVex.Flightsim.Scenery.SceneryFile;

@@ -675,7 +675,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             this.runwayMarkings.Decompile(ByteArray.Get(rawData, 48, 4));
             this.items.Add(this.runwayMarkings);
 
-            this.runwayLights.Bgl = (int)rawData[50];
+            this.runwayLights.Bgl = rawData[50];
             this.items.Add(this.runwayLights);
 
             this.runwayPatternFlags = (byte)rawData[51];

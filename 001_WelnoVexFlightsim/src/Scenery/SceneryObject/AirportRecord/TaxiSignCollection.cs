@@ -7,8 +7,6 @@ using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Types;
-using WelnoVex.Volante;
-using WelnoVex.Flightsim.ErrorHandling;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.General;
-using WelnoVex.Flightsim.Configuration;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.Flightsim.Helpers;
 using ProtoBuf;

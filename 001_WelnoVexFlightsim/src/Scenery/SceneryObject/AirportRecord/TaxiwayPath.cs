@@ -10,7 +10,6 @@ using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.IssueHandling.Validators;
-using WelnoVex.Flightsim.Scenery.ObjectMaster;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Types;
 using WelnoVex.General;

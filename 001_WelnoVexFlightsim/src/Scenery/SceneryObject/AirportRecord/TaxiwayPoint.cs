@@ -7,17 +7,13 @@ using Helpers = WelnoVex.Flightsim.Helpers;
 using Types = WelnoVex.Flightsim.Types;
 using Enumerations = WelnoVex.Flightsim.Enumerations;
 using Common = WelnoVex.Flightsim.Common;
-using Attributes = WelnoVex.Flightsim.Attributes;
 using SceneryFile = WelnoVex.Flightsim.Scenery.SceneryFile;
-using Objects = WelnoVex.Flightsim.Objects;
-using Editor = WelnoVex.Flightsim.Editor;
 using IssueHandling = WelnoVex.Flightsim.IssueHandling;
 
 using PropertyBagLib;
 
 using ProtoBuf;
 using PSDImage = WelnoVex.Flightsim.Types.FSDimension;
-using FSDimension = WelnoVex.Flightsim.Types.FSDimension;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 {

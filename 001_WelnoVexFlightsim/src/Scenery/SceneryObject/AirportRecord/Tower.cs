@@ -5,21 +5,14 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Common = WelnoVex.Flightsim.Common;
-using ConvertUtils = WelnoVex.Flightsim.Helpers.ConvertUtils;
-using Editor = WelnoVex.Flightsim.Editor;
 using Helpers = WelnoVex.Flightsim.Helpers;
 using SceneryFile = WelnoVex.Flightsim.Scenery.SceneryFile;
-using Objects = WelnoVex.Flightsim.Objects;
 using Enumerations = WelnoVex.Flightsim.Enumerations;
-using Attributes = WelnoVex.Flightsim.Attributes;
-using Settings = WelnoVex.Flightsim.Settings;
 using Types = WelnoVex.Flightsim.Types;
 
-using PropertyBagLib;
 using WForms = System.Windows.Forms;
 
 using ProtoBuf;
-using PSDImage = WelnoVex.Flightsim.Types.FSDimension;
 using StringBuilder = System.Text.StringBuilder;
 using FSImageComplexity = WelnoVex.Flightsim.Enumerations.ImageComplexity;
 

@@ -8,15 +8,11 @@ using WelnoVex.General;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Types;
-using WelnoVex.Flightsim.ErrorHandling;
 using WelnoVex.Flightsim.Scenery.SceneryElement;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Common;
-using WelnoVex.Flightsim.Resources;
-using WelnoVex.Flightsim.Scenery.SceneryProfile;
-using WelnoVex.Flightsim.Scenery.SceneryDatabase;
 
-namespace WelnoVex.Flightsim.Scenery.SceneryObject.VectorRecord
+namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 {
   #region Fence
 
