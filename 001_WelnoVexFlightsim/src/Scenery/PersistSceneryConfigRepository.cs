@@ -130,8 +130,8 @@ namespace WelnoVex.Flightsim.Scenery
                     }
 
                     //Not a new entry, set value for current area
-                    string name = Common.Common.NthField(fileContents[idx], "=", 0) ?? string.Empty;
-                    string value = Common.Common.NthField(fileContents[idx], "=", 999) ?? string.Empty;
+                    string name = WelnoVex.General.Common.NthField(fileContents[idx], "=", 0) ?? string.Empty;
+                    string value = WelnoVex.General.Common.NthField(fileContents[idx], "=", 999) ?? string.Empty;
                     name = name.Trim();
                     value = value.Trim();
                     int intval;
