@@ -151,6 +151,87 @@ namespace WelnoVex.Flightsim.Helpers
 			byte[] buff = enc.GetBytes(input);
 			return buff;
 		}
+
+		/// <summary>
+		/// Feet in one metre, as the rest of the library uses it (3.28083992F).
+		/// </summary>
+		public const double FeetPerMeter = 3.28083992F;
+
+		/// <summary>
+		/// Bytes read as 8-bit (ISO-8859-1) characters, one character a byte; NUL bytes are kept.
+		/// </summary>
+		public static string Bytes2String(byte[] data, int start, int length)
+		{
+			return Encoding.GetEncoding("ISO-8859-1").GetString(data, start, length);
+		}
+
+		/// <summary>
+		/// The old 32-digit form (four dwords in hex) becomes the dashed GUID form through
+		/// ConvertOldGuid; any other text is returned as it is.
+		/// </summary>
+		public static string ConvertOldGuid2New(string oldGuid)
+		{
+			return oldGuid.Length == 32 ? ConvertOldGuid(oldGuid) : oldGuid;
+		}
+
+		/// <summary>
+		/// Degrees with decimal minutes to five places after a hemisphere letter, so 51.4775 with
+		/// 'N' and 'S' gives "N51 28.65000" and -0.4613 with 'E' and 'W' gives "W0 27.67800".
+		/// </summary>
+		public static string DecimalToDDM(double degrees, char positive, char negative)
+		{
+			double minutes = Math.Round(Math.Abs(degrees) * 60, 5);
+			int whole = (int)Math.Floor(minutes / 60);
+			minutes -= whole * 60;
+			return (degrees < 0 ? negative : positive) + whole.ToString(System.Globalization.CultureInfo.InvariantCulture)
+				+ " " + minutes.ToString("0.00000", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Inverse of DecimalToDDM: "S33 56.76" gives -33.946. S and W give negative degrees.
+		/// </summary>
+		public static double DDMToDecimal(string ddm)
+		{
+			string text = ddm.Trim().ToUpper();
+			string[] parts = text.Substring(1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			double degrees = double.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture)
+				+ double.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) / 60;
+			return (text[0] == 'S' || text[0] == 'W') ? -degrees : degrees;
+		}
+
+		/// <summary>
+		/// Unpacked BGL ident to text. Each character is one base-38 digit, read from the right:
+		/// 0 blank, 2-11 the digits '0'-'9', 12-37 the letters 'A'-'Z'. "EGLL" is
+		/// ((16 * 38 + 18) * 38 + 23) * 38 + 23.
+		/// </summary>
+		public static string BglToIdent(uint packed)
+		{
+			string ident = string.Empty;
+			while (packed > 0)
+			{
+				uint digit = packed % 38;
+				char c = digit >= 12 ? (char)('A' + digit - 12) : digit >= 2 ? (char)('0' + digit - 2) : ' ';
+				ident = c + ident;
+				packed /= 38;
+			}
+			return ident.Trim();
+		}
+
+		/// <summary>
+		/// Text to unpacked BGL ident, the inverse of BglToIdent.
+		/// </summary>
+		public static uint IdentToBgl(string ident)
+		{
+			uint packed = 0;
+			foreach (char c in ident.ToUpper())
+			{
+				uint digit = 0;
+				if (c >= 'A' && c <= 'Z') digit = (uint)(c - 'A' + 12);
+				else if (c >= '0' && c <= '9') digit = (uint)(c - '0' + 2);
+				packed = packed * 38 + digit;
+			}
+			return packed;
+		}
 	}
 
 	public static class FSMath
@@ -488,7 +569,7 @@ namespace WelnoVex.Flightsim.Helpers
 			double secondpart = Math.Pow(Math.Sin((DRnA - DRnB) / 2), 2);
 			double thirdpart = (Math.Cos(DRjA) * Math.Cos(DRjB)) * secondpart;
 
-			double distcalc = 2 * Math.Asin(Math.Sqrt(Math.Pow((firstpart + thirdpart), 2)));
+			double distcalc = 2 * Math.Asin(Math.Sqrt(firstpart + thirdpart));
 
 			return FSConvert.DradtoMeters(distcalc);
 		}
@@ -790,6 +871,27 @@ namespace WelnoVex.Flightsim.Helpers
 			return EndPoint;
 		}
 
+		/// <summary>
+		/// True when the point lies within the rectangle's latitudes and longitudes, edges
+		/// included.
+		/// </summary>
+		public static bool PointInsideFSRectangle(Types.FSPoint point, Types.FSRectangle rectangle)
+		{
+			double lat = point.Latitude.Decimal;
+			double lon = point.Longitude.Decimal;
+			return lat <= rectangle.NorthWest.Latitude.Decimal && lat >= rectangle.SouthEast.Latitude.Decimal
+				&& lon >= rectangle.NorthWest.Longitude.Decimal && lon <= rectangle.SouthEast.Longitude.Decimal;
+		}
+
+		/// <summary>
+		/// True when the two courses differ by no more than tolerance degrees, across north too:
+		/// 359.95 and 0.02 are 0.07 apart.
+		/// </summary>
+		public static bool CourseInBounds(double course, double referenceCourse, float tolerance)
+		{
+			return InsideBearingDifference(course, referenceCourse) <= tolerance;
+		}
+
 		public static int GetRunwayReciprocal(int runwayNumber)
 		{
 			int reciprocal = 0;
@@ -873,6 +975,22 @@ namespace WelnoVex.Flightsim.Helpers
 			}
 			if (padlen >= 0) return str + padStr;
 			return padStr + str;
+		}
+
+		/// <summary>
+		/// The altitude in feet as the BGL property list shows it, e.g. "80.4F".
+		/// </summary>
+		public static string AltitudeFeet(Types.FSAltitude altitude)
+		{
+			return altitude.AltitudeFeet();
+		}
+
+		/// <summary>
+		/// Hex with at least four digits, e.g. 60 gives "0x003C".
+		/// </summary>
+		public static string HexData(int value)
+		{
+			return "0x" + value.ToString("X4");
 		}
 
 		public static string PascalCase(string input)

@@ -1,0 +1,9 @@
+namespace WelnoVex.Flightsim.Types
+{
+    /// <summary>
+    /// A stock COM frequency.
+    /// </summary>
+    public class FSComRecord
+    {
+    }
+}
