@@ -14,6 +14,8 @@ namespace SystemWrapper.IO
         bool Exists(string path);
         /// <summary>All lines of the file, read with the given encoding.</summary>
         string[] ReadAllLines(string path, Encoding encoding);
+        /// <summary>Copies the file, replacing the destination when overwrite is set.</summary>
+        void Copy(string sourceFileName, string destFileName, bool overwrite);
     }
 
     /// <summary>
@@ -25,6 +27,8 @@ namespace SystemWrapper.IO
         public bool Exists(string path) { return File.Exists(path); }
         /// <summary>All lines of the file, read with the given encoding.</summary>
         public string[] ReadAllLines(string path, Encoding encoding) { return File.ReadAllLines(path, encoding); }
+        /// <summary>Copies the file, replacing the destination when overwrite is set.</summary>
+        public void Copy(string sourceFileName, string destFileName, bool overwrite) { File.Copy(sourceFileName, destFileName, overwrite); }
     }
 
     /// <summary>

@@ -892,6 +892,19 @@ namespace WelnoVex.Flightsim.Helpers
 			return InsideBearingDifference(course, referenceCourse) <= tolerance;
 		}
 
+		/// <summary>
+		/// True when any of the points lies on an object of the current airport, as each object's
+		/// PointOnObject decides.
+		/// </summary>
+		public static bool CustomObjectIsOnAirportObject(System.Collections.Generic.List<Types.FSPoint> points)
+		{
+			foreach (Scenery.SceneryObject.SceneryBase item in FSEnvironment.CurrentAirport.AllChildren())
+			{
+				if (points.Any(item.PointOnObject)) return true;
+			}
+			return false;
+		}
+
 		public static int GetRunwayReciprocal(int runwayNumber)
 		{
 			int reciprocal = 0;

@@ -47,11 +47,7 @@ namespace WelnoVex.Flightsim.Helpers
           switch (entry.Type)
           {
             case Enumerations.SceneryObjectType.Airport:
-            case Enumerations.SceneryObjectType.MobileAirport:
-            case Enumerations.SceneryObjectType.MarkerSet:
             case Enumerations.SceneryObjectType.Marker:
-            case Enumerations.SceneryObjectType.AiSystem:
-            case Enumerations.SceneryObjectType.AiRoute:
             {
               objects.Add (entry);
             }

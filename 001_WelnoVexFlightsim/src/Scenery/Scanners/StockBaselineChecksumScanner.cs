@@ -98,7 +98,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                     // Only the FS9 path records CreationDate; the FSX path leaves it unset.
                     FSStockFileChecksumRecord record = new FSStockFileChecksumRecord()
                     {
-                        Checksum = Common.CalculateMD5(fileList[c]),
+                        Checksum = Common.Common.CalculateMD5(fileList[c]),
                         Folder = fileInfo.DirectoryName,
                         ShortFolder = shortFolder,
                         Length = fileInfo.Length,
@@ -152,7 +152,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 
                     FSStockFileChecksumRecord record = new FSStockFileChecksumRecord()
                     {
-                        Checksum = Common.CalculateMD5(fileList[c]),
+                        Checksum = Common.Common.CalculateMD5(fileList[c]),
                         Folder = fileInfo.DirectoryName,
                         ShortFolder = shortFolder,
                         Length = fileInfo.Length,

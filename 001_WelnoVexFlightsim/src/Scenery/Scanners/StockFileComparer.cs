@@ -233,7 +233,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 
             //test the md5 checksum as it could be a complete rewrite that is smaller than the file we are scanning
             //this is the most common problem with developers writing over the top of files they shouldn't with editing tools.
-            string fileChecksum = Common.CalculateMD5(fileInfo.FullName);
+            string fileChecksum = Common.Common.CalculateMD5(fileInfo.FullName);
             // Equal size but a different MD5 checksum means the content has changed.
             if (fileChecksum != v.Checksum)
             {

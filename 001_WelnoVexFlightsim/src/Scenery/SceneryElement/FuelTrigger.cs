@@ -85,74 +85,74 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
       code.Attribute("type", "73", false);
       code.CloseElement("availability", av073.ToString());
 
-      if(av087!=WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if(av087!=WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "87", false);
         code.CloseElement("availability", av087.ToString());
       }
-      if (av100 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (av100 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "100", false);
         code.CloseElement("availability", av100.ToString());
       }
-      if (av130 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (av130 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "130", false);
         code.CloseElement("availability", av130.ToString());
       }
-      if (av145 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (av145 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "145", false);
         code.CloseElement("availability", av145.ToString());
       }
-      if ( mogas!= WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if ( mogas!= WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "MOGAS", false);
         code.CloseElement("availability", mogas.ToString());
       }
-      if ( jet!= WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if ( jet!= WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "JET", false);
         code.CloseElement("availability", jet.ToString());
       }
-      if (jeta != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (jeta != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "JETA", false);
         code.CloseElement("availability", jeta.ToString());
       }
-      if (jeta1 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (jeta1 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "JETA1", false);
         code.CloseElement("availability", jeta1.ToString());
       }
-      if (jetap != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (jetap != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "JETAP", false);
         code.CloseElement("availability", jetap.ToString());
       }
-      if (jetb != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (jetb != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "JETB", false);
         code.CloseElement("availability", jetb.ToString());
       }
-      if (jet4 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (jet4 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "JET4", false);
         code.CloseElement("availability", jet4.ToString());
       }
 
-      if (jet5 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NOT_AVAILABLE)
+      if (jet5 != WelnoVex.Flightsim.Enumerations.FuelAvailability.NO)
       {
         code.OpenElement("Fuel");
         code.Attribute("type", "JET5", false);

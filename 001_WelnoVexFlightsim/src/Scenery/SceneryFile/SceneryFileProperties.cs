@@ -147,10 +147,6 @@ public class SceneryFileProperties {
 						ExtrusionBridges.Add((ExtrusionBridge)s);
 						break;
 
-					// UniqueName items are matched on purpose and left out of every list.
-					case SceneryObjectType.UniqueName:
-						break;
-
 					// Navaids holds only non-stock navigation items, while Ndbs, Vors and
 					// Waypoints keep stock and non-stock alike. For example, two VORs with one
 					// stock give Vors a count of 2 and Navaids 1.

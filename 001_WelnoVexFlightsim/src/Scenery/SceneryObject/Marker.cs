@@ -186,7 +186,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             multiView[item] = this.ForceSkipCompile;
             // The lock control appears only for Normal or User status. Other lock states cannot be
             // changed from multi-edit.
-            if (this.LockStatus == LockStatus.Normal || this.LockStatus == LockStatus.User)
+            if (this.LockStatus == LockStatus.None || this.LockStatus == LockStatus.User)
             {
                 item = "ULock";
                 multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(item));

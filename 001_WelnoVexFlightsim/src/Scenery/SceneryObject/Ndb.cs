@@ -215,7 +215,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // The user lock entry is only offered when the object is unlocked or locked by the
             // user, and it maps between LockStatus and LockStatusNU by member name, so both enums
             // must share those names.
-            if (LockStatus == LockStatus.Unlocked || LockStatus == LockStatus.User)
+            if (LockStatus == LockStatus.None || LockStatus == LockStatus.User)
             {
                 key = "ULock";
                 d.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));

@@ -174,7 +174,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
             View[propertyName] = ForceSkipCompile;
 
-            if (LockStatus == LockStatus.Unlocked || LockStatus == LockStatus.User)
+            if (LockStatus == LockStatus.None || LockStatus == LockStatus.User)
             {
                 propertyName = "ULock";
                 View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));

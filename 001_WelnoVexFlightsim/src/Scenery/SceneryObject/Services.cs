@@ -395,7 +395,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                         localPointer = recordSize;
                         break;
 
-                    case (short)SceneryObjectType.Name:
+                    case (short)AirportRecord.AirportElementID.Name:
                         // The stored size counts the 6-byte header (2-byte tag plus 4-byte size),
                         // so it is subtracted to get the string length. A size of 10 gives 4 name
                         // bytes.

@@ -192,7 +192,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 			pv.AddProperty(FSPropertySpecDictionary.GetPropertySpec(v));
 			pv[v]=ForceSkipCompile;
 
-			if (LockStatus==Enumerations.LockStatus.NotLocked || LockStatus==Enumerations.LockStatus.User)
+			if (LockStatus==Enumerations.LockStatus.None || LockStatus==Enumerations.LockStatus.User)
 			{
 				v="ULock";
 				pv.AddProperty(FSPropertySpecDictionary.GetPropertySpec(v));

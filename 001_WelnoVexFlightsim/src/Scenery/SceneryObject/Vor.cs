@@ -61,7 +61,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
       private void constructor(string objectName, SceneryObjectType thisType)
       {
          type = thisType;
-         vorType = type == SceneryObjectType.Ils ? VorType.ILS : VorType.VOR;
+         vorType = type == SceneryObjectType.Ils ? VorType.ILS : VorType.UNKNOWN;
          // An empty objectName falls back to the type's name, for example "Ils".
          name = objectName != (string.Empty) ? objectName : type.ToString();
          compiler = FSCompiler.BGLComp;
@@ -208,7 +208,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
          View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(Name));
          View[Name] = ForceSkipCompile;
 
-         if (LockStatus == LockStatus.Unlocked || LockStatus == LockStatus.User)
+         if (LockStatus == LockStatus.None || LockStatus == LockStatus.User)
          {
             Name = "ULock";
             View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(Name));

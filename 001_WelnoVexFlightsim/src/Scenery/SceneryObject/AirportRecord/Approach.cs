@@ -169,7 +169,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             // Numbered runways have enum names with a one-character prefix, which is stripped for
             // the compiler, so R09 is written as "09". Values from R37 upward are written as the
             // raw enum name.
-            if (runwayNumber < RunwayNumber.R37) {
+            if (runwayNumber < RunwayNumber.NORTH) {
                 // When the target is FS9, runway R00 is written as "0" instead of "00".
                 if (FSEnvironment.TargetVersion == FSVersion.FS9 &&  runwayNumber == RunwayNumber.R00) {
                     code.Attribute("runway", "0", false);

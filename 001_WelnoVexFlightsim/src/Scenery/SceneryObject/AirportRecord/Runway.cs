@@ -53,7 +53,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         [ProtoBuf.ProtoMember(2)]
         private FSAltitude patternAltitude;
         [ProtoBuf.ProtoMember(3)]
-        private FSIdent primaryILSIdent = new FSIdent(false);
+        private FSIdent primaryILSIdent = new FSIdent(true);
         [ProtoBuf.ProtoMember(4)]
         private FSDimension primaryMarkingBias;
         [ProtoBuf.ProtoMember(5)]
@@ -69,7 +69,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         [ProtoBuf.ProtoMember(10)]
         private FSDimension runwayWidth;
         [ProtoBuf.ProtoMember(11)]
-        private FSIdent secondaryILSIdent = new FSIdent(false);
+        private FSIdent secondaryILSIdent = new FSIdent(true);
         [ProtoBuf.ProtoMember(12)]
         private FSDimension secondaryMarkingBias;
         [ProtoBuf.ProtoMember(13)]
@@ -493,7 +493,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             runway.Attribute("width", this.runwayWidth.Value, this.runwayWidth.Format, false);
             // Enum names below R37 carry a one-character prefix, which is stripped: R09 gives
             // "09". Names from R37 up are written whole.
-            if (this.primaryRunwayNumber < RunwayNumber.R37)
+            if (this.primaryRunwayNumber < RunwayNumber.NORTH)
             {
                 // For FS9, runway zero is written as "0" instead of "00".
                 if (FSEnvironment.TargetVersion == FSVersion.FS9
@@ -784,13 +784,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         /// </summary>
         public void GenerateRunwayID()
         {
-            this.primaryRunwayID = this.primaryRunwayNumber < RunwayNumber.R37 ? this.primaryRunwayNumber.ToString().Substring(1) : this.primaryRunwayNumber.ToString();
+            this.primaryRunwayID = this.primaryRunwayNumber < RunwayNumber.NORTH ? this.primaryRunwayNumber.ToString().Substring(1) : this.primaryRunwayNumber.ToString();
             if (this.primaryRunwayDesignator != RunwayDesignator.NONE)
             {
                 this.primaryRunwayID += this.primaryRunwayDesignator.ToString().Substring(0, 1);
             }
 
-            this.secondaryRunwayID = this.secondaryRunwayNumber < RunwayNumber.R37 ? this.secondaryRunwayNumber.ToString().Substring(1) : this.secondaryRunwayNumber.ToString();
+            this.secondaryRunwayID = this.secondaryRunwayNumber < RunwayNumber.NORTH ? this.secondaryRunwayNumber.ToString().Substring(1) : this.secondaryRunwayNumber.ToString();
             if (this.secondaryRunwayDesignator != RunwayDesignator.NONE)
             {
                 this.secondaryRunwayID += this.secondaryRunwayDesignator.ToString().Substring(0, 1);
