@@ -252,6 +252,7 @@ namespace WelnoVex.Flightsim.IssueHandling
 
             {
                 ValidateFsxCompilerFileErrors();
+                validateJetways();
             }
             // The compound checks run only after every validator has been listed. A path can point
             // to a node or runway that appears later in the file, so checking any earlier would
@@ -279,8 +280,8 @@ namespace WelnoVex.Flightsim.IssueHandling
                     processNdb(validator);
                     break;
                 case SceneryObjectType.Vor:
-                    break;
                 case SceneryObjectType.Ils:
+                    processVorIls(validator);
                     break;
                 case SceneryObjectType.Runway:
                     processRunway(validator);
@@ -742,7 +743,8 @@ namespace WelnoVex.Flightsim.IssueHandling
                         Severity = FSIssueSeverity.Advisory,
                         Status = IssueStatus.Open
                     };
-                    return;
+                    if (!issueDictionary.ContainsKey(issue.Key)) issueDictionary.Add(issue.Key, issue);
+                    continue;
                 }
                 ParkingValidator p = parkingShortKeyList[jw.Key];
 

@@ -9,15 +9,45 @@ namespace WelnoVex.Flightsim.Types
     /// </summary>
     public class FSIssue
     {
+        /// <summary>
+        /// The actions the issue explorer offers for the issue.
+        /// </summary>
         public FSIssueActions Actions { get; set; }
+        /// <summary>
+        /// What the auto fix does, shown to the user.
+        /// </summary>
         public string AutoFixAction { get; set; }
+        /// <summary>
+        /// True when the auto fix deletes the element.
+        /// </summary>
         public bool AutoFixIsDelete { get; set; }
+        /// <summary>
+        /// The problem in words.
+        /// </summary>
         public string Description { get; set; }
+        /// <summary>
+        /// The properties a quick edit shows: "Property~Label" pairs joined by '#'.
+        /// </summary>
         public string IssuePropertyData { get; set; }
+        /// <summary>
+        /// Open until the issue is fixed or ignored.
+        /// </summary>
         public IssueStatus Status { get; set; }
+        /// <summary>
+        /// The kind of issue; FixIssue chooses its mend by it.
+        /// </summary>
         public FSIssueIndex Index { get; set; }
+        /// <summary>
+        /// The element the issue was found in, whose FixIssue mends it.
+        /// </summary>
         public SceneryBase SceneryElement { get; set; }
+        /// <summary>
+        /// How serious the issue is.
+        /// </summary>
         public FSIssueSeverity Severity { get; set; }
+        /// <summary>
+        /// Order of the issue in the validation run; both members of a duplicate pair share one.
+        /// </summary>
         public int Sequence { get; set; }
 
         /// <summary>

@@ -105,8 +105,6 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                 gotErrors = true;
             }
 
-            // This issue reuses the airport-name invalid-character index rather than one of its
-            // own. Anything that looks issues up by index will not tell the two apart.
             if (FSUtil.InvalidCharacters(City))
             {
                 FSIssue issue = new FSIssue
@@ -115,7 +113,7 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                     AutoFixAction = "Remove invalid characters",
                     Description =
                         "Airport City has invalid characters which will fail on compile. You probably cannot see them so use Auto Fix.",
-                    Index = FSIssueIndex.AirportNameInvalidChar,
+                    Index = FSIssueIndex.AirportCityInvalidChar,
                     IssuePropertyData = "City~City",
                     SceneryElement = sceneryObject,
                     Severity = FSIssueSeverity.Error,

@@ -122,8 +122,8 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
             }
 
             // The allowed range is 118.000 to 136.992 inclusive. A value outside it fails here
-            // even if it already failed the step check.
-            if (frequency < 118.000 || frequency > 136.992)
+            // even if it already failed the step check; one in the VOR band gets its own issue.
+            if ((frequency < 118.000 && !FSUtil.NumericValueInRange(frequency, 108.000, 117.999)) || frequency > 136.992)
             {
                 // out of max / min range
                 FSIssue issue = new FSIssue

@@ -91,8 +91,7 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                 issues.Add(issue);
                 gotErrors = true;
             }
-            // Ident.Length throws if Ident is null. An empty ident reuses the NdbIdentTooLong
-            // index, so filtering by index cannot tell the two apart.
+            // Ident.Length throws if Ident is null.
             if (Ident.Length == 0)
             {
                 var issue = new FSIssue
@@ -102,7 +101,7 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                         AutoFixAction = String.Empty,
                         SceneryElement = sceneryObject,
                         Severity = FSIssueSeverity.Error,
-                        Index = FSIssueIndex.NdbIdentTooLong,
+                        Index = FSIssueIndex.NdbEmptyIdent,
                         IssuePropertyData = "Ident~IDENT",
                         Status = IssueStatus.Open
                     };

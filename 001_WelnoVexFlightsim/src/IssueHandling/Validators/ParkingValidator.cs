@@ -45,10 +45,10 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
             itemCount = pItemCount;
             index = pIndex;
             number = pNumber;
-            // FullKey joins name, type and number, and ShortKey leaves out the type. Keys are not
-            // padded, so "A" with 12 and "A1" with 2 both give "A12".
+            // FullKey joins name, type and number, and is not padded, so "A" with 12 and "A1" with
+            // 2 both give "A12". ShortKey leaves out the type and pads the number as the jetway key.
             FullKey = pName + pParkingType + pNumber;
-            ShortKey = pName + pNumber;
+            ShortKey = pName + pNumber.ToString("000");
             ParkingType = pParkingType;
             Heading = pHeading;
         }

@@ -7,8 +7,8 @@ using WelnoVex.Flightsim.Types;
 namespace WelnoVex.Flightsim.IssueHandling.Validators
 {
     /// <summary>
-    /// Holds a taxi path's type, name index, runway and end points. Validate only resets the
-    /// results, so it reports no issues at present.
+    /// Holds a taxi path's type, name index, runway and end points. Validate checks the taxi name
+    /// index against the path type.
     /// </summary>
     public class PathValidator : IObjectValidator
     {
@@ -33,9 +33,10 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
 
         public void Validate()
         {
-            // A fresh, empty list, so GotIssues is false after every run.
             issues = new List<FSIssue>();
             gotErrors = false;
+            if (PathType == TaxiPathType.RUNWAY) validateRunwayPathTaxinameIndex();
+            else validateInvalidTaxinameIndex();
         }
 
         /// <summary>

@@ -147,7 +147,7 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                     },
                 AutoFixAction = string.Empty,
                 Description = desc,
-                Index = FSIssueIndex.Fs9RunwayTooNarrow,
+                Index = FSIssueIndex.RunwayInvalidLength,
                 IssuePropertyData = "Length~Length",
                 SceneryElement = this.sceneryObject,
                 Severity = FSIssueSeverity.Error,

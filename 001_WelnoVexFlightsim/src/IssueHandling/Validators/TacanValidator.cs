@@ -75,7 +75,7 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                 gotErrors = true;
             }
 
-            // An empty IDENT reuses the too-long index, but it cannot be auto-fixed.
+            // An empty IDENT cannot be auto-fixed.
             if (Ident.Length == 0)
             {
                 FSIssue issue = new FSIssue()
@@ -85,7 +85,7 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                                   AutoFixAction = string.Empty,
                                   SceneryElement = sceneryObject,
                                   Severity = FSIssueSeverity.Error,
-                                  Index = FSIssueIndex.NdbIdentTooLong,
+                                  Index = FSIssueIndex.NdbEmptyIdent,
                                   IssuePropertyData = "Ident~IDENT",
                                   Status = IssueStatus.Open
                               };

@@ -146,7 +146,7 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                     Description = this.VorName + " IDENT cannot be empty.",
                     SceneryElement = this.sceneryObject,
                     Severity = FSIssueSeverity.Error,
-                    Index = FSIssueIndex.VorIdentTooLong,
+                    Index = FSIssueIndex.VorEmptyIdent,
                     IssuePropertyData = "Ident~Ident",
                     Status = IssueStatus.Open
                 };
