@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using ProtoBuf;
-using WelnoVex.General;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
@@ -54,7 +53,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
         private const int sectionPointerSize = 20;
 
         private FileInfo fileInfo;
-        private byte[] rawData;
         private List<SectionPointer> sections;
         private List<FSNameRecord> nameRecords = new List<FSNameRecord>();
         private bool skipPostProcess;
@@ -185,7 +183,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
             if (fileInfo == null || fileInfo.FullName != Path.GetFullPath(fileName))
             {
                 fileInfo = new FileInfo(fileName);
-                rawData = null;
+                RawData = null;
                 sections = null;
             }
             Decompile(DecompileType.AirportScan);
@@ -242,11 +240,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
         }
 
         /// <summary>
-        /// Drops the file's bytes and the decompiled objects.
+        /// Drops the file's bytes (RawData), its section table and the decompiled objects.
         /// </summary>
         public override void Dispose()
         {
-            rawData = null;
             sections = null;
             nameRecords = new List<FSNameRecord>();
             base.Dispose();
@@ -266,22 +263,22 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                 return true;
             try
             {
-                rawData = File.ReadAllBytes(fileInfo.FullName);
+                RawData = File.ReadAllBytes(fileInfo.FullName);
             }
             catch (Exception exc)
             {
                 return Fail(exc.Message);
             }
-            if (rawData.Length < headerSize)
+            if (RawData.Length < headerSize)
                 return Fail("file shorter than a BGL header");
-            if (BitConverter.ToInt16(rawData, 0) != 513)
+            if (BitConverter.ToInt16(RawData, 0) != 513)
                 return Fail("incorrect header ID");
-            if (BitConverter.ToInt16(rawData, 2) != 6546)
+            if (BitConverter.ToInt16(RawData, 2) != 6546)
                 return Fail("incorrect bgl version");
-            if (BitConverter.ToInt32(rawData, 4) != headerSize)
+            if (BitConverter.ToInt32(RawData, 4) != headerSize)
                 return Fail("incorrect header size");
-            int sectionCount = BitConverter.ToInt32(rawData, 20);
-            if (sectionCount < 0 || sectionCount > (rawData.Length - headerSize) / sectionPointerSize)
+            int sectionCount = BitConverter.ToInt32(RawData, 20);
+            if (sectionCount < 0 || sectionCount > (RawData.Length - headerSize) / sectionPointerSize)
                 return Fail("incorrect section count");
 
             List<SectionPointer> pointers = new List<SectionPointer>();
@@ -289,17 +286,17 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
             {
                 SectionPointer section = new SectionPointer
                 {
-                    SectionType = (SceneryElementID)BitConverter.ToInt32(rawData, pos),
-                    SectionID = BitConverter.ToInt32(rawData, pos + 4),
-                    subSectionCount = BitConverter.ToInt32(rawData, pos + 8),
-                    sectionOffset = BitConverter.ToInt32(rawData, pos + 12),
-                    sectionSize = BitConverter.ToInt32(rawData, pos + 16)
+                    SectionType = (SceneryElementID)BitConverter.ToInt32(RawData, pos),
+                    SectionID = BitConverter.ToInt32(RawData, pos + 4),
+                    subSectionCount = BitConverter.ToInt32(RawData, pos + 8),
+                    sectionOffset = BitConverter.ToInt32(RawData, pos + 12),
+                    sectionSize = BitConverter.ToInt32(RawData, pos + 16)
                 };
                 // The flag gives 16-byte subsection entries, or 20-byte ones (terrain) whose cell
                 // id takes two dwords; count, offset and size are the last three dwords of both.
                 int entrySize = ((section.SectionID & 0x10000) | 0x40000) >> 14;
                 if (section.subSectionCount < 0 || section.sectionOffset < 0
-                    || (long)section.sectionOffset + (long)section.subSectionCount * entrySize > rawData.Length)
+                    || (long)section.sectionOffset + (long)section.subSectionCount * entrySize > RawData.Length)
                     return Fail(string.Format("section {0} runs past the end of the file", section.SectionType));
                 for (int i = 0; i < section.subSectionCount; i++)
                 {
@@ -307,12 +304,12 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                     GeneralSectionHeader subsection = new GeneralSectionHeader
                     {
                         sectionID = (int)section.SectionType,
-                        recordCount = BitConverter.ToInt32(rawData, entry),
-                        sectionOffset = BitConverter.ToInt32(rawData, entry + 4),
-                        sectionSize = BitConverter.ToInt32(rawData, entry + 8)
+                        recordCount = BitConverter.ToInt32(RawData, entry),
+                        sectionOffset = BitConverter.ToInt32(RawData, entry + 4),
+                        sectionSize = BitConverter.ToInt32(RawData, entry + 8)
                     };
                     if (subsection.sectionOffset < 0 || subsection.sectionSize < 0
-                        || (long)subsection.sectionOffset + subsection.sectionSize > rawData.Length)
+                        || (long)subsection.sectionOffset + subsection.sectionSize > RawData.Length)
                         return Fail(string.Format("section {0} data runs past the end of the file", section.SectionType));
                     section.mySections.Add(subsection);
                 }
@@ -369,13 +366,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                     for (int i = 0; i < subsection.recordCount && pos < end; i++)
                     {
                         int size = end - pos < 6 ? 0 : section == SceneryElementID.SceneryObject
-                            ? BitConverter.ToUInt16(rawData, pos + 2) : BitConverter.ToInt32(rawData, pos + 2);
+                            ? BitConverter.ToUInt16(RawData, pos + 2) : BitConverter.ToInt32(RawData, pos + 2);
                         if (size < 6 || size > end - pos)
                         {
                             OnLogEntry(0, string.Format("{0}: {1} record at offset {2} has an invalid size", name, section, pos));
                             return;
                         }
-                        Add(section, BitConverter.ToInt16(rawData, pos), pos, size);
+                        Add(section, BitConverter.ToInt16(RawData, pos), pos, size);
                         pos += size;
                     }
                     break;
@@ -390,8 +387,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                     // An index of {GUID, offset from the data start, size} entries, 24 bytes each.
                     for (int i = 0; i < subsection.recordCount && pos + 24 <= end; i++, pos += 24)
                     {
-                        int modelOffset = subsection.sectionOffset + BitConverter.ToInt32(rawData, pos + 16);
-                        int modelSize = BitConverter.ToInt32(rawData, pos + 20);
+                        int modelOffset = subsection.sectionOffset + BitConverter.ToInt32(RawData, pos + 16);
+                        int modelSize = BitConverter.ToInt32(RawData, pos + 20);
                         if (modelOffset < subsection.sectionOffset || modelSize < 0 || modelSize > end - modelOffset)
                         {
                             OnLogEntry(0, string.Format("{0}: model at index offset {1} lies outside its section", name, pos));
@@ -399,7 +396,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                         }
                         Model model = (Model)Add(section, 0, modelOffset, modelSize);
                         if (model != null && model.Guid == Guid.Empty)
-                            model.Guid = new Guid(ByteArray.Get(rawData, pos, 16));
+                            model.Guid = new Guid(ByteArray.Get(RawData, pos, 16));
                     }
                     break;
                 default:
@@ -414,7 +411,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
         /// </summary>
         private SceneryBase Add(SceneryElementID section, int id, int pos, int size)
         {
-            byte[] data = ByteArray.Get(rawData, pos, size);
+            byte[] data = ByteArray.Get(RawData, pos, size);
             SceneryBase item;
             try
             {
