@@ -13,6 +13,11 @@ using Xunit;
 
 namespace AirportScanner.Tests
 {
+    /// <summary>
+    /// A Full decompile sets static slots (FSGlobal.SceneryFile, FSEnvironment's taxi dictionaries),
+    /// so tests that decompile files share this collection and do not run in parallel.
+    /// </summary>
+    [Collection("SceneryGlobals")]
     public class SceneryFileTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "bgl" + Guid.NewGuid().ToString("N"));
