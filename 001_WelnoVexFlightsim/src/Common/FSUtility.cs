@@ -158,11 +158,12 @@ namespace WelnoVex.Flightsim.Helpers
 		public const double FeetPerMeter = 3.28083992F;
 
 		/// <summary>
-		/// Bytes read as 8-bit (ISO-8859-1) characters, one character a byte; NUL bytes are kept.
+		/// Bytes read as 8-bit (ISO-8859-1) characters, one character a byte, without the NUL bytes
+		/// that pad or end the text; NULs between texts are kept.
 		/// </summary>
 		public static string Bytes2String(byte[] data, int start, int length)
 		{
-			return Encoding.GetEncoding("ISO-8859-1").GetString(data, start, length);
+			return Encoding.GetEncoding("ISO-8859-1").GetString(data, start, length).TrimEnd('\0');
 		}
 
 		/// <summary>
