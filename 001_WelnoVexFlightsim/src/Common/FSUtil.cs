@@ -67,10 +67,11 @@ namespace WelnoVex.Flightsim.Helpers
         }
 
         /// <summary>
-        /// input without the characters InvalidCharacters finds.
+        /// input without the characters InvalidCharacters finds; a text never set (null) stays null.
         /// </summary>
         public static string CleanInvalidCharacters(string input)
         {
+            if (input == null) return null;
             return new string(input.Where(c => !IsInvalidCharacter(c)).ToArray());
         }
 

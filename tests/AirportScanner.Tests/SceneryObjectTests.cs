@@ -1,0 +1,85 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using WelnoVex.Flightsim.Enumerations;
+using WelnoVex.Flightsim.Helpers;
+using WelnoVex.Flightsim.Scenery.SceneryFile;
+using WelnoVex.Flightsim.Scenery.SceneryObject;
+using WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord;
+using Xunit;
+
+namespace AirportScanner.Tests
+{
+    [Collection("SceneryGlobals")]
+    public class SceneryObjectTests
+    {
+        [Fact]
+        public void AnAirportRecordDecodesToItsObjectsAndTheirXml()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "obj" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string path = BglWriter.Write(folder, "egll.bgl", BglWriter.Section(0x03,
+                BglWriter.Airport("EGLL", "Heathrow", 51.4775, -0.461389, 25,
+                    BglWriter.Runway(9, 0, 3900, 50, 90, 51.4775, -0.4850),
+                    BglWriter.Start(9, 51.4775, -0.4850, 90),
+                    BglWriter.Com(1, 128.075, "HEATHROW ATIS"),
+                    BglWriter.TaxiPoints(51.47, -0.45, 51.48, -0.45),
+                    BglWriter.Parkings(51.47, -0.44),
+                    BglWriter.TaxiNames("A"),
+                    BglWriter.TaxiPaths(0, 1, 1, 0))));
+            var file = new SceneryFile(path, FileType.BGL);
+            file.Decompile(DecompileType.Full);
+            Directory.Delete(folder, true);
+
+            Airport airport = file.GetSingleAirport("EGLL");
+            Runway runway = airport.Items.OfType<Runway>().Single();
+            TaxiwayParking parking = airport.Items.OfType<TaxiParkingCollection>().Single().Items.OfType<TaxiwayParking>().Single();
+            Assert.Equal(new object[] { "EGLL", "Heathrow", 25.0 }, new object[] { airport.ICAO, airport.AirportName, airport.Altitude });
+            Assert.Equal(new object[] { RunwayNumber.R09, RunwaySurface.ASPHALT, 3900.0 }, new object[] { runway.PrimaryRunwayNumber, runway.RunwaySurface, runway.Length });
+            Assert.Equal(20.0, parking.Radius, 3);
+            Assert.Equal(2, airport.Items.OfType<TaxiPointCollection>().Single().Items.Count);
+            Assert.Single(airport.Items.OfType<Start>());
+            Assert.Single(airport.Items.OfType<Com>());
+
+            string xml = airport.Code(FileType.XML);
+            foreach (string expected in new[] { "ident=\"EGLL\"", "name=\"Heathrow\"", "lat=\"51.477", "lon=\"-0.4613", "alt=\"25M\"",
+                "<Runway", "surface=\"ASPHALT\"", "number=\"09\"", "length=\"3900M\"", "<TaxiwayParking", "radius=\"20M\"" })
+                Assert.Contains(expected, xml);
+        }
+
+        [Fact]
+        public void ASceneryObjectRecordHoldingALibraryObjectDecodesToItsGuidAndScale()
+        {
+            Guid libraryGuid = Guid.NewGuid();
+            var sceneryObject = new SceneryObject("", 0x0B, BglWriter.LibraryObject(libraryGuid, 51.0, -1.0, 90, 1.5), 0, null);
+
+            LibraryObject libraryObject = (LibraryObject)sceneryObject.Items.Single();
+            Assert.Equal(libraryGuid, libraryObject.GUID);
+            Assert.Equal(1.5, libraryObject.Scale);
+            Assert.Contains("<LibraryObject\r\nname=\"{" + libraryGuid + "}\"\r\nscale=\"1.5\"/>", sceneryObject.Code(FileType.XML));
+        }
+
+        [Fact]
+        public void AnEditThroughTheMultiEditViewIsUndoneAndRedone()
+        {
+            var sceneryObject = new SceneryObject("", 0x0B, BglWriter.LibraryObject(Guid.NewGuid(), 51.0, -1.0, 90, 1.5), 0, null);
+            FSPropertySpecDictionary.GenerateSpecs();
+            sceneryObject.GenerateView("MultiEdit");
+            var view = sceneryObject.GetView("MultiEdit");
+            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(view);
+
+            properties["Heading"].SetValue(view, 45.0);
+            properties["Scale"].SetValue(view, 2.0);
+            Assert.Equal(new[] { 45.0, 2.0 }, new[] { sceneryObject.Heading, ((LibraryObject)sceneryObject.Items[0]).Scale });
+
+            sceneryObject.Undo(false);
+            Assert.Equal(new[] { 45.0, 1.5 }, new[] { sceneryObject.Heading, ((LibraryObject)sceneryObject.Items[0]).Scale });
+            sceneryObject.Undo(false);
+            Assert.Equal(90.0, sceneryObject.Heading, 3);
+            sceneryObject.Redo(false);
+            sceneryObject.Redo(false);
+            Assert.Equal(new[] { 45.0, 2.0 }, new[] { sceneryObject.Heading, ((LibraryObject)sceneryObject.Items[0]).Scale });
+        }
+    }
+}
