@@ -29,14 +29,12 @@ namespace WelnoVex.Flightsim.Helpers {
                 String[] lines = File.ReadAllLines ( path );
 
                 foreach ( String text in lines ) {
+                    line = text;
                     FSStockFileFolderRecord record = new FSStockFileFolderRecord ( text );
                     // Duplicate filenames are skipped rather than replaced, so only the first line
                     // for a given name is kept.
                     if ( !records.ContainsKey ( record.Filename.ToUpper() ) )
                         records.Add ( record.Filename.ToUpper(), record );
-                    // The line is recorded after it is parsed, so the message box shows the last
-                    // good line, not the one that failed.
-                    line = text;
                 }
             } catch ( Exception e ) {
                 // Any failure stops the load at that point, keeping the records read so far and

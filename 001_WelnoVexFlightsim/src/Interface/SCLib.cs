@@ -69,7 +69,7 @@ namespace WelnoVex.Flightsim.Interface
             /// here would shift every byte after it.
             /// </summary>
             public int heading;
-            public double magVar;
+            public int magVar;
         };
 
         /// <summary>

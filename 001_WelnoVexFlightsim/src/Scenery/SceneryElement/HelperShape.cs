@@ -94,8 +94,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			currentState = new HelperShape();
 
 			// copy our data
-			currentState.Position.Latitude.Decimal = this.latitude.Decimal;
-			currentState.Position.Longitude.Decimal = this.longitude.Decimal;
+			currentState.latitude.Decimal = this.latitude.Decimal;
+			currentState.longitude.Decimal = this.longitude.Decimal;
 			currentState.Heading = this.Heading;
 			currentState.X = this.X;
 			currentState.Y = this.Y;

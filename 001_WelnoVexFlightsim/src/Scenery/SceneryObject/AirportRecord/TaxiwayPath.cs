@@ -361,7 +361,7 @@ public class TaxiwayPath : SceneryBase
         }
 
         fsPropertiesView.AddProperty(FSPropertySpecDictionary.GetPropertySpec("TaxiName"));
-        fsPropertiesView["Name"] = FSGlobal.SceneryFile.GetTaxiNameFromIndex(this.TaxiNameIndex);
+        fsPropertiesView["TaxiName"] = FSGlobal.SceneryFile.GetTaxiNameFromIndex(this.TaxiNameIndex);
         
         var propColor = FSPropertySpecDictionary.GetPropertySpec("PathDrawColor");
         fsPropertiesView.Properties.Add(propColor);
@@ -456,6 +456,7 @@ public class TaxiwayPath : SceneryBase
     {
         // Generating default view for the time being.
         this.GenerateDefaultView();
+        this.SetView("Lister", this.GetView("Default"));
     }
 
     protected override void ProcessOnMultiEditSetValue(object sender, PropertySpecEventArgs e)

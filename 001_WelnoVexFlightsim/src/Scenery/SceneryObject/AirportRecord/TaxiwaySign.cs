@@ -248,10 +248,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
 			//Properties common to all Scenery Elements....
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("TaxiSignLabel"));
-			// Specs are added under one name but values are set under another here ("Label",
-			// "Size", "Justification"), so these keys must match the spec names for the values to
-			// show.
-			view["Label"] = Label;
+			view["TaxiSignLabel"] = Label;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Latitude"));
 			view["Latitude"] = Latitude;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Longitude"));
@@ -276,9 +273,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 			
 			//Optional for non-standard signs.
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("TaxiSignSize"));
-			view["Size"] = Size;
+			view["TaxiSignSize"] = Size;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("TaxiSignJustification"));
-			view["Justification"] = Justification;
+			view["TaxiSignJustification"] = Justification;
 			
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("LockStatus"));
 			view["LockStatus"] = LockStatus;

@@ -1,0 +1,32 @@
+using WelnoVex.Flightsim.Scenery;
+using Xunit;
+
+namespace AirportScanner.Tests
+{
+    public class UndoBaseTests
+    {
+        private class Setting : UndoBase
+        {
+            public string Text;
+            [NotUndoable]
+            public int Kept;
+        }
+
+        [Fact]
+        public void UndoRestoresTheSavedValueAndRedoAppliesTheEditAgain()
+        {
+            Setting setting = new Setting { Text = "before", Kept = 1 };
+            IUndoableObject undoable = setting;
+
+            undoable.CopyState(true);
+            setting.Text = "after";
+            setting.Kept = 2;
+            undoable.UndoChanges();
+            Assert.Equal("before", setting.Text);
+            Assert.Equal(2, setting.Kept);
+
+            undoable.RedoChanges();
+            Assert.Equal("after", setting.Text);
+        }
+    }
+}
