@@ -1,6 +1,10 @@
 using WelnoVex.Flightsim.Common;
 using Xunit;
 
+// Several tests set the library's static settings (target version, units, the current scenery
+// file), so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AirportScanner.Tests
 {
     public class XmlCodeTests
