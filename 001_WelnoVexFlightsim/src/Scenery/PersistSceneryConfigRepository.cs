@@ -102,7 +102,7 @@ namespace WelnoVex.Flightsim.Scenery
                 }
             }
 
-                for (int idx = 4; idx < fileLines; idx ++)
+                for (int idx = 1; idx < fileLines; idx ++)
                 {
                     ProgressController.Update();
 
@@ -112,9 +112,9 @@ namespace WelnoVex.Flightsim.Scenery
 
                     if (line.ToLower().StartsWith("[area"))
                     {
-                        // At index 4 there is no earlier area to save. After that, each new header
-                        // saves the area before it.
-                        if (idx > 4)
+                        // The lines before the first header belong to [General] and start no area.
+                        // After that, each new header saves the area before it.
+                        if (currentArea.AreaID != string.Empty)
                         {
                             // Only added before we find a new entry, or we get to the end of the file
                             SaveAreaData(currentArea);
@@ -330,7 +330,7 @@ namespace WelnoVex.Flightsim.Scenery
             // Delete the \scenery portion if it exists
             if (local.EndsWith(@"\scenery"))
             {
-                int pos = local.IndexOf(@"\scenery");
+                int pos = local.LastIndexOf(@"\scenery");
                 local = local.Substring(0, pos);
             }
 

@@ -9,6 +9,7 @@ namespace WelnoVex.Flightsim.Types
     /// The ground footprint of a model as triangles, stored in the footprint database. The fields
     /// are public because the database indexes the field named "Guid".
     /// </summary>
+    [Serializable]
     public class FSModelFootprint : Persistent
     {
         /// <summary>

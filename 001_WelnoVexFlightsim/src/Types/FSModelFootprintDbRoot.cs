@@ -6,6 +6,7 @@ namespace WelnoVex.Flightsim.Types
     /// <summary>
     /// Root object of the footprint database, holding its two indexes by model GUID.
     /// </summary>
+    [Serializable]
     public class FSModelFootprintDbRoot : Persistent
     {
         public IIndex<Guid, FSModelFootprint> GuidIndex;

@@ -31,6 +31,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 return new List<FSNameRecord>();
             }
 			fileInfo = new FileInfo(fullFileName);
+			nameRecords = new List<FSNameRecord>();
 		    using (FileStream f = File.OpenRead(fullFileName))
 		    {
 		        // The header is 56 bytes; ID, version, size and section count are read from fixed
@@ -94,7 +95,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 					var sp = new SectionPointer
 					         	{
 					         		SectionType = (SceneryElementID) BitConverter.ToInt32(rData, bPos),
-					         		SectionID = BitConverter.ToInt32(rData, bPos),
+					         		SectionID = BitConverter.ToInt32(rData, bPos + 4),
 					         		subSectionCount = BitConverter.ToInt32(rData, bPos + 8),
 					         		sectionOffset = BitConverter.ToInt32(rData, bPos + 12),
 					         		sectionSize = BitConverter.ToInt32(rData, bPos + 16)
@@ -107,7 +108,6 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 					if (sp.SectionType == SceneryElementID.NameList)
 					{
 						rawData = File.ReadAllBytes(fullFileName);
-						recordSize = rawData.Length - 1;
 						ProcessGeneralSection(sp);
 						f.Close();
 					}
@@ -123,32 +123,33 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 			int offset = currentSection.sectionOffset;
 			for (var i = 0; i < currentSection.subSectionCount; ++i)
 			{
-				// Each subsection header is 16 bytes and the needed offset sits 8 bytes in, so the
-				// bounds check stops before reading past the data.
-				if (offset < 0 || offset > rawData.Length - 12)
+				// Each subsection header is 16 bytes: the data offset sits 8 bytes in and the data
+				// size 12 bytes in, so the bounds check stops before reading past the header.
+				if (offset < 0 || offset > rawData.Length - 16)
 				{
 					break;
 				}
 				var gsh = new GeneralSectionHeader();
 				gsh.sectionOffset = BitConverter.ToInt32(rawData, offset + 8);
+				gsh.sectionSize = BitConverter.ToInt32(rawData, offset + 12);
 				offset += 16;
-				ProcessNamelist(gsh.sectionOffset);
+				ProcessNamelist(gsh.sectionOffset, gsh.sectionSize);
 			}
 		}
 
-        private void ProcessNamelist(int offset)
+        private void ProcessNamelist(int offset, int size)
 		{
-            if (offset < 0 || offset > rawData.Length - 2)
+            if (offset < 0 || size < 2 || offset > rawData.Length - size)
             {
                 return;
             }
             BitConverter.ToInt16(rawData, offset);
-			// The name list is given everything from its offset to one byte before the end; each
-			// later subsection replaces the previous list.
-			recordSize = rawData.Length - 1 - offset;
+			// The name list is given its subsection's data; each subsection adds its entries to
+			// the list.
+			recordSize = size;
 			var nameList = new NameList(string.Empty, ByteArray.Get(rawData, offset, recordSize));
-			nameRecords = nameList.NameRecords;
-			foreach (var record in nameRecords)
+			nameRecords.AddRange(nameList.NameRecords);
+			foreach (var record in nameList.NameRecords)
 			{
 				record.FileData = fileInfo;
 			}

@@ -251,9 +251,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 
         private void OnProgressEvent(int minimum, int maximum, int value, string status)
         {
-            var pe = new ProgressEventArgs {Title = "Progress", Minimum = minimum, Maximum = maximum, Value = value};
-            // The clamping comes after the event args are built, so the reported value is not
-            // clamped.
+            // The value is clamped to the range before the event args are built.
             if (value < minimum)
             {
                 value = minimum;
@@ -262,6 +260,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             {
                 value = maximum;
             }
+            var pe = new ProgressEventArgs {Title = "Progress", Minimum = minimum, Maximum = maximum, Value = value};
             pe.Status = status;
             if (this.Progress != null)
             {

@@ -137,9 +137,9 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             string[] files = this.directoryManager.GetFiles(area.Path, "*.bgl");
             foreach (string file in files)
             {
-                // Files that cannot be opened are skipped without a message, so one locked file
-                // does not stop the area.
-                if (CheckFileIO.OKToReadFile(file).Status != MessageType.OK)
+                // Files the filter leaves out, and files that cannot be opened, are skipped
+                // without a message, so one locked file does not stop the area.
+                if (!this.filter.IncludeThisFile(file) || CheckFileIO.OKToReadFile(file).Status != MessageType.OK)
                 {
                     continue;
                 }

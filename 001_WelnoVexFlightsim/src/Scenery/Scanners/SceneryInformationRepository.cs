@@ -252,7 +252,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 		/// </summary>
 		public MessageArgs GetPreLoadFiles()
 		{
-			if (!worldSceneryArea.Active)
+			if (worldSceneryArea == null || !worldSceneryArea.Active)
 			{
 				return new MessageArgs(MessageType.Warning, "World Scenery Area is not Active", string.Empty);
 			}
@@ -349,7 +349,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 			foreach (var airport in namesList)
 			{
 			    // ReSharper disable once SuspiciousTypeConversion.Global
-				if (airport.ICAO.ID != filter.ScanIdent) { continue;}
+				if (airport.ICAO.ID.ToUpper() != filter.ScanIdent.ToUpper()) { continue;}
 
 				var r = new FSSceneryInformationRecord(airport.FileData, area)
 				        {
@@ -480,7 +480,9 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 			}
 			foreach (var area in sceneryConfig.ItemList)
 			{
-				if (area.Path.ToUpper() == path.ToUpper())
+				// Either separator may appear (Mono gives '/' in file paths), so both are compared
+				// as '\'.
+				if (area.Path.Replace('/', '\\').ToUpper() == path.Replace('/', '\\').ToUpper())
 				{
 					return area;
 				}

@@ -40,6 +40,10 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
         private void ChecksumStock(string fsPath)
         {
             List<string> folderList = GetStockFolderList(fsPath);            
+            if (!fsPath.EndsWith(@"\"))
+            {
+                fsPath += @"\";
+            }
             foreach (string shortFolder in folderList)
             {
                 // Folder names starting with ";" are skipped, in the same way as in
@@ -47,9 +51,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 if (!shortFolder.StartsWith(";"))
                 {
                     // The file list is always taken from a nested "scenery" subfolder under each
-                    // area, e.g. fsPath "C:\FS\" and area "Europe" give
-                    // "C:\FS\Scenery\Europe\scenery\". This assumes fsPath ends with a backslash,
-                    // because GetStockFolderList pads only its own copy.
+                    // area, e.g. fsPath "C:\FS" and area "Europe" give
+                    // "C:\FS\Scenery\Europe\scenery\".
                     string folder = string.Format("{0}Scenery\\{1}\\scenery\\", fsPath, shortFolder);
 
                     // These exclusion rules must stay identical to those in StockFileComparer, or
@@ -111,9 +114,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             catch (Exception e)
             {
                 // One failure ends the whole folder, and files not yet read are left out of the
-                // baseline. fileInfo is null if the error occurs before the first file, for
-                // example when the folder does not exist.
-                MessageBox.Show(e.Message + System.Environment.NewLine + fileInfo.FullName);
+                // baseline.
+                MessageBox.Show(e.Message + System.Environment.NewLine + folderPath);
             }
         }
 
@@ -164,7 +166,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.Message + System.Environment.NewLine + fileInfo.FullName);
+                MessageBox.Show(e.Message + System.Environment.NewLine + folderPath);
             }
         }
 
@@ -182,8 +184,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             }
 
             DirectoryInfo baseInfo = new DirectoryInfo(fsPath + @"Scenery");
-            // The search covers all depths, so deeper folders are also listed as parent\child
-            // using only their immediate parent.
+            // The search covers all depths, so deeper folders are also listed, by their path
+            // below Scenery.
             DirectoryInfo[] folders = baseInfo.GetDirectories("*.*", System.IO.SearchOption.AllDirectories);
             List<string> nameList = new List<string>();
 
@@ -203,7 +205,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 }
                 else
                 {
-                    string s = System.IO.Path.Combine(folder.Parent.Name, folder.Name);
+                    // The whole path below Scenery, so deeper folders keep every level.
+                    string s = folder.FullName.Substring(baseInfo.FullName.Length + 1);
                     nameList.Add(s);
                 }
             }

@@ -69,10 +69,9 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 
             foreach (FSStockFileChecksumRecord file in baseList)
             {
-                // Keyed by lower-cased file name only, so duplicate names in different folders
-                // make Add throw. The same name in different folders also matches any copy of that
-                // name.
-                this.baseDictionary.Add(file.Name.ToLower(), file);
+                // Keyed by the lower-cased full path, so the same name in different folders gives
+                // different entries.
+                this.baseDictionary.Add(Path.Combine(file.Folder, file.Name).ToLower(), file);
             }
 
             minimizeMemory = pMinimizeMemory;
@@ -90,13 +89,15 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
         private void ScanStock(string fsPath)
         {
             List<string> folderList = GetStockFolderList(fsPath);
-            
+            if (!fsPath.EndsWith(@"\"))
+            {
+                fsPath += @"\";
+            }
             foreach (string shortFolder in folderList)
             {
                 if (!shortFolder.StartsWith(";"))
                 {
-                    // Builds the same path as StockBaselineChecksumScanner, so fsPath must already
-                    // end with a backslash.
+                    // Builds the same path as StockBaselineChecksumScanner.
                     string folder = string.Format("{0}Scenery\\{1}\\scenery\\", fsPath, shortFolder);
 
                     
@@ -161,7 +162,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             {
                 // An error ends only this folder. Files not yet visited in it can later appear as
                 // missing.
-                MessageBox.Show(e.Message + System.Environment.NewLine + fileInfo.FullName);
+                MessageBox.Show(e.Message + System.Environment.NewLine + folderPath);
             }
         }
 
@@ -203,7 +204,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.Message + System.Environment.NewLine + fileInfo.FullName);
+                MessageBox.Show(e.Message + System.Environment.NewLine + folderPath);
             }
         }
 
@@ -214,9 +215,9 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             FSStockFileChecksumRecord v;
             // v stays null for an unknown name; the ContainsKey check below returns before v is
             // used.
-            this.baseDictionary.TryGetValue(fileInfo.Name.ToLower(), out v);
+            this.baseDictionary.TryGetValue(fileInfo.FullName.ToLower(), out v);
 
-            if (this.baseDictionary.ContainsKey(fileInfo.Name.ToLower()) == false)
+            if (this.baseDictionary.ContainsKey(fileInfo.FullName.ToLower()) == false)
             {
                 newFiles.Add(fileInfo.DirectoryName + "  " + fileInfo.Name);
                 return;
@@ -284,10 +285,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             e.Title = "Progress";
             e.Minimum = minimum;
             e.Maximum = maximum;
-            e.Value = value;
 
-            // The clamping changes only the local value after e.Value has already been set, so
-            // subscribers receive the unclamped number.
+            // The value is clamped to the range before subscribers receive it.
             if (value < minimum)
             {
                 value = minimum;
@@ -297,6 +296,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             {
                 value = maximum;
             }
+
+            e.Value = value;
 
             e.Status = status;
             
@@ -352,7 +353,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 }
                 else
                 {
-                    string s = System.IO.Path.Combine(folder.Parent.Name, folder.Name);
+                    // The whole path below Scenery, so deeper folders keep every level.
+                    string s = folder.FullName.Substring(baseInfo.FullName.Length + 1);
                     nameList.Add(s);
                 }
             }
