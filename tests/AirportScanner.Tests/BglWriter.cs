@@ -195,6 +195,22 @@ namespace AirportScanner.Tests
             return Cat(W(0x0B), W(body.Length + 4), body);
         }
 
+        /// <summary>
+        /// One FSX model in a model data subsection (section 0x2B): its 24-byte index entry (GUID,
+        /// offset from the subsection data, size), then the MDL file with its name, bounding box
+        /// (x width, z height, y length, centred) and GUID chunks.
+        /// </summary>
+        public static byte[] ModelData(Guid guid, string name, double width, double length, double height)
+        {
+            byte[] riff = Chunk("RIFF", Cat(Encoding.ASCII.GetBytes("MDLX"), Chunk("MDLN", Text(name + "\0")),
+                Chunk("BBOX", Cat(F(-width / 2), F(0), F(-length / 2), F(width / 2), F(height), F(length / 2))),
+                Chunk("MDLG", guid.ToByteArray())));
+            return Cat(guid.ToByteArray(), D(24), D(riff.Length), riff);
+        }
+
+        /// <summary>A RIFF chunk: four-letter tag, dword size, data.</summary>
+        public static byte[] Chunk(string tag, byte[] data) { return Cat(Encoding.ASCII.GetBytes(tag), D(data.Length), data); }
+
         #endregion
 
         #region Encodings
