@@ -7,6 +7,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using SceneryArea = WelnoVex.Flightsim.Scenery.Scanners.SceneryAreaRecord;
 
 namespace Airport_Scanner
 {
@@ -157,14 +158,14 @@ namespace Airport_Scanner
         /// </summary>
         private void processFile(SceneryArea area, string file)
         {
-            SceneryFile sceneryFile = new SceneryFile(file, FileType.bgl);
+            SceneryFile sceneryFile = new SceneryFile(file, FileType.BGL);
             
             if(sceneryFile.ContainsAirports())
             {
-                sceneryFile.Decompile(DecompileType.identsOnly);
+                sceneryFile.Decompile(DecompileType.AirportScan);
                 foreach(FSNameRecord nameRecord in sceneryFile.NameRecords)
                 {
-                sceneryFile.Decompile(DecompileType.full);
+                sceneryFile.Decompile(DecompileType.Full);
                     Airport airport = sceneryFile.GetSingleAirport(nameRecord.Icao);
                     airport.Parent = null;
                     AirportRecord record;
@@ -177,7 +178,7 @@ namespace Airport_Scanner
                     record.AirportName = airport.AirportName;
                     record.Ident = airport.ICAO;
                     record.Airport = airport; // point back to the basic airport stuff
-                    record.Type = (record.FileName.StartsWith("APX")) ? AirportType.Addon : AirportType.Basic;
+                    record.Type = (record.FileName.StartsWith("APX")) ? AirportType.Stock : AirportType.User;
                     record.Active = area.Active;
                     int n = 0;
                     record.Excludes = false;
@@ -197,15 +198,19 @@ namespace Airport_Scanner
                         switch (item.Type)
                         {
                             // Scenery Elements
-                            case SceneryObjectType.waterPolyGroup:
-                            case SceneryObjectType.shorelinePolyGroup:
-                            case SceneryObjectType.vectorPolyGroup:
-                            case SceneryObjectType.linearFeature:
+                            case SceneryObjectType.GenericBuilding:
+                            case SceneryObjectType.LibraryObject:
+                            case SceneryObjectType.Effect:
+                            case SceneryObjectType.Windsock:
+                            case SceneryObjectType.Beacon:
+                            case SceneryObjectType.Trigger:
+                            case SceneryObjectType.ExtrusionBridge:
+                            case SceneryObjectType.Geopol:
                                 record.SceneryElements = true;
                                 break;
 
                             // Multiple airports in a file
-                            case SceneryObjectType.airport:
+                            case SceneryObjectType.Airport:
                                 // This continue belongs to the foreach, not the switch, so
                                 // airports in a layer of 0 or below are never counted.
                                 if (area.Layer <= 0) continue;
@@ -213,19 +218,19 @@ namespace Airport_Scanner
                                 break;
 
                             // This is an exclude rectangle
-                            case SceneryObjectType.polygonPoint:
+                            case SceneryObjectType.ExclusionRectangle:
                                 record.Excludes = true;
                                 break;
 
                             // Some Navaids
-                            case SceneryObjectType.dme:
-                            case SceneryObjectType.vorReceiver:
-                            case SceneryObjectType.vorOmniMarker:
+                            case SceneryObjectType.Vor:
+                            case SceneryObjectType.Ils:
+                            case SceneryObjectType.Marker:
                                 record.Navaids = true;
                                 break;
 
                             // Indicator for NDB Stuff
-                            case SceneryObjectType.noteBlockItem:
+                            case SceneryObjectType.Ndb:
                                 record.Navaids = true;
                                 break;
 
@@ -237,23 +242,20 @@ namespace Airport_Scanner
                     {
                         switch(sb.Type)
                         {
-                            case SceneryObjectType.approach:
+                            case SceneryObjectType.Approach:
                                 record.Approaches = true;
                                 break;
 
-                            case SceneryObjectType.runway:
+                            case SceneryObjectType.Runway:
                                 record.Runways = true;
                                 break;
 
-                            case SceneryObjectType.helipad:
+                            case SceneryObjectType.Helipad:
                                 record.Helipads = true;
                                 break;
 
-                            case SceneryObjectType.deleteAirport:
+                            case SceneryObjectType.DeleteAirport:
                                 record.DeleteRecord = true;
-                                break;
-
-                            case SceneryObjectType.airportDummy:
                                 break;
 
                         } // end airport switch
@@ -293,7 +295,7 @@ namespace Airport_Scanner
                 {
                     processRecord(record);
                 }
-                else if(includeInactive.Checked && !record.Active)
+                else if(includeInactive.Checked && !record.Active && (record.Layer != Util.Parked))
                 {
                     processRecord(record);
                 }
@@ -354,6 +356,7 @@ namespace Airport_Scanner
             airports.Items.Clear();
             airportName.Text = string.Empty;
             layer.Text = string.Empty;
+            path.Text = airportType.Text = string.Empty;
             multipleAirports.Checked = false;
             excludes.Checked = false;
             naviads.Checked = false;
@@ -433,6 +436,7 @@ namespace Airport_Scanner
             matchList.Items.Clear();
             airportName.Text = string.Empty;
             layer.Text = string.Empty;
+            path.Text = airportType.Text = string.Empty;
             multipleAirports.Checked = false;
             excludes.Checked = false;
             naviads.Checked = false;
@@ -569,7 +573,7 @@ namespace Airport_Scanner
             // files it under removed files rather than its old scenery area.
             currentRecord.Layer = Util.Parked;
             currentRecord.Active = false;
-            currentRecord.Path = destFile;
+            currentRecord.Path = Util.HoldingTank;
 
             File.Move(sourceFile, destFile);
             // The .dat file sits next to the parked file and holds the full original path. For a
@@ -655,6 +659,7 @@ namespace Airport_Scanner
                 }
                 currentRecord.FileName = baseFile;
             }
+            currentRecord.FileName = Path.GetFileName(destFile);
 
             File.Move(sourceFile, destFile);
             // The tracker is deleted only after the move has gone through, so a failed move leaves
@@ -668,18 +673,21 @@ namespace Airport_Scanner
 
         private void includeActive_CheckedChanged(object sender, EventArgs e)
         {
+            Util.settings.SetValue("OPTIONS", "IncludeActive", includeActive.Checked);
             saveCurrentIdent();
             updateScan();
         }
 
         private void includeInactive_CheckedChanged(object sender, EventArgs e)
         {
+            Util.settings.SetValue("OPTIONS", "IncludeInactive", includeInactive.Checked);
             saveCurrentIdent();
             updateScan();
         }
 
         private void includeParked_CheckedChanged(object sender, EventArgs e)
         {
+            Util.settings.SetValue("OPTIONS", "IncludeParked", includeParked.Checked);
             saveCurrentIdent();
             updateScan();
         }

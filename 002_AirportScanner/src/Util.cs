@@ -5,6 +5,7 @@ using System.IO;
 using AMS.Profile;
 using WelnoVex.General;
 using Microsoft.Win32;
+using SceneryArea = WelnoVex.Flightsim.Scenery.Scanners.SceneryAreaRecord;
 
 namespace Airport_Scanner {
     public static class Util {
@@ -61,11 +62,13 @@ namespace Airport_Scanner {
                             area.Title = data;
                             break;
                         case "Local":
-                            area.Path = AbsolutePath(data);
+                            // Backslashes become the system's separator, so the path is written as the
+                            // paths Path gives back, on Mono as on Windows.
+                            area.Path = AbsolutePath(data).Replace('\\', Path.DirectorySeparatorChar);
                             // Only paths under the simulator's own Scenery folder mark an area as
                             // stock.
                             if (data.StartsWith("Scenery\\")) {
-                                area.StockArea = true;
+                                area.IsStockArea = true;
                             }
                             if (!Directory.Exists(area.Path)) {
                                 MessageBox.Show("The path " + area.Path + " in " + area.Title + " is missing.\r\n This should be checked out");
@@ -95,7 +98,7 @@ namespace Airport_Scanner {
             area.Layer = 0; //add a temporary holding tank for delete files
             area.Path = HoldingTank;
             area.Required = false;
-            area.StockArea = false;
+            area.IsStockArea = false;
             area.Title = "Removed";
 
             sceneryAreaList.Sort();
