@@ -124,11 +124,13 @@ namespace Airport_Scanner
                 return;
             }
 
-            string[] files = Directory.GetFiles(area.Path, "*.bgl");
+            string[] files = Directory.GetFiles(area.Path);
             string title;
             foreach(string file in files)
             {
                 title = Path.GetFileName(file);
+                // The extension is matched in any case, as Windows matches "*.bgl".
+                if (!title.ToUpper().EndsWith(".BGL")) continue;
                 // Names are uppercased, so these checks ignore case. Contains matches anywhere in
                 // the name, so any file with "BASE" in its name is skipped as well.
                 if (title.ToUpper().StartsWith("ATX")) continue; // Exclude ATX Files
@@ -211,6 +213,13 @@ namespace Airport_Scanner
 
                             // Multiple airports in a file
                             case SceneryObjectType.Airport:
+                                // The reader places terminal NDBs in their airport's items and
+                                // each ILS under its runway.
+                                foreach (SceneryBase child in item.Items)
+                                {
+                                    if (child.Type == SceneryObjectType.Ndb || child.Items.Exists(i => i.Type == SceneryObjectType.Ils))
+                                        record.Navaids = true;
+                                }
                                 // This continue belongs to the foreach, not the switch, so
                                 // airports in a layer of 0 or below are never counted.
                                 if (area.Layer <= 0) continue;
@@ -262,16 +271,14 @@ namespace Airport_Scanner
 
                     } // end foreach airport.items
 
-                    // MultipleAirports is still false at this point, so it never stops a file from
-                    // being marked Stub. The flag is set only afterwards, from n.
-                    if(!record.Runways && !record.Helipads && !record.Approaches && !record.DeleteRecord && !record.MultipleAirports && !record.Navaids && !record.SceneryElements && !record.Excludes)
-                    {
-                        record.Type = AirportType.Stub;
-                    }
-
                     if(n > 1)
                     {
                         record.MultipleAirports = true;
+                    }
+
+                    if(!record.Runways && !record.Helipads && !record.Approaches && !record.DeleteRecord && !record.MultipleAirports && !record.Navaids && !record.SceneryElements && !record.Excludes)
+                    {
+                        record.Type = AirportType.Stub;
                     }
 
                     Util.scanList.Add(record);
@@ -327,9 +334,8 @@ namespace Airport_Scanner
                 ir = Util.IdentList[i];
                 if(ir.Ident == record.Ident)
                 {
-                    // The first record for an ident always seeds Count at 1. Later records add to
-                    // it only when active and not parked, and the duplicates filter shows only
-                    // idents with Count > 1.
+                    // Only active, unparked records add to Count, and the duplicates filter shows
+                    // only idents with Count > 1.
                     if(record.Active && (record.Layer != Util.Parked))
                     {
                         ir.Count = ir.Count + 1;
@@ -341,7 +347,7 @@ namespace Airport_Scanner
                     {
                         ir = new IdentRecord();
                         ir.Ident = record.Ident;
-                        ir.Count = 1;
+                        ir.Count = (record.Active && (record.Layer != Util.Parked)) ? 1 : 0;
                         Util.IdentList.Add(ir);
                     }
         }
@@ -365,6 +371,7 @@ namespace Airport_Scanner
             runways.Checked = false;
             helipads.Checked = false;
             deleteRecord.Checked = false;
+            areaActive.Checked = false;
 
             foreach(IdentRecord record in Util.IdentList)
             {
@@ -445,6 +452,7 @@ namespace Airport_Scanner
             runways.Checked = false;
             helipads.Checked = false;
             deleteRecord.Checked = false;
+            areaActive.Checked = false;
             IdentRecord ir = (IdentRecord)airports.SelectedItem;
             foreach(AirportRecord a in Util.airportList)
             {
@@ -581,9 +589,26 @@ namespace Airport_Scanner
             // where the file goes back.
             string datFile = destFile + ".dat";
             File.WriteAllText(datFile, sourceFile);
+            followCurrentRecord(sourceFile);
 
             updateScan();
 
+        }
+
+        /// <summary>
+        /// Every other scan record of the file that was at oldFile takes the moved record's layer,
+        /// path, active state and name, so all the airports of a file follow it.
+        /// </summary>
+        private void followCurrentRecord(string oldFile)
+        {
+            foreach (AirportRecord record in Util.scanList)
+            {
+                if (Path.Combine(record.Path, record.FileName) != oldFile) continue;
+                record.Layer = currentRecord.Layer;
+                record.Path = currentRecord.Path;
+                record.Active = currentRecord.Active;
+                record.FileName = currentRecord.FileName;
+            }
         }
 
         /// <summary>
@@ -665,6 +690,7 @@ namespace Airport_Scanner
             // The tracker is deleted only after the move has gone through, so a failed move leaves
             // the restore data in place.
             File.Delete(tracker);
+            followCurrentRecord(sourceFile);
             updateScan();
 
 

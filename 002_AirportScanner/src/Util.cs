@@ -115,7 +115,7 @@ namespace Airport_Scanner {
                 } else if (local.Substring(1, 1) == ":") {
                     return local + "\\scenery";
                 } else {
-                    return strFSXPath + "\\" + local + "\\scenery";
+                    return Path.Combine(strFSXPath, local) + "\\scenery";
                 }
             }
 

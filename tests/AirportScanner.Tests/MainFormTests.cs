@@ -313,6 +313,7 @@ namespace AirportScanner.Tests
             Assert.Equal("Stub", Get<TextBox>(form, "airportType").Text);
             Get<RadioButton>(form, "showDuplicates").Checked = true;
             Assert.Equal(string.Empty, Get<TextBox>(form, "path").Text + Get<TextBox>(form, "airportType").Text);
+            Assert.False(Get<CheckBox>(form, "areaActive").Checked);
         }
 
         [Fact]
