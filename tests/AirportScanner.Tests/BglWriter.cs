@@ -98,12 +98,12 @@ namespace AirportScanner.Tests
             return Rec(0x1A, Cat(W(points.Count), Cat(points.ToArray())));
         }
 
-        /// <summary>FSX gate parkings (id 0x3D, 36 bytes each, no airline codes), numbered from 1.</summary>
+        /// <summary>FSX gate parkings (id 0x3D, 36 bytes each, GATE_SMALL with pushback BOTH, no airline codes), numbered from 1.</summary>
         public static byte[] Parkings(params double[] latLon)
         {
             var spots = new List<byte[]>();
             for (int i = 0; i < latLon.Length; i += 2)
-                spots.Add(Cat(D(12 | (8 << 8) | ((spots.Count + 1) << 12)), F(20), F(90), F(0), F(0), F(0), F(0),
+                spots.Add(Cat(D(12 | (3 << 6) | (8 << 8) | ((spots.Count + 1) << 12)), F(20), F(90), F(0), F(0), F(0), F(0),
                     D(Lon(latLon[i + 1])), D(Lat(latLon[i]))));
             return Rec(0x3D, Cat(W(spots.Count), Cat(spots.ToArray())));
         }
@@ -114,13 +114,13 @@ namespace AirportScanner.Tests
             return Rec(0x1D, Cat(W(names.Length), Cat(names.Select(n => Fixed(n, 8)).ToArray())));
         }
 
-        /// <summary>Taxi paths (id 0x1C, 20 bytes each) given as start, end, TaxiPathType, name index.</summary>
+        /// <summary>Taxi paths (id 0x1C, 20 bytes each, dashed edges) given as start, end, TaxiPathType, name index.</summary>
         public static byte[] TaxiPaths(params int[] startEndTypeName)
         {
             var paths = new List<byte[]>();
             for (int i = 0; i < startEndTypeName.Length; i += 4)
                 paths.Add(Cat(W(startEndTypeName[i]), W(startEndTypeName[i + 1]),
-                    new[] { (byte)startEndTypeName[i + 2], (byte)startEndTypeName[i + 3], (byte)1, (byte)1 }, F(20), D(0), D(0)));
+                    new[] { (byte)startEndTypeName[i + 2], (byte)startEndTypeName[i + 3], (byte)0x49, (byte)1 }, F(20), D(0), D(0)));
             return Rec(0x1C, Cat(W(paths.Count), Cat(paths.ToArray())));
         }
 

@@ -49,6 +49,28 @@ namespace AirportScanner.Tests
         }
 
         [Fact]
+        public void AGateParkingWithPushbackAndDashedEdgesDecodesToThoseNamesAndWritesThemInItsXml()
+        {
+            FSEnvironment.TargetVersion = FSVersion.FSX;
+            var parking = (TaxiwayParking)new TaxiParkingCollection("", BglWriter.Parkings(51.47, -0.44), 0, null).Items.Single();
+            var path = (TaxiwayPath)new TaxiPathCollection("", BglWriter.TaxiPaths(0, 1, 1, 0), 0, null, AirportElementID.Taxipath).Items.Single();
+
+            Assert.Equal(new object[] { ParkingType.GATE_SMALL, ParkingPushback.BOTH, TaxiPathLine.DASHED, TaxiPathLine.DASHED },
+                new object[] { parking.ParkingType, parking.Pushback, path.LeftEdge, path.RightEdge });
+            Assert.Contains("type=\"GATE_SMALL\"", parking.Code(FileType.XML));
+            Assert.Contains("pushBack=\"BOTH\"", parking.Code(FileType.XML));
+            Assert.Contains("leftEdge=\"DASHED\"\r\nrightEdge=\"DASHED\"", path.Code(FileType.XML));
+        }
+
+        [Fact]
+        public void ASixteenByteTaxiPointKeepsItsAltitude()
+        {
+            var point = new TaxiwayPoint("", 0, BglWriter.Cat(new byte[] { 1, 0, 0, 0 }, BglWriter.D(BglWriter.Lon(-0.45)), BglWriter.D(BglWriter.Lat(51.47)), BglWriter.D(16250)), 0, null);
+
+            Assert.Equal(16.25, point.Altitude, 3);
+        }
+
+        [Fact]
         public void ASceneryObjectRecordHoldingALibraryObjectDecodesToItsGuidAndScale()
         {
             Guid libraryGuid = Guid.NewGuid();

@@ -306,13 +306,14 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         }
 
         /// <summary>
-        /// Reads the record id (word at 0) and the record size (dword at 2) that airport, navaid and
-        /// boundary records start with; subclasses read the rest and may set RecordSize again.
+        /// Reads the record id (word at 0) that airport, navaid and boundary records start with and
+        /// takes the record size from the record's own length; subclasses read the rest and may set
+        /// RecordSize again.
         /// </summary>
         public virtual void Decompile(byte[] rawData)
         {
             if (rawData.Length >= 2) bglID = BitConverter.ToInt16(rawData, 0);
-            if (rawData.Length >= 6) recordSize = BitConverter.ToInt32(rawData, 2);
+            recordSize = rawData.Length;
         }
 
         /// <summary>

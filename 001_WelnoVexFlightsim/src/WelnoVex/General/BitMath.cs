@@ -18,27 +18,30 @@ namespace WelnoVex.General
         }
 
         /// <summary>
-        /// The value held in bits startBit to endBit (both included) of data, read as 32 unsigned bits.
+        /// The value held in bits startBit to endBit (both included) of data, sign-extended from
+        /// bit endBit and handed out as 32 bits (a 2-bit field of 3 gives 0xFFFFFFFF, -1 as an int).
         /// </summary>
         public static uint Unpack(int data, int startBit, int endBit)
         {
-            return Unpack((uint)data, startBit, endBit);
+            return (uint)((data << (31 - endBit)) >> (31 - endBit + startBit));
         }
 
         /// <summary>
-        /// The value held in bits startBit to endBit (both included) of data, read as 16 unsigned bits.
+        /// The value held in bits startBit to endBit (both included) of data, sign-extended from
+        /// bit endBit.
         /// </summary>
         public static int Unpack(short data, int startBit, int endBit)
         {
-            return (int)Field((ushort)data, startBit, endBit - startBit + 1);
+            return (data << (31 - endBit)) >> (31 - endBit + startBit);
         }
 
         /// <summary>
-        /// The value held in bits startBit to endBit (both included) of data.
+        /// The value held in bits startBit to endBit (both included) of data, sign-extended from
+        /// bit endBit.
         /// </summary>
         public static int Unpack(byte data, int startBit, int endBit)
         {
-            return (int)Field(data, startBit, endBit - startBit + 1);
+            return (data << (31 - endBit)) >> (31 - endBit + startBit);
         }
 
         /// <summary>
@@ -68,7 +71,7 @@ namespace WelnoVex.General
         /// </summary>
         public static int Bits2Int(int data, int startBit, int endBit)
         {
-            return (int)Unpack(data, startBit, endBit);
+            return (int)Unpack((uint)data, startBit, endBit);
         }
 
         /// <summary>

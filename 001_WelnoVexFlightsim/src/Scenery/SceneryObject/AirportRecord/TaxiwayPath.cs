@@ -758,14 +758,14 @@ public class TaxiwayPath : SceneryBase
         this.AddBglProperty("unknown1", 16, DataType.DWord, this.unknown1.HexData());
 
         // only for FSX & P3D version
-        if (rawData.Length > 20)
+        if (this.recordSize > 20)
         {
             Guid ms = new Guid(ByteArray.Get(rawData, 20, 16));
             this.AddBglProperty("materialSet", 20, DataType.Guid, ms.ToString());
         }
 
         // only for MSFS version
-        if (rawData.Length > 36)
+        if (this.recordSize > 36)
         {
             this.GetSlopeProperties(rawData);
         }
