@@ -30,6 +30,17 @@ namespace AirportScanner.Tests
             Assert.Equal(270.0, FSMath.Bearing(origin, new FSPoint(0.0, -1.0)), 9);
         }
 
+        [Fact]
+        public void OffsetCoordsMovesAPointEast()
+        {
+            double lat = 0, lon = 0;
+            FSMath.OffsetCoords(0.0, 0.0, 1000, 0, ref lat, ref lon);
+
+            // 1000 m of the 40075 km equator.
+            Assert.Equal(0.0, lat, 9);
+            Assert.Equal(0.008983, lon, 6);
+        }
+
         /// <summary>
         /// Heathrow (51.4775, -0.461389) to Kennedy (40.639722, -73.778889): 5554.344 km on WGS84,
         /// 5535.716 km on the library's sphere of 1 NM per arc minute, leaving on about 288 degrees.

@@ -156,6 +156,21 @@ namespace AirportScanner.Tests
         }
 
         [Fact]
+        public void SceneryOnlyScanListsTheFileOfAnObjectAtTheAirportsReferencePoint()
+        {
+            // At 40.454 the law of cosines' argument for two identical points rounds past 1.
+            BglWriter.Write(Folder("Addon Two/scenery"), "arp_objects.bgl", BglWriter.Section(0x25, BglWriter.LibraryObject(Guid.NewGuid(), 40.454, -75.25, 0, 1)));
+            FSEnvironment.CurrentAirport = new Airport("", BglWriter.Airport("KAAA", "Alpha Field", 40.454, -75.25, 100), 0, null);
+            string apx = Path.Combine(fsx, "Scenery/0301/scenery/APX30100.bgl");
+            FSGlobal.StockAirportList["KAAA"] = new SceneryFile(apx, FileType.BGL).DecompileAirportsList(apx)[0];
+            FSEnvironment.SceneryConfigRepository = LoadAreas();
+            var controller = new SceneryInformationController();
+            controller.Scan(new SceneryScanArgs { Version = FSVersion.FSX, ScanIdent = "KAAA", ScanType = SceneryScanType.Scenery });
+
+            Assert.Contains("arp_objects.bgl", controller.MatchingFiles().Select(f => f.Filename));
+        }
+
+        [Fact]
         public void SceneryScanReportsAStockAirportOutsideTheAreas()
         {
             string elsewhere = Directory.CreateDirectory(Path.Combine(root, "Elsewhere")).FullName;

@@ -92,6 +92,16 @@ namespace AirportScanner.Tests
         }
 
         [Fact]
+        public void AFixedRunwayIssueIsFixed()
+        {
+            runway.Width = 0.5;
+            FSIssue issue = Validate().Single();
+
+            runway.FixIssue(issue);
+            Assert.Equal(IssueStatus.Fixed, issue.Status);
+        }
+
+        [Fact]
         public void CleanAirportGivesNoIssue()
         {
             Assert.Empty(Validate());

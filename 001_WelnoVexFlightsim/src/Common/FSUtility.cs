@@ -600,9 +600,8 @@ namespace WelnoVex.Flightsim.Helpers
 
 			double tdlon;
 
-			// Longitude moves only when both offsets are non-zero; otherwise only the latitude
-			// changes.
-			if ((tx != 0) && (ty != 0))
+			// Longitude moves only when the east offset is non-zero.
+			if (tx != 0)
 			{
 				double s = Math.Sin(trLat);
 				double c = Math.Cos(trLat);

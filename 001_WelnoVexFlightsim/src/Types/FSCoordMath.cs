@@ -118,8 +118,8 @@ namespace WelnoVex.Flightsim.Types
                     double lon2 = FSConvert.DegreesToRadians(end.Longitude.Decimal) * -1.0;
 
                     // Spherical law of cosines. Rounding can push the argument just past 1 for
-                    // identical or nearly identical points, which makes Acos return NaN.
-                    double dist = Math.Acos((Math.Sin(lat1) * Math.Sin(lat2)) + (Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon1 - lon2)));
+                    // identical or nearly identical points, so it is held at 1 (distance 0).
+                    double dist = Math.Acos(Math.Min(1.0, (Math.Sin(lat1) * Math.Sin(lat2)) + (Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon1 - lon2))));
 
                     distt = FSConvert.DradtoMeters(dist);
                     break;

@@ -122,6 +122,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 						return m;}
 					break;
 				case SceneryScanType.Scenery:
+					SetReferencePointToLoadedAirport();
 					m = ProcessSceneryCfg(sceneryConfig, SceneryScanType.Scenery);
 					if (m.Status == MessageType.Error){
  						ProgressController.End();

@@ -890,6 +890,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 // Wraps the heading back into the normal bearing range.
                 case FSIssueIndex.HeadingOutOfRange: this.Heading = FSMath.BoxBearing(this.Heading); break;
             }
+            issue.Status = IssueStatus.Fixed;
         }
 
         #region Properties

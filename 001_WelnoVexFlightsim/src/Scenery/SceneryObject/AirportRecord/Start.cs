@@ -292,6 +292,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord {
                     this.Heading = FSMath.BoxBearing(this.Heading);
                     break;
             }
+            issue.Status = IssueStatus.Fixed;
         }
         public override string ObjectProperties(){
             return "RunwayNumber StartType RunwayDesignator Latitude Longitude Altitude Heading";

@@ -503,6 +503,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 				default:
 					break;
 			}
+			issue.Status = IssueStatus.Fixed;
 		}
 		
 		#endregion
