@@ -417,17 +417,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
             {
                 switch (section)
                 {
-                    case SceneryElementID.Airport: item = new Airport(string.Empty, data, pos, this); break;
-                    case SceneryElementID.VorIls: item = new Vor(string.Empty, SceneryObjectType.Vor, data, pos, this); break;
-                    case SceneryElementID.Ndb: item = new Ndb(string.Empty, data, pos, this); break;
-                    case SceneryElementID.Marker: item = new Marker(string.Empty, data, pos, this); break;
-                    case SceneryElementID.Boundary: item = new Boundary(string.Empty, data, pos, this); break;
-                    case SceneryElementID.Waypoint: item = new Waypoint(string.Empty, data, pos, this); break;
-                    case SceneryElementID.Geopol: item = new Geopol(string.Empty, data, pos, this); break;
-                    case SceneryElementID.Tacan: item = new Tacan(string.Empty, data, pos, this); break;
-                    case SceneryElementID.Exclusion: item = new ExclusionRectangle(string.Empty, data, pos, this); break;
                     case SceneryElementID.Timezone: item = new SceneryObject.TimeZone(string.Empty, data, pos, this); break;
-                    case SceneryElementID.ModelData: item = new Model(string.Empty, data, pos, this); break;
                     case SceneryElementID.NameList:
                         NameList nameList = new NameList(string.Empty, data);
                         nameList.Parent = this;
@@ -438,8 +428,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                         }
                         item = nameList;
                         break;
-                    default:
+                    case SceneryElementID.SceneryObject:
                         item = NewSceneryObject(id, data, pos);
+                        break;
+                    default:
+                        // ObjectFactory builds the other sections' objects by their type names.
+                        item = ObjectFactory.New(section == SceneryElementID.VorIls ? "Vor"
+                            : section == SceneryElementID.Exclusion ? "ExclusionRectangle" : section.ToString(), string.Empty, data, pos, this);
                         break;
                 }
             }
@@ -463,11 +458,11 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                 case 10: case 11: case 12: case 13: case 16: case 17:
                     return new SceneryObject.SceneryObject(string.Empty, id, data, pos, this);
                 case 5: case 14: case 19:
-                    return new TaxiSignCollection(string.Empty, data, pos, this);
+                    return ObjectFactory.New("TaxiwaySigns", string.Empty, data, pos, this);
                 case 18:
-                    return new ExtrusionBridge(string.Empty, data, pos, this);
+                    return ObjectFactory.New("ExtrusionBridge", string.Empty, data, pos, this);
                 default:
-                    return new UnknownObject(string.Empty, data, pos, this);
+                    return ObjectFactory.New("Unknown", string.Empty, data, pos, this);
             }
         }
 
