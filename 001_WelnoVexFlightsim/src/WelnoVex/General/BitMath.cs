@@ -32,7 +32,7 @@ namespace WelnoVex.General
         /// </summary>
         public static int Unpack(short data, int startBit, int endBit)
         {
-            return (data << (31 - endBit)) >> (31 - endBit + startBit);
+            return (int)Unpack((int)data, startBit, endBit);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace WelnoVex.General
         /// </summary>
         public static int Unpack(byte data, int startBit, int endBit)
         {
-            return (data << (31 - endBit)) >> (31 - endBit + startBit);
+            return (int)Unpack((int)data, startBit, endBit);
         }
 
         /// <summary>
