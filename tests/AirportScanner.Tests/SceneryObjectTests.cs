@@ -63,6 +63,19 @@ namespace AirportScanner.Tests
         }
 
         [Fact]
+        public void AGeopolsTypeAndVertexCountAndAnApproachsDesignatorAreReadUnsigned()
+        {
+            var geopol = (Geopol)ObjectFactory.New(SceneryObjectType.Geopol, "", BglWriter.Rec(0x23,
+                BglWriter.Cat(BglWriter.W(0x8000 | 8200), new byte[16], new byte[8200 * 8])), 0, null);
+            var approach = (Approach)ObjectFactory.New(SceneryObjectType.Approach, "", BglWriter.Rec(0x24,
+                BglWriter.Cat(new byte[] { 0, 9, (byte)ApproachType.ILS | (byte)RunwayDesignator.WATER << 4, 0, 0, 0 }, new byte[20])), 0, null);
+
+            Assert.Equal(new object[] { GeopolType.BOUNDARY, 8200 }, new object[] { geopol.GeopolType, geopol.Items.Count });
+            Assert.Contains("type=\"BOUNDARY\"", geopol.Code(FileType.XML));
+            Assert.Equal("R09WATER: ILS", approach.Name);
+        }
+
+        [Fact]
         public void ASixteenByteTaxiPointKeepsItsAltitude()
         {
             var point = new TaxiwayPoint("", 0, BglWriter.Cat(new byte[] { 1, 0, 0, 0 }, BglWriter.D(BglWriter.Lon(-0.45)), BglWriter.D(BglWriter.Lat(51.47)), BglWriter.D(16250)), 0, null);
