@@ -220,9 +220,6 @@ namespace Airport_Scanner
                                     if (child.Type == SceneryObjectType.Ndb || child.Items.Exists(i => i.Type == SceneryObjectType.Ils))
                                         record.Navaids = true;
                                 }
-                                // This continue belongs to the foreach, not the switch, so
-                                // airports in a layer of 0 or below are never counted.
-                                if (area.Layer <= 0) continue;
                                 n++;
                                 break;
 

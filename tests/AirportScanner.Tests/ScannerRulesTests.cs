@@ -101,8 +101,11 @@ namespace AirportScanner.Tests
 
             MethodInfo processArea = typeof(MainForm).GetMethod("processArea", BindingFlags.NonPublic | BindingFlags.Instance);
             processArea.Invoke(form, new object[] { new SceneryAreaRecord { Path = folder, Layer = 2, Title = "Flags", Active = true } });
+            MadeUpFsx.Airports(Util.HoldingTank, "TWIN.bgl", "KGGG", "KHHH");
+            processArea.Invoke(form, new object[] { new SceneryAreaRecord { Path = Util.HoldingTank, Layer = 0, Title = "Removed", Active = true } });
 
-            Assert.Equal(new[] { "KCCC User True False", "KDDD User True False", "KEEE User False True", "KFFF User False True" },
+            Assert.Equal(new[] { "KCCC User True False", "KDDD User True False", "KEEE User False True", "KFFF User False True",
+                "KGGG User True False", "KHHH User True False" },
                 Util.scanList.Select(r => string.Join(" ", r.Ident, r.Type, r.MultipleAirports, r.Navaids)).OrderBy(r => r));
         }
 
