@@ -81,10 +81,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // The word at offset 6 packs the vertex count (bits 0..13) with the polygon type (bits
             // 14..15).
             ushort flags = BitConverter.ToUInt16(rawData, 6);
-            // Both fields are unsigned, so they are read through the uint form.
-            this.vertexCount = (int)BitMath.Unpack((uint)flags, 0, 13);
+            // Both fields are unsigned, so they are read through Bits2Int.
+            this.vertexCount = BitMath.Bits2Int(flags, 0, 13);
 
-            uint geopolType = BitMath.Unpack((uint)flags, 14, 15);
+            int geopolType = BitMath.Bits2Int(flags, 14, 15);
             // GeopolType numbers the type byte (byte 7, whose top two bits these are): 0x80 maps
             // to BOUNDARY; every other value becomes COASTLINE.
             if ((GeopolType)(geopolType << 6) == GeopolType.BOUNDARY)

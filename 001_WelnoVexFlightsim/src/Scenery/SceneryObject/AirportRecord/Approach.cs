@@ -241,8 +241,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             int unpackData              = BitMath.Unpack(rawData[8], 0, 3);
             approachType                = ((ApproachType)unpackData);
             
-            // The designator is unsigned (WATER is 4), so it is read through the uint form.
-            unpackData                  = (int)BitMath.Unpack((uint)rawData[8], 4, 6);
+            // The designator is unsigned (WATER is 4), so it is read through Bits2Int.
+            unpackData                  = BitMath.Bits2Int(rawData[8], 4, 6);
             runwayDesignator            = ((RunwayDesignator)unpackData);
 
             gpsOverlay                  = flags.Get(rawData[8], 7);
