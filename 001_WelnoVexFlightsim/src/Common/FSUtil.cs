@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Globalization;
 using AMS.Profile;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
@@ -21,7 +22,10 @@ namespace WelnoVex.Flightsim.Helpers
         {
             try
             {
-                return double.Parse(input);
+                NumberStyles style = NumberFormatInfo.CurrentInfo.NumberGroupSeparator == "."
+                    ? NumberStyles.Float
+                    : NumberStyles.Float | NumberStyles.AllowThousands;
+                return double.Parse(input, style);
             }
             catch (FormatException)
             {
