@@ -104,9 +104,9 @@ namespace WelnoVex.Flightsim.Helpers
                 spec.Attributes[3] = this.TypeEditor;
             }
 
-            // When RefreshProperties is true, slot 4 gets a plain BrowsableAttribute;
-            // RefreshProperties.All is applied only when the flag is false.
-            if (this.RefreshProperties)
+            // When RefreshProperties is false, slot 4 gets a plain BrowsableAttribute;
+            // RefreshProperties.All is applied only when the flag is true.
+            if (!this.RefreshProperties)
             {
                 spec.Attributes[4] = new BrowsableAttribute(true);
                 
