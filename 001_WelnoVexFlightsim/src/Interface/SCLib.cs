@@ -65,11 +65,11 @@ namespace WelnoVex.Flightsim.Interface
             public double AltitudeAboveGround;
             public double GroundAltitude;
             /// <summary>
-            /// Declared int because the definition requests heading and Magvar as INT32; a double
+            /// Declared int because the definition requests heading as INT32; a double
             /// here would shift every byte after it.
             /// </summary>
             public int heading;
-            public int magVar;
+            public double magVar;
         };
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace WelnoVex.Flightsim.Interface
             sc.AddToDataDefinition( DATA_DEFINITIONS.AIRCRAFT_INFO, "Plane alt above ground", "feet", SIMCONNECT_DATATYPE.FLOAT64, 0.0f, SimConnect.SIMCONNECT_UNUSED);
             sc.AddToDataDefinition( DATA_DEFINITIONS.AIRCRAFT_INFO, "Ground altitude", "meters", SIMCONNECT_DATATYPE.FLOAT64, 0.0f, SimConnect.SIMCONNECT_UNUSED);
             sc.AddToDataDefinition( DATA_DEFINITIONS.AIRCRAFT_INFO, "Plane heading degrees true", "Degrees", SIMCONNECT_DATATYPE.INT32, 0.0f, SimConnect.SIMCONNECT_UNUSED);
-            sc.AddToDataDefinition( DATA_DEFINITIONS.AIRCRAFT_INFO, "Magvar", "Degrees", SIMCONNECT_DATATYPE.INT32, 0.0f, SimConnect.SIMCONNECT_UNUSED);
+            sc.AddToDataDefinition( DATA_DEFINITIONS.AIRCRAFT_INFO, "Magvar", "Degrees", SIMCONNECT_DATATYPE.FLOAT64, 0.0f, SimConnect.SIMCONNECT_UNUSED);
             // IMPORTANT: Register it with the simconnect managed wrapper marshaller
             // If you skip this step, you will only receive a uint in the .dwData field.
             sc.RegisterDataDefineStruct<AIRCRAFT_INFO>(DATA_DEFINITIONS.AIRCRAFT_INFO);
