@@ -47,8 +47,12 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 return recordList;
             }
 
-            // This throws if no scan has run yet, because the repository field is still null;
-            // ListOfIdents guards against that case and this method does not.
+            // Before any scan there is no repository, so an empty list is returned instead of
+            // throwing, as ListOfIdents does.
+            if (this.airportsInformationRepository == null)
+            {
+                return recordList;
+            }
             foreach (FSAirportInformationRecord airportRecord in this.airportsInformationRepository.AirportRecords)
             {
                 // The comparison is case-insensitive, so "egll" and "EGLL" match the same records.
