@@ -152,9 +152,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                 {
                         //Setup PropertyGrid
                         FSPropertiesView view = this.GetView("Lister");
+                        view.Properties.Clear();
                         view.SceneryObject = this;
-                        // The lister view is not cleared before these rows are added, so whatever
-                        // the view already holds is kept.
+                        // The lister view is cleared before these rows are added, so property
+                        // rows do not pile up across repeated selections.
                         view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Latitude"));
                         view["Latitude"] = this.Latitude;
                         view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Longitude"));
