@@ -113,9 +113,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		public override void SaveState()
 		{
 			currentState = new CustomGroundLine();
-			// Shares the array reference rather than copying it, so later writes into gpAllData,
-			// such as the GpLayer setter, also show in saved states.
-			currentState.GpAllData = this.gpAllData;
+			// Copies the array rather than sharing the reference, so later writes into gpAllData,
+			// such as the GpLayer setter, do not show in saved states.
+			currentState.GpAllData = this.gpAllData == null ? null : (string[])this.gpAllData.Clone();
+			currentState.MainLineWidth = this.mainLineWidth;
 
 			foreach (SceneryBase obj in Items)
 			{
@@ -126,6 +127,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		public override void RestoreState()
 		{
 			gpAllData = currentState.GpAllData;
+			mainLineWidth = currentState.MainLineWidth;
 			items.Clear();
 			foreach (SceneryBase vertex in currentState.Items)
 			{
