@@ -151,12 +151,11 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
             latitude.Decimal = currentState.latitude.Decimal;
             longitude.Decimal = currentState.longitude.Decimal;
             heading = currentState.heading;
-            // MajorTick is restored before MinorTick, and each setter clamps against the other
-            // field's current value. A restore can therefore come out different from the snapshot;
-            // for example, going from ticks 10/5 back to 3/1 yields major 5, minor 1.
+            // The tick fields are copied directly, so the setters' clamping against each other
+            // cannot change the snapshot values; going from ticks 10/5 back to 3/1 yields 3/1.
             this.Length = currentState.Length;
-            this.MajorTick = currentState.MajorTick;
-            this.MinorTick = currentState.MinorTick;
+            this.majorTick = currentState.majorTick;
+            this.minorTick = currentState.minorTick;
             this.NoEndBars = currentState.NoEndBars;
             this.DisplayColor = currentState.DisplayColor;
 
