@@ -15,12 +15,16 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
     public struct BglFileHeader
     {
         /// <summary>
-        /// protobuf-net needs member numbers to serialize these properties, and none are given
-        /// here.
+        /// protobuf-net needs member numbers to serialize these properties, and each is given
+        /// one here.
         /// </summary>
+        [ProtoMember(1)]
         public short BglID { get; set; }
+        [ProtoMember(2)]
         public short BglVersion { get; set; }
+        [ProtoMember(3)]
         public int SizeOfHeader { get; set; }
+        [ProtoMember(4)]
         public int SectionCount { get; set; }
     }
 }
