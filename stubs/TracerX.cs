@@ -1,5 +1,5 @@
-// Stand-in for TracerX (a logging library): the project only asks for a named logger and calls
-// nothing on it, so the logger only holds its name.
+// Stand-in for TracerX (a logging library): the project asks for a named logger and writes
+// warnings through it, which go to System.Diagnostics.Trace.
 namespace TracerX
 {
     /// <summary>
@@ -21,6 +21,14 @@ namespace TracerX
         public static Logger GetLogger(string name)
         {
             return new Logger(name);
+        }
+
+        /// <summary>
+        /// Writes a warning made of the given parts, after the logger's name.
+        /// </summary>
+        public void Warn(params object[] message)
+        {
+            System.Diagnostics.Trace.TraceWarning(Name + ": " + string.Concat(message));
         }
     }
 }

@@ -241,13 +241,20 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 //--- insert all taxiway paths into the tree
                 foreach (TaxiwayPath item in TaxiPathCollection.Items)
                 {
-                    // Each path is attached to its start point. A PARKING path ends at a parking
-                    // spot, and every other path ends at a taxi point.
-                    TaxiPointIndex[item.PathStart].Items.Add(item);
-                    if (item.PathType == Enumerations.TaxiPathType.PARKING)
-                        TaxiParkingIndex[item.PathEnd].Items.Add(item);
-                    else
-                        TaxiPointIndex[item.PathEnd].Items.Add(item);
+                    try
+                    {
+                        // Each path is attached to its start point. A PARKING path ends at a parking
+                        // spot, and every other path ends at a taxi point.
+                        TaxiPointIndex[item.PathStart].Items.Add(item);
+                        if (item.PathType == Enumerations.TaxiPathType.PARKING)
+                            TaxiParkingIndex[item.PathEnd].Items.Add(item);
+                        else
+                            TaxiPointIndex[item.PathEnd].Items.Add(item);
+                    }
+                    catch (KeyNotFoundException e)
+                    {
+                        logger.Warn("Taxi path ", item.PathStart, " -> ", item.PathEnd, " refers to a missing point: ", e.Message);
+                    }
                 }
             }
             catch (Exception)
