@@ -285,8 +285,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             int localPointer            = 32;
 
             // The loop only ends when a handler moves the pointer forward. A code other than 44,
-            // 45 or 46 leaves localPointer where it is after the 6-byte header, so the next pass
-            // reads the body as if it were a header.
+            // 45 or 46 is skipped by the size read from its header.
             while (localPointer < recordSize) 
             {
                 int subRecordCode       = BitConverter.ToInt16(rawData, localPointer);
@@ -311,6 +310,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                         // pointer is stepped back 6 bytes. The size read from the header is then
                         // added to that start.
                         localPointer    = analyzeTransitions(rawData, localPointer - 6, subRecordSize);
+                        break;
+
+                    default:
+                        localPointer    = localPointer - 6 + subRecordSize;
                         break;
                 }
             }
