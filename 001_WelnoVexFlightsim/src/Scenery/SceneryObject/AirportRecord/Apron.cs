@@ -133,6 +133,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 drawDetail = drawDetail,
                 drawSurface = drawSurface,
                 surface = surface,
+                flatten = flatten,
+                surfaceQuery = surfaceQuery,
                 vertexCount = vertexCount
             };
 
@@ -152,6 +154,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             drawDetail = currentState.drawDetail;
             drawSurface = currentState.drawSurface;
             surface = currentState.surface;
+            flatten = currentState.flatten;
+            surfaceQuery = currentState.surfaceQuery;
             vertexCount = currentState.vertexCount;
             RestoreCommonItems(currentState);
 
