@@ -274,7 +274,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                         workItems[index] = b;
                         break;
                     // Overruns and blast pads share the extension slot of their end. If both exist
-                    // for one end, the one met later in Items keeps the slot.
+                    // for one end, the one met first in Items keeps the slot and the other goes
+                    // after slot 11.
                     case SceneryObjectType.Overrun:
                         RunwayExtension overrun = (RunwayExtension)b;
                         switch (overrun.End)
@@ -286,7 +287,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                                 index = (int)Elements.SecondaryExtension;
                                 break;
                         }
-                        workItems[index] = b;
+                        if (this.Items.Contains(workItems[index])) { workItems.Add(b); } else { workItems[index] = b; }
                         break;
                     case SceneryObjectType.BlastPad:
                         RunwayExtension blastPad = (RunwayExtension)b;
@@ -299,7 +300,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                                 index = (int)Elements.SecondaryExtension;
                                 break;
                         }
-                        workItems[index] = b;
+                        if (this.Items.Contains(workItems[index])) { workItems.Add(b); } else { workItems[index] = b; }
                         break;
                     case SceneryObjectType.OffsetThreshold:
                         RunwayExtension offsetThreshold = (RunwayExtension)b;
