@@ -411,9 +411,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     break;
 
                 case "Altitude":
-                    // Inside this getter handler, Altitude is set from e.Value rather than read
-                    // into it, so displaying the property writes whatever value the event carries.
-                    Altitude = (double)e.Value;
+                    // Inside this getter handler, Altitude is read into e.Value so the view shows
+                    // the spot's current altitude.
+                    e.Value = Altitude;
                     break;
             }
         }
