@@ -768,9 +768,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // *after* the main object
             if (type == SceneryObjectType.LibraryObject)
             {
-                // An attached object is only looked for when more than 20 bytes lie beyond the
+                // An attached object is only looked for when any bytes lie beyond the 20 bytes of
                 // library object data.
-                if (localPointer + 20 < subRecordSize)
+                if (localPointer + 20 < rawData.Length)
                 {
                     getAttachedObject(rawData, ref localPointer, ref subRecordSize);
                 }
