@@ -36,6 +36,11 @@ namespace WelnoVex.Flightsim.Scenery
         private readonly Stack<byte[]> undoStack = new Stack<byte[]>();           
         [NotUndoable]
         private readonly Stack<byte[]> redoStack = new Stack<byte[]>();
+        /// <summary>
+        /// Set while undo or redo snapshots this object, since each child snapshots itself then.
+        /// </summary>
+        [NotUndoable]
+        private bool skipChildren;
 
         #endregion
 
@@ -115,7 +120,7 @@ namespace WelnoVex.Flightsim.Scenery
                                     // serialized
                                     hybridDictionary.Add(GetFieldName(t), null);
                                 }
-                                else
+                                else if (!skipChildren)
                                 {
                                     ((IUndoableObject)fieldValue).CopyState(clearRedoStack);
                                 }
@@ -153,7 +158,15 @@ namespace WelnoVex.Flightsim.Scenery
             if (undoStack.Count > 0)
             {
                 // Save current state to redo buffer
-                CopyState(false);
+                try
+                {
+                    skipChildren = true;
+                    CopyState(false);
+                }
+                finally
+                {
+                    skipChildren = false;
+                }
 
                 // pop the current value off the undo stack
                 currentValue = undoStack.Pop();
@@ -238,7 +251,15 @@ namespace WelnoVex.Flightsim.Scenery
             if (redoStack.Count > 0)
             {
                 // Save current state to undo buffer
-                CopyState(false);
+                try
+                {
+                    skipChildren = true;
+                    CopyState(false);
+                }
+                finally
+                {
+                    skipChildren = false;
+                }
 
                 // pop the current value off the redo stack
                 currentValue = redoStack.Pop();
