@@ -75,10 +75,9 @@ namespace WelnoVex.Flightsim.Types
         ///</summary>
         public bool NAV
         {
-            // Bit 5 is stored inverted like bit 0: a set bit means no NAV signal, so a zero byte
-            // reads as NAV present.
-            get { return !flags.Get(data, 5); }
-            set { flags.Set(ref data, 5, !value); }
+            // Bit 5 is stored directly, unlike bit 0: a set bit means the NAV signal is present.
+            get { return flags.Get(data, 5); }
+            set { flags.Set(ref data, 5, value); }
         }
     }
 }
