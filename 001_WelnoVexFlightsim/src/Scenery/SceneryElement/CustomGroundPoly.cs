@@ -105,8 +105,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		public override void SaveState()
 		{
 			currentState = new CustomGroundPoly();
-			// Same array reference, not a copy, so in-place edits reach earlier states too.
-			currentState.GpAllData = this.gpAllData;
+			// A copy, not the same array, so in-place edits such as the GpLayer setter do not reach
+			// earlier states.
+			currentState.GpAllData = this.gpAllData == null ? null : (string[])this.gpAllData.Clone();
 
 			foreach (SceneryBase obj in Items)
 			{
