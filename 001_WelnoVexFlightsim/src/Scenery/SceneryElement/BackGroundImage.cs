@@ -246,6 +246,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		private void GenerateListerView()
 		{
 			var view = GetView("Lister");
+			view.Properties.Clear();
 			view.SceneryObject = this;
 
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Filename"));

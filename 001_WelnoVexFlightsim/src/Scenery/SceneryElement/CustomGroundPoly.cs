@@ -148,6 +148,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		private void GenerateListerView()
 		{
 			FSPropertiesView view = GetView("Lister") as FSPropertiesView;
+			view.Properties.Clear();
 			view.SceneryObject = this;
 			if (!IsValid)
 			{

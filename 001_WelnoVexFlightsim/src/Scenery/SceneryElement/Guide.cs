@@ -207,9 +207,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
         void GenerateListerView()
         {
-            // Properties are appended and never cleared, so each call adds another set of entries
-            // to the Lister view.
+            // The view is cleared first, so each call lists one set of entries.
             FSPropertiesView view = this.GetView("Lister");
+            view.Properties.Clear();
 
             view.SceneryObject = this;
 
@@ -469,6 +469,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
         void GenerateListerView()
         {
             FSPropertiesView view = this.GetView("Lister");
+            view.Properties.Clear();
 
             view.SceneryObject = this;
 

@@ -159,6 +159,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		private void GenerateListerView()
 		{
 			FSPropertiesView view = GetView("Lister") as FSPropertiesView;
+			view.Properties.Clear();
 			view.SceneryObject = this;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Latitude"));
 			view["Latitude"] = Position.Latitude.Value;

@@ -214,6 +214,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                 {
                         //Setup PropertyGrid
                         FSPropertiesView view = this.GetView("Lister");
+                        view.Properties.Clear();
                         view.SceneryObject = this;
                         view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("TerrainType"));
                         view["TerrainType"] = this.Type;

@@ -213,6 +213,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                 {
                         //Setup PropertyGrid
                         FSPropertiesView view = this.GetView("Lister");
+                        view.Properties.Clear();
                         view.SceneryObject = this;
                         view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("TerrainType"));
                         // Shows the display type string, not TypeCodeName. The code name is what

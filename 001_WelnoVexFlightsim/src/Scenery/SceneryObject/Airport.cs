@@ -909,6 +909,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject {
 
 		private void GenerateListerView() {
 			FSPropertiesView view = GetView("Lister");
+			view.Properties.Clear();
 			view.SceneryObject = this;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Ident"));
 			view["Ident"] = ICAO;

@@ -199,6 +199,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         private void GenerateListerView()
         {
             FSPropertiesView view = this.GetView("Lister");
+            view.Properties.Clear();
             view.SceneryObject = this;
             view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));
             view["NavTypeS"] = "MARKER";

@@ -92,6 +92,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         private void GenerateListerView()
         {
             Types.FSPropertiesView view = base.GetView("Lister");
+            view.Properties.Clear();
 
             view.SceneryObject = this;
             view.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Name"));

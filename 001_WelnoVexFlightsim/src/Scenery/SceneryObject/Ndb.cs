@@ -226,6 +226,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         private void GenerateListerView()
         {
             FSPropertiesView d = GetView("Lister");
+            d.Properties.Clear();
             d.SceneryObject = this;
 
             d.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));

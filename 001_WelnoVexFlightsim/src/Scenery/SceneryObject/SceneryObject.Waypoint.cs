@@ -188,6 +188,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         {
 
             FSPropertiesView View = GetView("Lister");
+            View.Properties.Clear();
             View.SceneryObject = this;
 
             View.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("WaypointIdent"));

@@ -311,6 +311,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         private void GenerateListerView()
         {
             Types.FSPropertiesView view = GetView("Lister");
+            view.Properties.Clear();
             view.SceneryObject = this;
             view.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("SobjCategory"));
             view.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("SobjName"));

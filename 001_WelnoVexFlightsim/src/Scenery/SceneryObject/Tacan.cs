@@ -205,6 +205,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 		private void GenerateListerView()
 		{
 			FSPropertiesView pv=(FSPropertiesView)GetView("Lister");
+			pv.Properties.Clear();
 			pv.SceneryObject=(SceneryBase)this;
 			pv.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));
 			pv["NavTypeS"]="Tacan";

@@ -222,6 +222,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
       {
          var Name = string.Empty;
          FSPropertiesView View = GetView("Lister");
+         View.Properties.Clear();
 
          View.SceneryObject = this;
          View.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));

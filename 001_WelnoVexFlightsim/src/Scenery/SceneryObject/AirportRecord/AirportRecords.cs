@@ -63,6 +63,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 		private void GenerateListerView()
 		{
 			FSPropertiesView view = GetView("Lister");
+			view.Properties.Clear();
 			view.SceneryObject = this;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("AirportID"));
 			view["AirportID"] = Airport;

@@ -111,6 +111,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         private void GenerateListerView()
         {
             FSPropertiesView view   = GetView("Lister");
+            view.Properties.Clear();
 
             view.SceneryObject                              = this;
 

@@ -461,6 +461,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         private void GenerateListerView()
         {
             FSPropertiesView view = GetView("Lister");
+            view.Properties.Clear();
             view.SceneryObject = this;
             
             view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("GateName"));

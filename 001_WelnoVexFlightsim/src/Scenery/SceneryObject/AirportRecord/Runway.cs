@@ -397,6 +397,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         private void GenerateListerView()
         {
             FSPropertiesView view = this.GetView("Lister");
+            view.Properties.Clear();
             view.SceneryObject = this;
 
             view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("RunwayName"));

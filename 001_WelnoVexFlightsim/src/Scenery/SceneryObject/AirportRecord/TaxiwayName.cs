@@ -65,6 +65,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord {
         }
         private void GenerateListerView(){
             FSPropertiesView view = this.GetView("Lister");
+            view.Properties.Clear();
             view.SceneryObject = this;
             view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("TaxiName"));
             view["TaxiName"] = this.TaxiName;

@@ -209,6 +209,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         private void GenerateListerView()
         {
             Types.FSPropertiesView lv = GetView("Lister");
+            lv.Properties.Clear();
             lv.SceneryObject = this;
 
 
