@@ -116,6 +116,7 @@ namespace AirportScanner.Tests
         public void TwoAreasDefiningOneIdentAreListedAsDuplicates()
         {
             var controller = new AirportsInformationController();
+            Assert.Empty(controller.FindFilesContainingIdent("KAAA", false, false));
             controller.Scan(cfg);
 
             // The stock APX file is left out, so KCCC is not found.

@@ -72,7 +72,7 @@ namespace AirportScanner.Tests
 
             Vor vor = file.Items.OfType<Vor>().Single();
             Assert.Equal(SceneryObjectType.Vor, vor.Type);
-            Assert.Equal(new object[] { "VVV", "VICTOR", 114.0, "K6" }, new object[] { vor.Ident, vor.VorName, vor.Frequency, vor.RegionID });
+            Assert.Equal(new object[] { "VVV", "VICTOR", 114.0, "K6", true }, new object[] { vor.Ident, vor.VorName, vor.Frequency, vor.RegionID, vor.Nav });
             Ndb ndb = alpha.Items.OfType<Ndb>().Single();
             Assert.Equal(new object[] { "NB", "NOVEMBER", 350.5, "KAAA" }, new object[] { ndb.Ident, ndb.NdbName, ndb.Frequency, ndb.Airport });
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
+using WelnoVex.Flightsim.Scenery.SceneryElement;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord;
@@ -73,6 +74,23 @@ namespace AirportScanner.Tests
             Assert.Equal(new object[] { GeopolType.BOUNDARY, 8200 }, new object[] { geopol.GeopolType, geopol.Items.Count });
             Assert.Contains("type=\"BOUNDARY\"", geopol.Code(FileType.XML));
             Assert.Equal("R09WATER: ILS", approach.Name);
+        }
+
+        [Fact]
+        public void NoChildRecordIsLostWhenABlastPadAndAnOverrunShareAnEndOrAnApproachHoldsAnUnknownCode()
+        {
+            byte[] runwayPart = BglWriter.Runway(9, 0, 2000, 45, 90, 40.5, -75.25).Skip(6).ToArray();
+            var runway = (Runway)ObjectFactory.New(SceneryObjectType.Runway, "", BglWriter.Rec(0x04, BglWriter.Cat(runwayPart,
+                BglWriter.Rec(0x07, BglWriter.Cat(BglWriter.W(4), BglWriter.F(60), BglWriter.F(45))),
+                BglWriter.Rec(0x09, BglWriter.Cat(BglWriter.W(4), BglWriter.F(100), BglWriter.F(45))))), 0, null);
+            var approach = (Approach)ObjectFactory.New(SceneryObjectType.Approach, "", BglWriter.Rec(0x24, BglWriter.Cat(
+                new byte[] { 0, 9, (byte)ApproachType.ILS, 0, 0, 0 }, new byte[20],
+                BglWriter.Rec(0x47, new byte[4]), BglWriter.Rec(45, BglWriter.Cat(BglWriter.W(1), new byte[44])))), 0, null);
+
+            Assert.Equal(new[] { 60.0, 100.0 }, runway.Items.OfType<RunwayExtension>()
+                .Where(e => e.End == RunwayEnd.PRIMARY && e.Type != SceneryObjectType.OffsetThreshold).Select(e => Math.Round(e.Length)));
+            Assert.Contains("<Overrun", runway.Code(FileType.XML));
+            Assert.Equal(SceneryObjectType.ApproachLeg, approach.Items.Single().Type);
         }
 
         [Fact]

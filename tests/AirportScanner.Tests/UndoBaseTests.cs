@@ -28,5 +28,25 @@ namespace AirportScanner.Tests
             undoable.RedoChanges();
             Assert.Equal("after", setting.Text);
         }
+
+        private class Holder : UndoBase
+        {
+            public Setting Child = new Setting { Text = "before" };
+        }
+
+        [Fact]
+        public void UndoOnTheParentUndoesAChildsEditAndRedoAppliesItAgain()
+        {
+            Holder holder = new Holder();
+            IUndoableObject undoable = holder;
+
+            undoable.CopyState(true);
+            holder.Child.Text = "after";
+            undoable.UndoChanges();
+            Assert.Equal("before", holder.Child.Text);
+
+            undoable.RedoChanges();
+            Assert.Equal("after", holder.Child.Text);
+        }
     }
 }
