@@ -177,14 +177,14 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         private void runwayProperties(SceneryBase item)
         {
             Runways.Add((Runway)item);
-            foreach (SceneryBase items in item.Items)
+            foreach (SceneryBase child in item.Items)
             {
                 // An ILS is stored as a Vor and lands in both Navaids and VorIls, whether or not
                 // it is stock.
-                if (items.Type == Enumerations.SceneryObjectType.Ils)
+                if (child.Type == Enumerations.SceneryObjectType.Ils)
                 {
-                    Navaids.Add(items);
-                    VorIls.Add((Vor)items);
+                    Navaids.Add(child);
+                    VorIls.Add((Vor)child);
                 }
             }
         }

@@ -193,34 +193,34 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
             view.SceneryObject = this;
 
-            string className = "Comment";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = Comment;
+            string propertyName = "Comment";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = Comment;
 
-            className = "ForceSkipCompile";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = ForceSkipCompile;
+            propertyName = "ForceSkipCompile";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = ForceSkipCompile;
 
-            className = "ULock";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
+            propertyName = "ULock";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
             // Lock status is converted by enum name, so LockStatus and LockStatusNU must keep
             // matching member names or Enum.Parse throws.
-            view[className] = (LockStatusNU) Enum.Parse(typeof (LockStatusNU), LockStatus.ToString());
+            view[propertyName] = (LockStatusNU) Enum.Parse(typeof (LockStatusNU), LockStatus.ToString());
 
-            className = "DrawSurface";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = DrawSurface;
+            propertyName = "DrawSurface";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = DrawSurface;
 
-            className = "Surface";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = Surface;
+            propertyName = "Surface";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = Surface;
 
             // Draw detail is offered only on FSX-based environments.
             if (FSEnvironment.FsxBased)
             {
-                className = "DrawDetail";
-                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-                view[className] = DrawDetail;
+                propertyName = "DrawDetail";
+                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+                view[propertyName] = DrawDetail;
             }
 
             #endregion
@@ -229,9 +229,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
             if (FSEnvironment.AirportIsSloped)
             {
-                className = "Altitude";
-                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-                view[className] = Altitude;
+                propertyName = "Altitude";
+                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+                view[propertyName] = Altitude;
 
                 view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("PathFlattenType"));
                 view["PathFlattenType"] = Flatten;
@@ -252,38 +252,38 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
             view.SceneryObject = this;
 
-            string className = "Surface";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = Surface;
+            string propertyName = "Surface";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = Surface;
 
-            className = "DrawSurfaceYN";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = DrawSurface.YesNo();
+            propertyName = "DrawSurfaceYN";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = DrawSurface.YesNo();
 
             if (FSEnvironment.FsxBased)
             {
-                className = "DrawDetailYN";
-                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-                view[className] = DrawDetail.YesNo();
+                propertyName = "DrawDetailYN";
+                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+                view[propertyName] = DrawDetail.YesNo();
             }
 
-            className = "VertexCount";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
+            propertyName = "VertexCount";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
             // This shows the number of vertex items actually held, not the count decoded from the
             // record.
-            view[className] = items.Count;
+            view[propertyName] = items.Count;
 
-            className = "LockStatus";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = LockStatus;
+            propertyName = "LockStatus";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = LockStatus;
 
-            className = "Comment";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = Comment;
+            propertyName = "Comment";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = Comment;
 
-            className = "ForceSkipCompile";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-            view[className] = ForceSkipCompile.YesNo();
+            propertyName = "ForceSkipCompile";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = ForceSkipCompile.YesNo();
 
             #endregion
 
@@ -291,9 +291,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
             if (FSEnvironment.AirportIsSloped)
             {
-                className = "Altitude";
-                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(className));
-                view[className] = Altitude;
+                propertyName = "Altitude";
+                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+                view[propertyName] = Altitude;
 
                 view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("PathFlattenType"));
                 view["PathFlattenType"] = Flatten;
@@ -409,7 +409,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             surface = (RunwaySurface) loSurface;
             var vertexSize = 8;
             vertexCount = BitConverter.ToInt16(rawData, 7);
-            var indent = 9;
+            var vertexOffset = 9;
 
             AddBglProperty("Record 1 ------", "");
             AddBglProperty("  id", 0, DataType.Word, bglId.HexData());
@@ -424,7 +424,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 GetSlopeProperties(rawData);
                 indexVertexCount = 28;
                 vertexCount = BitConverter.ToInt16(rawData, indexVertexCount);
-                indent = 30;
+                vertexOffset = 30;
 
                 w.Bgl = BitConverter.ToInt32(rawData, 24);
                 AddBglProperty("  new:unknown", 8, DataType.ByteArray, ByteArray.Get(rawData, 8, 16), "Material Set GUID??");
@@ -433,16 +433,16 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
             AddBglProperty("  vertexCount", indexVertexCount, DataType.Word, vertexCount.ToString());
 
-            int vertexDataStart = indent;
+            int vertexDataStart = vertexOffset;
 
             // Each vertex is 8 bytes. With 4 vertices starting at 9 they take bytes 9 to 40. The
             // offset passed on is offset plus position, so each vertex knows its place in the
             // whole file.
             for (int i = 0; i < vertexCount; i++)
             {
-                var v = new Vertex("Vertex " + i.ToString("000"), ByteArray.Get(rawData, indent, vertexSize), offset + indent, this);
+                var v = new Vertex("Vertex " + i.ToString("000"), ByteArray.Get(rawData, vertexOffset, vertexSize), offset + vertexOffset, this);
                 items.Add(v);
-                indent += 8;
+                vertexOffset += 8;
             }
 
             AddBglProperty("  vertexData", vertexDataStart, DataType.ByteArray, ByteArray.Get(rawData, vertexDataStart, vertexCount*8), vertexCount + " vertex");
@@ -472,28 +472,28 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             switch (fsRecordId)
             {
                 case 0x30:
-                    var vc30 = BitConverter.ToInt16(rawData, subRecordOffset + 8);
-                    var vt30 = BitConverter.ToInt16(rawData, subRecordOffset + 10);
+                    var vertexCount30 = BitConverter.ToInt16(rawData, subRecordOffset + 8);
+                    var triangleCount30 = BitConverter.ToInt16(rawData, subRecordOffset + 10);
 
-                    AddBglProperty("  vertexCount", subRecordOffset + 8, DataType.Word, vc30.ToString());
-                    AddBglProperty("  triangleCount", subRecordOffset + 10, DataType.Word, vt30.ToString());
+                    AddBglProperty("  vertexCount", subRecordOffset + 8, DataType.Word, vertexCount30.ToString());
+                    AddBglProperty("  triangleCount", subRecordOffset + 10, DataType.Word, triangleCount30.ToString());
 
                     break;
                 case 0x41:
-                    var ms41 = new Guid(ByteArray.Get(rawData, subRecordOffset + 8, 16));
-                    AddBglProperty("  materialSet", subRecordOffset + 8, DataType.Guid, ms41.ToString());
+                    var materialSet41 = new Guid(ByteArray.Get(rawData, subRecordOffset + 8, 16));
+                    AddBglProperty("  materialSet", subRecordOffset + 8, DataType.Guid, materialSet41.ToString());
 
-                    var vc41 = BitConverter.ToInt16(rawData, subRecordOffset + 24);
-                    var vt41 = BitConverter.ToInt16(rawData, subRecordOffset + 26);
+                    var vertexCount41 = BitConverter.ToInt16(rawData, subRecordOffset + 24);
+                    var triangleCount41 = BitConverter.ToInt16(rawData, subRecordOffset + 26);
 
-                    AddBglProperty("  vertexCount", subRecordOffset + 24, DataType.Word, vc41.ToString());
-                    AddBglProperty("  triangleCount", subRecordOffset + 26, DataType.Word, vt41.ToString());
+                    AddBglProperty("  vertexCount", subRecordOffset + 24, DataType.Word, vertexCount41.ToString());
+                    AddBglProperty("  triangleCount", subRecordOffset + 26, DataType.Word, triangleCount41.ToString());
 
                     break;
 
                 case 0xB0:
-                    var ms = new Guid(ByteArray.Get(rawData, subRecordOffset + 8, 16));
-                    AddBglProperty("  materialSet", subRecordOffset + 8, DataType.Guid, ms.ToString());
+                    var materialSetB0 = new Guid(ByteArray.Get(rawData, subRecordOffset + 8, 16));
+                    AddBglProperty("  materialSet", subRecordOffset + 8, DataType.Guid, materialSetB0.ToString());
                     AddBglProperty("  altitude", subRecordOffset + 24, DataType.DWord, w.AltitudeFeet());
 
                     var fsVertexCount = BitConverter.ToInt16(rawData, subRecordOffset + 28);

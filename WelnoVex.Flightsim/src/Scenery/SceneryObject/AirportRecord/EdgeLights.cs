@@ -178,10 +178,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     Comment = (string)e.Value;
                     break;
                 case "ULock":
-                    var locktatus = (LockStatusNU)e.Value;
+                    var lockStatus = (LockStatusNU)e.Value;
                     // Converts back by name, so it carries the same name-matching rule as the
                     // view.
-                    LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), locktatus.ToString());
+                    LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), lockStatus.ToString());
                     break;
             }
         }

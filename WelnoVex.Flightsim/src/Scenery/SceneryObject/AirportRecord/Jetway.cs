@@ -145,16 +145,15 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         /// </summary>
         public override void SaveState()
         {
-            Jetway temp1 = this;
-            Jetway temp2 = new Jetway();
-            temp2.w.Meters = this.w.Meters;
-            temp2.latitude.Decimal = this.latitude.Decimal;
-            temp2.longitude.Decimal = this.longitude.Decimal;
-            temp2.ManualLocationEdit = this.ManualLocationEdit;
-            temp2.heading = this.heading;
-            temp2.gateName = this.gateName;
-            temp2.parkingNumber = this.parkingNumber;
-            temp1.currentState = temp2;
+            Jetway snapshot = new Jetway();
+            snapshot.w.Meters = this.w.Meters;
+            snapshot.latitude.Decimal = this.latitude.Decimal;
+            snapshot.longitude.Decimal = this.longitude.Decimal;
+            snapshot.ManualLocationEdit = this.ManualLocationEdit;
+            snapshot.heading = this.heading;
+            snapshot.gateName = this.gateName;
+            snapshot.parkingNumber = this.parkingNumber;
+            this.currentState = snapshot;
 
             SaveCommonItems(currentState);
         }
@@ -397,12 +396,12 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 if (parking == null)
                     return -1.0;
 
-                double doubleVal = FSCoordMath.DistanceBetweenPoints(Position, Parking.Position, FSEnvironment.CoordMathMethod);
+                double distance = FSCoordMath.DistanceBetweenPoints(Position, Parking.Position, FSEnvironment.CoordMathMethod);
 
                 if (DefinedUnits.Dimension == DimensionUnits.Feet)
-                    doubleVal = doubleVal * 3.2808399200439453;
+                    distance = distance * 3.2808399200439453;
 
-                return doubleVal;
+                return distance;
             }
         }
 
@@ -514,8 +513,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     Comment = (string) e.Value;
                     break;
                 case "ULock":
-                    LockStatusNU locKSateNU = (LockStatusNU)e.Value;
-                    LockStatus = (LockStatus) Enum.Parse(typeof(LockStatus), locKSateNU.ToString());
+                    LockStatusNU lockStatusNU = (LockStatusNU)e.Value;
+                    LockStatus = (LockStatus) Enum.Parse(typeof(LockStatus), lockStatusNU.ToString());
                     break;
                 case "Heading":
                     Heading = (double) e.Value;

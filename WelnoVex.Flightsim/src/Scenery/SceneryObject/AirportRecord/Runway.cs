@@ -439,8 +439,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 case "ForceSkipCompile": this.ForceSkipCompile = (bool)e.Value; break;
                 case "Comment": this.Comment = (string)e.Value; break;
                 case "ULock":
-                    LockStatusNU l = (LockStatusNU)e.Value;
-                    this.LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), l.ToString());
+                    LockStatusNU lockStatusNU = (LockStatusNU)e.Value;
+                    this.LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), lockStatusNU.ToString());
                     break;
                 case "Heading": this.Heading = (double)e.Value; break;
             }
@@ -587,7 +587,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         /// Maps one pattern-flag bit to text for the record display: 0 (clear) means YES, and
         /// anything else means NO.
         /// </summary>
-        private string ToLa(int value)
+        private string TakeoffLandingText(int value)
         {
             switch (value)
             {
@@ -712,11 +712,11 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             this.AddBglProperty("  lightsCenter", 50, DataType.PackedByte, 2, 3, this.runwayLights.CenterLights.ToString());
             this.AddBglProperty("  lightsCenterRed", 50, DataType.PackedByte, 4, 4, this.runwayLights.CenterRed.ToString());
             this.AddBglProperty("TakeOff/Landing", "");
-            this.AddBglProperty("  primaryTakeoff", 51, DataType.PackedByte, 0, 0, this.ToLa(BitMath.Bits2Int(this.runwayPatternFlags, 0, 0)));
-            this.AddBglProperty("  primaryLanding", 51, DataType.PackedByte, 1, 1, this.ToLa(BitMath.Bits2Int(this.runwayPatternFlags, 1, 1)));
+            this.AddBglProperty("  primaryTakeoff", 51, DataType.PackedByte, 0, 0, this.TakeoffLandingText(BitMath.Bits2Int(this.runwayPatternFlags, 0, 0)));
+            this.AddBglProperty("  primaryLanding", 51, DataType.PackedByte, 1, 1, this.TakeoffLandingText(BitMath.Bits2Int(this.runwayPatternFlags, 1, 1)));
             this.AddBglProperty("  primaryPattern", 51, DataType.PackedByte, 2, 2, this.Pattern(BitMath.Bits2Int(this.runwayPatternFlags, 2, 2)));
-            this.AddBglProperty("  secondaryTakeoff", 51, DataType.PackedByte, 3, 3, this.ToLa(BitMath.Bits2Int(this.runwayPatternFlags, 3, 3)));
-            this.AddBglProperty("  secondaryLanding", 51, DataType.PackedByte, 4, 4, this.ToLa(BitMath.Bits2Int(this.runwayPatternFlags, 4, 4)));
+            this.AddBglProperty("  secondaryTakeoff", 51, DataType.PackedByte, 3, 3, this.TakeoffLandingText(BitMath.Bits2Int(this.runwayPatternFlags, 3, 3)));
+            this.AddBglProperty("  secondaryLanding", 51, DataType.PackedByte, 4, 4, this.TakeoffLandingText(BitMath.Bits2Int(this.runwayPatternFlags, 4, 4)));
             this.AddBglProperty("  secondaryPattern", 51, DataType.PackedByte, 5, 5, this.Pattern(BitMath.Bits2Int(this.runwayPatternFlags, 5, 5)));
             this.AddBglProperty("  unknown1", 51, DataType.PackedByte, 6, 6, "??");
             this.AddBglProperty("  unknown2", 51, DataType.PackedByte, 7, 7, "??");

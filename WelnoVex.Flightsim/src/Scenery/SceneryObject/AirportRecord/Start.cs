@@ -278,8 +278,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord {
         public override bool IsDuplicateOf(SceneryBase comparedTo){
             // Only runway number, designator and type are compared, not position. A non-Start
             // argument throws InvalidCastException, and null throws on the property access.
-            Start cast = (Start)comparedTo;
-            return cast.RunwayNumber == this.RunwayNumber && cast.RunwayDesignator == this.RunwayDesignator && cast.StartType == this.StartType;
+            Start other = (Start)comparedTo;
+            return other.RunwayNumber == this.RunwayNumber && other.RunwayDesignator == this.RunwayDesignator && other.StartType == this.StartType;
         }
         public override IObjectValidator Validator(){
             return new StartValidator(this, this.Type, this.StartType, this.RunwayNumber, this.RunwayDesignator, this.Heading);

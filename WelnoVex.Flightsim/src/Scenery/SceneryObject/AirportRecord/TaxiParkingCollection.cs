@@ -118,10 +118,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
       for (int i = 8, k = 0; k < recordCount; k++, textIndex++)
       {
         // adjust record size if necessary
-        int heading = BitConverter.ToInt32(rawData, i);
+        int packedData = BitConverter.ToInt32(rawData, i);
         // Bits 24 to 31 of the first dword count extra 4-byte entries that follow the fixed part.
         // For example, 3 adds 12 bytes, so a parking in record 61 takes 36 + 12 = 48 bytes.
-        int modifiedRecordSize = (int)BitMath.Unpack(heading, 24, 31) * 4;
+        int modifiedRecordSize = (int)BitMath.Unpack(packedData, 24, 31) * 4;
         // Records differ in length, so the next parking must start at i plus this size, not at a
         // fixed stride.
         int gatherSize = parkingSize + modifiedRecordSize;
@@ -130,13 +130,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         byte[] gatheredBytes = ByteArray.Get(rawData, i, gatherSize);
 
         // create object
-        TaxiwayParking taxiway = new TaxiwayParking(string.Empty, textIndex, gatheredBytes, this.offset + i, this);
+        TaxiwayParking parking = new TaxiwayParking(string.Empty, textIndex, gatheredBytes, this.offset + i, this);
 
         // update counters
         i += gatherSize;
 
         // add to collection
-        this.Items.Add(taxiway);
+        this.Items.Add(parking);
       }
 
     }

@@ -13,7 +13,6 @@ using IssueHandling = WelnoVex.Flightsim.IssueHandling;
 using PropertyBagLib;
 
 using ProtoBuf;
-using PSDImage = WelnoVex.Flightsim.Types.FSDimension;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 {
@@ -266,8 +265,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     break;
 
                 case "TaxiPointType9":
-                    Enumerations.TaxiwayPointType9 vlock = (Enumerations.TaxiwayPointType9)e.Value;
-                    PointType = (Enumerations.TaxiwayPointType)Enum.Parse(typeof(Enumerations.TaxiwayPointType), vlock.ToString());
+                    Enumerations.TaxiwayPointType9 type9 = (Enumerations.TaxiwayPointType9)e.Value;
+                    PointType = (Enumerations.TaxiwayPointType)Enum.Parse(typeof(Enumerations.TaxiwayPointType), type9.ToString());
                     break;
 
                 case "TaxiPointTypeX":
@@ -472,11 +471,11 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         /// out of field order, so neither it nor any existing number may be reused.
         /// </summary>
         [ProtoMember(1)]
-        private PSDImage biasX;
+        private Types.FSDimension biasX;
         [ProtoMember(8)]
-        private PSDImage biasY;
+        private Types.FSDimension biasY;
         [ProtoMember(2)]
-        private PSDImage biasZ;
+        private Types.FSDimension biasZ;
         [ProtoMember(3)]
         private Enumerations.ForwardReverse direction;
         [ProtoMember(4)]

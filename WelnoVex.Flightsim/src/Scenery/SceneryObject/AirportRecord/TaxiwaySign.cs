@@ -297,8 +297,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 				case "Comment": Comment = (String)e.Value; break;
 					
 				case "ULock":
-					LockStatusNU temp = (LockStatusNU)e.Value;
-					LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), temp.ToString()); 
+					LockStatusNU lockStatusNU = (LockStatusNU)e.Value;
+					LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), lockStatusNU.ToString()); 
 					break;
 				case "ForceSkipCompile": ForceSkipCompile = (Boolean)e.Value; break;
 
@@ -387,10 +387,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 					
 					// Justification is forced into the range 1 to 2, so a stored 0 reads as 1 and
 					// 7 reads as 2; it is read from byte 11 here but byte 21 in the long layout.
-					Int32 tempInt = (Int32)rawData[11];
-					if (tempInt < 1) tempInt = 1;
-					if (tempInt > 2) tempInt = 2;
-					justification = (TaxiSignJustification) tempInt;
+					Int32 justificationValue = (Int32)rawData[11];
+					if (justificationValue < 1) justificationValue = 1;
+					if (justificationValue > 2) justificationValue = 2;
+					justification = (TaxiSignJustification) justificationValue;
 					
 					AddBglProperty("heading", 8, DataType.Word, FSFormat.Angle(heading));
 					AddBglProperty("signSize", 10, DataType.Byte, size.ToString());
@@ -414,10 +414,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 					
 					size = (TaxiSignSize)rawData[20];
 					
-					tempInt = (Int32)rawData[21];
-					if (tempInt < 1) tempInt = 1;
-					if (tempInt > 2) tempInt = 2;
-					justification = (TaxiSignJustification) tempInt;
+					justificationValue = (Int32)rawData[21];
+					if (justificationValue < 1) justificationValue = 1;
+					if (justificationValue > 2) justificationValue = 2;
+					justification = (TaxiSignJustification) justificationValue;
 					
 					AddBglProperty("altitude", 8, DataType.Float, FSFormat.AltitudeFeet(w));
 					AddBglProperty("pitch", 12, DataType.Word, FSFormat.Angle(pitch));
