@@ -169,7 +169,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
 		public override IObjectValidator Validator()
 		{
-			return (IObjectValidator) new ComValidator(Type,this,frequency,comName);
+			return new ComValidator(Type,this,frequency,comName);
 		}
 
 		public override void FixIssue(FSIssue fault)
@@ -554,7 +554,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
 		public override IObjectValidator Validator()
 		{
-			return (IObjectValidator) new HelipadValidator(this,SceneryObjectType.Helipad,Heading);
+			return new HelipadValidator(this,SceneryObjectType.Helipad,Heading);
 		}
 
 		public override void FixIssue(FSIssue issue)

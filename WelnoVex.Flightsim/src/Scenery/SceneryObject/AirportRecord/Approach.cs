@@ -115,29 +115,27 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
             view.SceneryObject                              = this;
 
-            ((PropertyBag)view).Properties.Add(FSPropertySpecDictionary.GetPropertySpec("ApproachType"));
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("ApproachType"));
             view["ApproachType"]                            = ApproachType;
 
-            ((PropertyBag)view).Properties.Add(FSPropertySpecDictionary.GetPropertySpec("ApproachSuffix"));
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("ApproachSuffix"));
             // '0' is taken to mean no suffix, in the view here and in ToString. The field itself
             // defaults to ' ', not '0'.
-            string approachSuffix           = (Suffix == '0') ? String.Empty : Suffix.ToString();
-            view["ApproachSuffix"]          = approachSuffix;
+            view["ApproachSuffix"]          = (Suffix == '0') ? String.Empty : Suffix.ToString();
 
-            ((PropertyBag)view).Properties.Add(FSPropertySpecDictionary.GetPropertySpec("ApproachRunwayID"));
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("ApproachRunwayID"));
             string runwayID                 = RunwayNumber.ToString();
             if (RunwayDesignator != RunwayDesignator.NONE) {
-                string tmpDesignator        = RunwayDesignator.ToString();
                 // Only the first letter of the designator name is appended, for example R27 with
                 // LEFT becomes "R27L".
-                runwayID                    = runwayID + tmpDesignator.Substring(0, 1);
+                runwayID                    = runwayID + RunwayDesignator.ToString().Substring(0, 1);
             }
             view["ApproachRunwayID"]        = runwayID;
 
-            ((PropertyBag)view).Properties.Add(FSPropertySpecDictionary.GetPropertySpec("FixType"));
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("FixType"));
             view["FixType"]                 = FixType;
 
-            ((PropertyBag)view).Properties.Add(FSPropertySpecDictionary.GetPropertySpec("FixIdent"));
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("FixIdent"));
             view["FixIdent"]                = FixIdent;
         }
 
@@ -266,7 +264,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             // fixIdent below. The ident conversion therefore sees the type bits as well.
             int fixFlags                = BitConverter.ToInt32(rawData, 12);
             uint unpackFixFlags         = BitMath.Unpack(fixFlags, 0, 4);
-            fixType                     = (FixType)(int)unpackFixFlags;
+            fixType                     = (FixType)unpackFixFlags;
 
             fixIdent.Bgl                = BitConverter.ToUInt32(rawData, 12);
             // Bits 0 to 10 of the word at offset 16 hold the fix region, and bits 11 to 31 hold
@@ -408,8 +406,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
             // The parent is cast to Airport directly, so this throws if the parent is any other
             // type.
-            Airport tmpAirport              = (Airport) Parent;
-            output[0]                       = tmpAirport.ICAO;
+            output[0]                       = ((Airport) Parent).ICAO;
             output[1]                       = approachType.ToString();
             output[2]                       = runwayNumber.ToString();
             output[3]                       = runwayDesignator.ToString();

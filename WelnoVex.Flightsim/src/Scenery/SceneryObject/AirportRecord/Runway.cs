@@ -667,10 +667,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             this.longitude.Bgl = BitConverter.ToInt32(rawData, 20);
             this.latitude.Bgl = BitConverter.ToInt32(rawData, 24);
             this.w.Bgl = BitConverter.ToInt32(rawData, 28);
-            this.runwayLength.Bgl = (double)BitConverter.ToSingle(rawData, 32);
-            this.runwayWidth.Bgl = (double)BitConverter.ToSingle(rawData, 36);
-            this.heading = (double)BitConverter.ToSingle(rawData, 40);
-            this.patternAltitude.Meters = (double)BitConverter.ToSingle(rawData, 44);
+            this.runwayLength.Bgl = BitConverter.ToSingle(rawData, 32);
+            this.runwayWidth.Bgl = BitConverter.ToSingle(rawData, 36);
+            this.heading = BitConverter.ToSingle(rawData, 40);
+            this.patternAltitude.Meters = BitConverter.ToSingle(rawData, 44);
 
             // Four bytes from 48 go to the markings. The lights are then read from byte 50 and the
             // flags from byte 51, both inside that span.
@@ -680,7 +680,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             this.runwayLights.Bgl = rawData[50];
             this.items.Add(this.runwayLights);
 
-            this.runwayPatternFlags = (byte)rawData[51];
+            this.runwayPatternFlags = rawData[51];
 
             int index = 52;
 

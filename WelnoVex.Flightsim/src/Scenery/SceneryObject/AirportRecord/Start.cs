@@ -179,11 +179,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord {
         }
 
         protected override void ProcessOnMultiEditSetValue(object sender, PropertyBagLib.PropertySpecEventArgs e){
-            string str;
             // The base class handles the event first. The casts below must match the value types
             // of the property specs added in GenerateMultiEditView.
             base.ProcessOnMultiEditSetValue(sender, e);
-            switch (str = e.Property.Name){
+            switch (e.Property.Name){
                 case "ForceSkipCompile":
                     this.ForceSkipCompile = (bool)e.Value;
                     break;

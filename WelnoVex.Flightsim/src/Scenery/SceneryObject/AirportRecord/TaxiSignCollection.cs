@@ -161,7 +161,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
         int length = 0;
         // This scans to a zero terminator; if no zero byte appears before the array ends, it
         // throws IndexOutOfRangeException.
-        while (rawData[testPosition + length] != (byte)0)
+        while (rawData[testPosition + length] != 0)
           length++;
 
         // convert bytes to string

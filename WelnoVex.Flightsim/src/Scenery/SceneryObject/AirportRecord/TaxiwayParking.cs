@@ -102,7 +102,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             // SaveState replaces currentState, so the snapshot pushed here is the state as it is
             // now. Clearing the redo stack stops an old redo from being applied over a new edit.
             SaveState();
-            undoStack.Push((SceneryBase)currentState);
+            undoStack.Push(currentState);
             redoStack.Clear();
         }
 
@@ -119,7 +119,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 // restored. Reversing this order would lose the state that Redo needs to return
                 // to.
                 SaveState();
-                redoStack.Push((SceneryBase)currentState);
+                redoStack.Push(currentState);
                 // The cast assumes that only TaxiwayParking snapshots are ever pushed onto this
                 // object's stacks.
                 currentState = (TaxiwayParking)undoStack.Pop();
@@ -139,7 +139,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 // This mirrors Undo: the present state goes onto the undo stack before the redo
                 // snapshot is applied.
                 SaveState();
-                undoStack.Push((SceneryBase)currentState);
+                undoStack.Push(currentState);
                 currentState = (TaxiwayParking)redoStack.Pop();
                 RestoreState();
             }

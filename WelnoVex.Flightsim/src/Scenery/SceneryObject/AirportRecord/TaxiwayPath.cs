@@ -363,8 +363,7 @@ public class TaxiwayPath : SceneryBase
         fsPropertiesView.AddProperty(FSPropertySpecDictionary.GetPropertySpec("TaxiName"));
         fsPropertiesView["TaxiName"] = FSGlobal.SceneryFile.GetTaxiNameFromIndex(this.TaxiNameIndex);
         
-        var propColor = FSPropertySpecDictionary.GetPropertySpec("PathDrawColor");
-        fsPropertiesView.Properties.Add(propColor);
+        fsPropertiesView.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("PathDrawColor"));
         fsPropertiesView["PathDrawColor"] = this.DrawColor;
 
     }
@@ -702,7 +701,7 @@ public class TaxiwayPath : SceneryBase
         }
         else
         {
-            this.taxiNameIndex = (int)rawData[5];
+            this.taxiNameIndex = rawData[5];
             addProp = this.taxiNameIndex.ToString();
             // Non runway paths get NOT_APP for both runway fields, so a designator decoded from
             // bits 12 to 15 is thrown away.

@@ -212,20 +212,20 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             lv.SceneryObject = this;
 
 
-            ((PropertyBag)lv).Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Index"));
-            lv["Index"] = (Int32)Index;
+            lv.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Index"));
+            lv["Index"] = Index;
 
-            ((PropertyBag)lv).Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("TaxiPointType"));
-            lv["TaxiPointType"] = (Enumerations.TaxiwayPointType)PointType;
+            lv.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("TaxiPointType"));
+            lv["TaxiPointType"] = PointType;
 
-            ((PropertyBag)lv).Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Orientation"));
-            lv["Orientation"] =  (Enumerations.ForwardReverse)Orientation;
+            lv.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Orientation"));
+            lv["Orientation"] =  Orientation;
 
 
-            ((PropertyBag)lv).Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Latitude"));
+            lv.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Latitude"));
             lv["Latitude"] = Latitude;
 
-            ((PropertyBag)lv).Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Longitude"));
+            lv.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Longitude"));
             lv["Longitude"] = Longitude;
 
             if (Helpers.FSEnvironment.AirportIsSloped )
@@ -235,10 +235,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 lv[pn] = Altitude;
             }
 
-            ((PropertyBag)lv).Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("LockStatus"));
+            lv.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("LockStatus"));
             lv["LockStatus"] = LockStatus ;
 
-            ((PropertyBag)lv).Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Comment"));
+            lv.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Comment"));
             lv["Comment"] = Comment;
         }
 
@@ -387,8 +387,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
         public override IssueHandling.Validators.IObjectValidator Validator()
         {
-            IssueHandling.Validators.TaxipointValidator sv = new IssueHandling.Validators.TaxipointValidator(this, Enumerations.SceneryObjectType.TaxiwayPoint, Index);
-            return sv;
+            return new IssueHandling.Validators.TaxipointValidator(this, Enumerations.SceneryObjectType.TaxiwayPoint, Index);
         }
 
         #region Properties

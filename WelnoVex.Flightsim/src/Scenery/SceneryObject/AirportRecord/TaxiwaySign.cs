@@ -387,7 +387,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 					
 					// Justification is forced into the range 1 to 2, so a stored 0 reads as 1 and
 					// 7 reads as 2; it is read from byte 11 here but byte 21 in the long layout.
-					Int32 justificationValue = (Int32)rawData[11];
+					Int32 justificationValue = rawData[11];
 					if (justificationValue < 1) justificationValue = 1;
 					if (justificationValue > 2) justificationValue = 2;
 					justification = (TaxiSignJustification) justificationValue;
@@ -414,7 +414,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 					
 					size = (TaxiSignSize)rawData[20];
 					
-					justificationValue = (Int32)rawData[21];
+					justificationValue = rawData[21];
 					if (justificationValue < 1) justificationValue = 1;
 					if (justificationValue > 2) justificationValue = 2;
 					justification = (TaxiSignJustification) justificationValue;
@@ -423,9 +423,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 					AddBglProperty("pitch", 12, DataType.Word, FSFormat.Angle(pitch));
 					AddBglProperty("bank", 14, DataType.Word, FSFormat.Angle(bank));
 					AddBglProperty("heading", 16, DataType.Word, FSFormat.Angle(heading));
-					AddBglProperty("altitudeIsAgl", 18, DataType.PackedWord, 0, (Byte)0, isAgl.ToString().ToUpper());
-					AddBglProperty("clampPitch", 18, DataType.PackedWord, 1, (Byte)1, clampPitch.ToString().ToUpper());
-					AddBglProperty("clampBank", 18, DataType.PackedWord, 2, (Byte)2, clampBank.ToString().ToUpper());
+					AddBglProperty("altitudeIsAgl", 18, DataType.PackedWord, 0, 0, isAgl.ToString().ToUpper());
+					AddBglProperty("clampPitch", 18, DataType.PackedWord, 1, 1, clampPitch.ToString().ToUpper());
+					AddBglProperty("clampBank", 18, DataType.PackedWord, 2, 2, clampBank.ToString().ToUpper());
 					AddBglProperty("signSize", 20, DataType.Byte, size.ToString());
 					AddBglProperty("justification", 21, DataType.Byte, justification.ToString());
 					break;
@@ -461,9 +461,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 			location.Latitude.Decimal = latitude.Decimal;
 			location.Longitude.Decimal = longitude.Decimal;
 			
-			Double distance = FSCoordMath.DistanceBetweenPoints(origin, location, FSEnvironment.CoordMathMethod);
-			
-			return distance;
+			return FSCoordMath.DistanceBetweenPoints(origin, location, FSEnvironment.CoordMathMethod);
 		}
 
 		
