@@ -395,16 +395,16 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             // Raw surface codes 5 and 6 are folded into 1, and 10 and 11 into 3, before the cast,
             // so those raw values never reach the enum.
             if (loSurface == 5)
-                loSurface = 1;
+                loSurface = (byte)RunwaySurface.GRASS;
 
             if (loSurface == 6)
-                loSurface = 1;
+                loSurface = (byte)RunwaySurface.GRASS;
 
             if (loSurface == 10)
-                loSurface = 3;
+                loSurface = (byte)RunwaySurface.CEMENT;
 
             if (loSurface == 11)
-                loSurface = 3;
+                loSurface = (byte)RunwaySurface.CEMENT;
 
             surface = (RunwaySurface) loSurface;
             var vertexSize = 8;
@@ -419,7 +419,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             var indexVertexCount = 7;
             // Sloped records (id 0xAF) insert 21 bytes before the vertex list, so the count moves
             // from byte 7 to byte 28 and the vertices from byte 9 to byte 30.
-            if (bglId == 0xAF) // Sloped
+            if (bglId == (int)AirportElementID.P35Apron) // Sloped
             {
                 GetSlopeProperties(rawData);
                 indexVertexCount = 28;
@@ -471,7 +471,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             // at +24, pushing the counts to +28/+30. Any other id lists nothing more.
             switch (fsRecordId)
             {
-                case 0x30:
+                case (short)AirportElementID.Apron2:
                     var vertexCount30 = BitConverter.ToInt16(rawData, subRecordOffset + 8);
                     var triangleCount30 = BitConverter.ToInt16(rawData, subRecordOffset + 10);
 
@@ -491,7 +491,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
                     break;
 
-                case 0xB0:
+                case (short)AirportElementID.P35Apron2:
                     var materialSetB0 = new Guid(ByteArray.Get(rawData, subRecordOffset + 8, 16));
                     AddBglProperty("  materialSet", subRecordOffset + 8, DataType.Guid, materialSetB0.ToString());
                     AddBglProperty("  altitude", subRecordOffset + 24, DataType.DWord, w.AltitudeFeet());

@@ -399,7 +399,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 double distance = FSCoordMath.DistanceBetweenPoints(Position, Parking.Position, FSEnvironment.CoordMathMethod);
 
                 if (DefinedUnits.Dimension == DimensionUnits.Feet)
-                    distance = distance * 3.2808399200439453;
+                    distance = distance * FSConvert.FeetPerMeter;
 
                 return distance;
             }

@@ -251,18 +251,18 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                         switch (al.RunwayEnd)
                         {
                             case RunwayEnd.PRIMARY:
-                                workItems[2] = b;
+                                workItems[(int)Elements.PrimaryApproachLights] = b;
                                 break;
                             case RunwayEnd.SECONDARY:
-                                workItems[3] = b;
+                                workItems[(int)Elements.SecondaryApproachLights] = b;
                                 break;
                         }
                         break;
                     case SceneryObjectType.RunwayLights:
-                        workItems[1] = b;
+                        workItems[(int)Elements.Lighting] = b;
                         break;
                     case SceneryObjectType.RunwayMarkings:
-                        workItems[0] = b;
+                        workItems[(int)Elements.Markings] = b;
                         break;
                     case SceneryObjectType.Vasi:
                         Vasi vasi = (Vasi)b;
@@ -643,13 +643,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 }
                 if (value == 126)
                 {
-                    value = 254;
+                    value = (int)RunwaySurface.UNKNOWN;
                 }
             }
 
             // Sort out BEACH and WATER
-            if (value == 5 || value == 6) value = 1;
-            if (value == 10 || value == 11) value = 3;
+            if (value == 5 || value == 6) value = (int)RunwaySurface.GRASS;
+            if (value == 10 || value == 11) value = (int)RunwaySurface.CEMENT;
             this.runwaySurface = (RunwaySurface) value;
 
             // Byte 10 is not read. The secondary number is always derived as the reciprocal of the
@@ -844,8 +844,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             // The distance math works in metres, so lengths shown in feet are divided by 3.28084.
             if (DefinedUnits.Dimension == DimensionUnits.Feet)
             {
-                xLength /= 3.28084f;
-                yLength /= 3.28084f;
+                xLength /= FSConvert.FeetPerMeter;
+                yLength /= FSConvert.FeetPerMeter;
             }
 
             double hypotenuse = Math.Sqrt(Math.Pow(xLength, 2) + Math.Pow(yLength, 2));
@@ -859,7 +859,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             xLength = (this.Length / 2) + blastPrimaryLength + runwayExtend;
             if (DefinedUnits.Dimension == DimensionUnits.Feet)
             {
-                xLength /= 3.28084f;
+                xLength /= FSConvert.FeetPerMeter;
             }
 
             hypotenuse = Math.Sqrt(Math.Pow(xLength, 2) + Math.Pow(yLength, 2));

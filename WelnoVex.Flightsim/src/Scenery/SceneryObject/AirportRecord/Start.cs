@@ -219,7 +219,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord {
             // Below 0x25, enum names carry a one-character prefix that Substring(1) removes: R00
             // becomes "00". For FS9 it is written as "0" instead. Values from 0x25 up are written
             // by their full enum name.
-            if ((int)this.runwayNumber < 0x25){
+            if (this.runwayNumber < RunwayNumber.NORTH){
                 if (FSEnvironment.TargetVersion == FSVersion.FS9 && this.runwayNumber == RunwayNumber.R00){
                     code.Attribute("number", "0", false);
                 } else {
@@ -325,8 +325,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord {
             get{
                 // Uses the same prefix rule as Code. A designator of 0 adds no suffix; any other
                 // adds the first letter of its name.
-                string result = (int)this.RunwayNumber < 0x25 ? this.RunwayNumber.ToString().Substring(1) : this.RunwayNumber.ToString();
-                if (this.RunwayDesignator != 0) result += this.RunwayDesignator.ToString().Substring(0,1);
+                string result = this.RunwayNumber < RunwayNumber.NORTH ? this.RunwayNumber.ToString().Substring(1) : this.RunwayNumber.ToString();
+                if (this.RunwayDesignator != RunwayDesignator.NONE) result += this.RunwayDesignator.ToString().Substring(0,1);
                 return result;
             }
         }

@@ -103,10 +103,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
       // gives 20 + 20 = 40 bytes, any other id gives 20 bytes.
       switch (this.bglID)
       {
-        case 61:
+        case (int)AirportElementID.ParkingX:
           parkingSize = 20 + (4 * 4);
           break;
-        case 173:
+        case (int)AirportElementID.P35Parking:
           parkingSize = 20 + (5 * 4);
           break;
         default:

@@ -101,7 +101,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
       // save decompiled values
       int pointSize = 12;
       // Record id 172 stores 16-byte points; every other id uses 12-byte points.
-      if (bglID == 172)
+      if (bglID == (int)AirportElementID.P35Taxipoint)
         pointSize = 16;
       FSBoundingBox box = new FSBoundingBox();
       for (int index = 0; index < pointCount; index++, bglIndex += pointSize, count++)

@@ -277,7 +277,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 // Metres are converted to feet using the float-precision constant, which is shown
                 // here as a double. For example, a 20 m radius is shown as 65.62 ft after rounding
                 // to two places.
-                Conversion = Conversion * 3.2808399200439453;
+                Conversion = Conversion * FSConvert.FeetPerMeter;
             }
             View[viewItem] = Math.Round(Conversion, 2);
 
@@ -294,7 +294,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 {
                     // Tee offsets use a separate setting, Dimension, rather than the Parking units
                     // setting. The value is not rounded, so 5 m is shown as about 16.4042 ft.
-                    OffsetConversion = OffsetConversion * 3.28084f;
+                    OffsetConversion = OffsetConversion * (float)FSConvert.FeetPerMeter;
                 }
                 View[viewItem] = OffsetConversion;
 
@@ -305,7 +305,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 OffsetConversion = TeeOffset3;
                 if (Common.DefinedUnits.Dimension == Enumerations.DimensionUnits.Feet)
                 {
-                    OffsetConversion = OffsetConversion * 3.28084f;
+                    OffsetConversion = OffsetConversion * (float)FSConvert.FeetPerMeter;
                 }
                 View[viewItem] = OffsetConversion;
 
@@ -314,7 +314,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 OffsetConversion = TeeOffset2;
                 if (Common.DefinedUnits.Dimension == Enumerations.DimensionUnits.Feet)
                 {
-                    OffsetConversion = OffsetConversion * 3.28084f;
+                    OffsetConversion = OffsetConversion * (float)FSConvert.FeetPerMeter;
                 }
                 View[viewItem] = OffsetConversion;
 
@@ -323,7 +323,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                 OffsetConversion = TeeOffset4;
                 if (Common.DefinedUnits.Dimension == Enumerations.DimensionUnits.Feet)
                 {
-                    OffsetConversion = OffsetConversion * 3.28084f;
+                    OffsetConversion = OffsetConversion * (float)FSConvert.FeetPerMeter;
                 }
                 View[viewItem] = OffsetConversion;
             }
@@ -357,7 +357,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
             double Conversion = Radius;
             if (Common.DefinedUnits.Parking == Enumerations.ParkingUnits.Feet)
             {
-                Conversion = Conversion * 3.2808399200439453;
+                Conversion = Conversion * FSConvert.FeetPerMeter;
             }
             View[viewItem] = Math.Round(Conversion, 2);
 
@@ -405,7 +405,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     double Convert = Radius;
                     if (Common.DefinedUnits.Parking == Enumerations.ParkingUnits.Feet)
                     {
-                        Convert = Convert * 3.2808399200439453;
+                        Convert = Convert * FSConvert.FeetPerMeter;
                     }
                     e.Value = Convert;
                     break;
@@ -465,7 +465,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                         // Entered feet are divided by the same constant used for display, so a
                         // value that is shown and then entered again comes back as the same number
                         // of metres.
-                        NewRadiusMeters = NewRadiusMeters / 3.2808399200439453;
+                        NewRadiusMeters = NewRadiusMeters / FSConvert.FeetPerMeter;
                     }
                     Radius = NewRadiusMeters;
                     break;
@@ -478,7 +478,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     float TOffset1Meters = (float)e.Value;
                     if (Common.DefinedUnits.Dimension == Enumerations.DimensionUnits.Feet)
                     {
-                        TOffset1Meters = TOffset1Meters / 3.28084f;
+                        TOffset1Meters = TOffset1Meters / (float)FSConvert.FeetPerMeter;
                     }
                     TeeOffset1 = TOffset1Meters;
                     break;
@@ -487,7 +487,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     float TOffset2Meters = (float)e.Value;
                     if (Common.DefinedUnits.Dimension == Enumerations.DimensionUnits.Feet)
                     {
-                        TOffset2Meters = TOffset2Meters / 3.28084f;
+                        TOffset2Meters = TOffset2Meters / (float)FSConvert.FeetPerMeter;
                     }
                     TeeOffset2 = TOffset2Meters;
                     break;
@@ -496,7 +496,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     float TOffset3Meters = (float)e.Value;
                     if (Common.DefinedUnits.Dimension == Enumerations.DimensionUnits.Feet)
                     {
-                        TOffset3Meters = TOffset3Meters / 3.28084f;
+                        TOffset3Meters = TOffset3Meters / (float)FSConvert.FeetPerMeter;
                     }
                     TeeOffset3 = TOffset3Meters;
                     break;
@@ -505,7 +505,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
                     float TOffset4Meters = (float)e.Value;
                     if (Common.DefinedUnits.Dimension == Enumerations.DimensionUnits.Feet)
                     {
-                        TOffset4Meters = TOffset4Meters / 3.28084f;
+                        TOffset4Meters = TOffset4Meters / (float)FSConvert.FeetPerMeter;
                     }
                     TeeOffset4 = TOffset4Meters;
                     break;

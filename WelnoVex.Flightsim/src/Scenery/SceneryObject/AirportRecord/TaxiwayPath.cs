@@ -598,7 +598,7 @@ public class TaxiwayPath : SceneryBase
         {
             // Enum values below 37 are named with a one letter prefix, and Substring(1) drops it,
             // so R09 is written as "09". Values of 37 and up are written by their full name.
-            if ((int)this.runwayNumber < 37)
+            if (this.runwayNumber < RunwayNumber.NORTH)
             {
                 // For an FS9 target, runway 00 is written as a single "0".
                 if (FSEnvironment.TargetVersion == FSVersion.FS9 && this.runwayNumber == RunwayNumber.R00)
@@ -723,9 +723,9 @@ public class TaxiwayPath : SceneryBase
         
         // MS correction for surfaces that other addons use.
         if (iSurface==5 || iSurface==6)
-            iSurface=1;
+            iSurface=(int)RunwaySurface.GRASS;
         if (iSurface==10 || iSurface==11)
-            iSurface=3;
+            iSurface=(int)RunwaySurface.CEMENT;
 
         this.surface = (RunwaySurface)iSurface;
 
@@ -1120,7 +1120,7 @@ public class TaxiwayPath : SceneryBase
         }
         
         // Numbers below 37 drop their one letter prefix, so R09 becomes "09".
-        this.runwayID = (int)this.RunwayNumber < 37 ? this.RunwayNumber.ToString().Substring(1) : this.RunwayNumber.ToString();
+        this.runwayID = this.RunwayNumber < RunwayNumber.NORTH ? this.RunwayNumber.ToString().Substring(1) : this.RunwayNumber.ToString();
 
         // The first letter of the designator name is appended, and NONE appends nothing.
         switch (this.RunwayDesignator)
