@@ -320,43 +320,43 @@ namespace WelnoVex.Flightsim.Scenery
         /// Every non-empty result ends in "\scenery\". A trailing "\scenery" is removed first, so
         /// "D:\X\scenery" and "D:\X" both give "D:\X\scenery\".
         /// </summary>
-        private string AbsolutePath(string local)
+        private string AbsolutePath(string path)
         {
-            if (local == string.Empty)
+            if (path == string.Empty)
             {
                 return string.Empty;
             }
 
             // Delete the \scenery portion if it exists
-            if (local.EndsWith(@"\scenery"))
+            if (path.EndsWith(@"\scenery"))
             {
-                int pos = local.LastIndexOf(@"\scenery");
-                local = local.Substring(0, pos);
+                int pos = path.LastIndexOf(@"\scenery");
+                path = path.Substring(0, pos);
             }
 
             // Relative Paths
-            if (local.StartsWith(".."))
+            if (path.StartsWith(".."))
             {
                 // GetFullPath collapses "..", so with fsPath "C:\FS\", "..\X" gives
                 // "C:\X\scenery\".
-                return Path.GetFullPath(Path.Combine(fsPath, local)) + @"\scenery\";
+                return Path.GetFullPath(Path.Combine(fsPath, path)) + @"\scenery\";
             }
 
             // Detects a drive letter such as "D:". A value shorter than two characters throws
             // here.
-            if (local.Substring(1, 1) == ":")
+            if (path.Substring(1, 1) == ":")
             {
-                return string.Format(@"{0}\scenery\", local);
+                return string.Format(@"{0}\scenery\", path);
             }
 
-            if (local.StartsWith(@"\\"))
+            if (path.StartsWith(@"\\"))
             {
                 // UNC Path
-                return string.Format(@"{0}\scenery\", local);
+                return string.Format(@"{0}\scenery\", path);
             }
 
             // Local Path (relative to FSPath)
-            return string.Format(@"{0}{1}\scenery\", fsPath, local);
+            return string.Format(@"{0}{1}\scenery\", fsPath, path);
         }
 
         public string FileName

@@ -100,25 +100,25 @@ namespace WelnoVex.Flightsim.Scenery
             {
                 var fieldInfos = currentType.GetFields(BindingFlags.Public | BindingFlags.NonPublic |
                     BindingFlags.Instance);
-                foreach (var t in fieldInfos)
+                foreach (var field in fieldInfos)
                 {
                     // GetFields on a derived type also returns inherited public and protected
                     // fields; this check stores each field once, under its declaring type.
-                    if (t.DeclaringType == currentType)
+                    if (field.DeclaringType == currentType)
                     {
-                        if (!NotUndoableField(t))
+                        if (!NotUndoableField(field))
                         {
-                            object fieldValue = t.GetValue(this);
+                            object fieldValue = field.GetValue(this);
                             // Undoable children keep their own stacks and snapshot themselves;
                             // only a null child is recorded here, as a key holding null.
-                            if (typeof(IUndoableObject).IsAssignableFrom(t.FieldType))
+                            if (typeof(IUndoableObject).IsAssignableFrom(field.FieldType))
                             {
                                 // If this reference is another undoable object, call its CopyState method
                                 if (fieldValue == null)
                                 {
                                     // store null metadata + all undoabel members of above should be
                                     // serialized
-                                    hybridDictionary.Add(GetFieldName(t), null);
+                                    hybridDictionary.Add(GetFieldName(field), null);
                                 }
                                 else if (!skipChildren)
                                 {
@@ -128,7 +128,7 @@ namespace WelnoVex.Flightsim.Scenery
                             else
                             {
                                 // Place this reference in the collection that will be saved to the undo buffer
-                                hybridDictionary.Add(GetFieldName(t), fieldValue);
+                                hybridDictionary.Add(GetFieldName(field), fieldValue);
                             }
                         }
                     }
@@ -197,25 +197,25 @@ namespace WelnoVex.Flightsim.Scenery
                 {
                     var fieldInfos = currentType.GetFields(BindingFlags.Public | BindingFlags.NonPublic |
                                                            BindingFlags.Instance);
-                    foreach (var t in fieldInfos)
+                    foreach (var field in fieldInfos)
                     {
-                        if (t.DeclaringType == currentType)
+                        if (field.DeclaringType == currentType)
                         {
                             // If field is not marked NotUndoable
-                            if (!NotUndoableField(t))
+                            if (!NotUndoableField(field))
                             {
-                                object fieldValue = t.GetValue(this);
+                                object fieldValue = field.GetValue(this);
 
                                 // If this reference is another undoable object, call its UndoChanges method
-                                if (typeof (IUndoableObject).IsAssignableFrom(t.FieldType))
+                                if (typeof (IUndoableObject).IsAssignableFrom(field.FieldType))
                                 {
                                     // A key present for an undoable field means it was null at
                                     // that snapshot, so it is set back to null.
-                                    if (hybridDictionary.Contains(GetFieldName(t)))
+                                    if (hybridDictionary.Contains(GetFieldName(field)))
                                     {
                                         // The child object being dropped is not asked to undo; its
                                         // stacks leave with it.
-                                        t.SetValue(this, null);
+                                        field.SetValue(this, null);
                                     }
                                     else
                                     {
@@ -230,8 +230,8 @@ namespace WelnoVex.Flightsim.Scenery
                                 else
                                 {
                                     // copy the saved value back to this objects field
-                                    object savedValue = hybridDictionary[GetFieldName(t)];
-                                    t.SetValue(this, savedValue);
+                                    object savedValue = hybridDictionary[GetFieldName(field)];
+                                    field.SetValue(this, savedValue);
                                 }
                             }
                         }
@@ -284,23 +284,23 @@ namespace WelnoVex.Flightsim.Scenery
                 {
                     var fieldInfos = currentType.GetFields(BindingFlags.Public | BindingFlags.NonPublic |
                         BindingFlags.Instance);
-                    foreach (var t in fieldInfos)
+                    foreach (var field in fieldInfos)
                     {
-                        if (t.DeclaringType == currentType)
+                        if (field.DeclaringType == currentType)
                         {
                             // If field is not marked NotUndoable
-                            if (!NotUndoableField(t))
+                            if (!NotUndoableField(field))
                             {
-                                object fieldValue = t.GetValue(this);
+                                object fieldValue = field.GetValue(this);
 
                                 // If this reference is another undoable object, call its RedoChanges method
-                                if (typeof(IUndoableObject).IsAssignableFrom(t.FieldType))
+                                if (typeof(IUndoableObject).IsAssignableFrom(field.FieldType))
                                 {
                                     // Same null marker rule as in UndoChanges; recorded-null
                                     // undoable fields are cleared.
-                                    if (hybridDictionary.Contains(GetFieldName(t)))
+                                    if (hybridDictionary.Contains(GetFieldName(field)))
                                     {
-                                        t.SetValue(this, null);
+                                        field.SetValue(this, null);
                                     }
                                     else
                                     {
@@ -313,8 +313,8 @@ namespace WelnoVex.Flightsim.Scenery
                                 else
                                 {
                                     // copy the saved value back to this objects field
-                                    object savedValue = hybridDictionary[GetFieldName(t)];
-                                    t.SetValue(this, savedValue);
+                                    object savedValue = hybridDictionary[GetFieldName(field)];
+                                    field.SetValue(this, savedValue);
                                 }
                             }
                         }

@@ -176,14 +176,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // value read at 110.
             this.placementCount = rawData[109];
             this.pointCount = BitConverter.ToInt16(rawData, 110);
-            // Despite its name, this holds the running read position and starts just after the
-            // fixed header.
-            int sizeLeft = 112;
+            // The running read position starts just after the fixed header.
+            int readOffset = 112;
             for (var i = 0; i < this.placementCount; i++)
             {
                 element = ObjectFactory.New(SceneryObjectType.PolylineObjectPlacement,
-                    "", ByteArray.Get(rawData, sizeLeft, 16), this.offset + sizeLeft, this);
-                sizeLeft += 16;
+                    "", ByteArray.Get(rawData, readOffset, 16), this.offset + readOffset, this);
+                readOffset += 16;
                 items.Add(element);
             }
             // Points start right after the last placement, so the placement count has to be read
@@ -191,8 +190,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             for (var i = 0; i < this.pointCount; i++)
             {
                 element = ObjectFactory.New(SceneryObjectType.PolylinePoint,
-                    "", ByteArray.Get(rawData, sizeLeft, 12), this.offset + sizeLeft, this);
-                sizeLeft += 12;
+                    "", ByteArray.Get(rawData, readOffset, 12), this.offset + readOffset, this);
+                readOffset += 12;
                 items.Add(element);
             }
         }

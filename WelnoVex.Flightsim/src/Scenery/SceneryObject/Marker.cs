@@ -178,21 +178,21 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             FSPropertiesView multiView = this.GetView("MultiEdit");
             multiView.Properties.Clear();
             multiView.SceneryObject = this;
-            string item = "Comment";
-            multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(item));
-            multiView[item] = this.Comment;
-            item = "ForceSkipCompile";
-            multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(item));
-            multiView[item] = this.ForceSkipCompile;
+            string property = "Comment";
+            multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+            multiView[property] = this.Comment;
+            property = "ForceSkipCompile";
+            multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+            multiView[property] = this.ForceSkipCompile;
             // The lock control appears only for Normal or User status. Other lock states cannot be
             // changed from multi-edit.
             if (this.LockStatus == LockStatus.None || this.LockStatus == LockStatus.User)
             {
-                item = "ULock";
-                multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(item));
+                property = "ULock";
+                multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
                 // LockStatusNU is converted by member name. That needs the same names in both
                 // enums.
-                multiView[item] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU),this.LockStatus.ToString());
+                multiView[property] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU),this.LockStatus.ToString());
             }
         }
 
@@ -211,9 +211,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             view["LockStatus"] = this.LockStatus;
             view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Comment"));
             view["Comment"] = this.Comment;
-            var item = "ForceSkipCompile";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(item));
-            view[item] = this.ForceSkipCompile.YesNo();
+            var property = "ForceSkipCompile";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+            view[property] = this.ForceSkipCompile.YesNo();
         }
 
 
@@ -309,7 +309,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         /// </summary>
         public string Serialize(FileInfo fileInfo)
         {
-            var sb = new string[] {
+            var fields = new string[] {
                 "M", latitude.Decimal.ToString(CultureInfo.InvariantCulture), 
                 longitude.Decimal.ToString(CultureInfo.InvariantCulture),
                 "MARKER", ident.ID, markerType.ToString(), "75", string.Empty,
@@ -319,10 +319,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             int length = splitName.Length;
             
             // Takes the folder two levels above the file, and the file name itself.
-            sb[8] = splitName[length - 3];
-            sb[9] = splitName[length - 1];
-            sb[10] = string.Empty;
-            return string.Join("|", sb);          
+            fields[8] = splitName[length - 3];
+            fields[9] = splitName[length - 1];
+            fields[10] = string.Empty;
+            return string.Join("|", fields);          
         } 
 
         /// <summary>

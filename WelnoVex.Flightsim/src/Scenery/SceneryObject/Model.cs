@@ -119,7 +119,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // A skipped object contributes nothing to the generated XML.
             if (skipCompile) return string.Empty;
             // inherit base code behaviour which is generally the XML tags of object.  Not required in this situation
-            var  c = new XmlCode(false);
+            var  xml = new XmlCode(false);
 
             switch (FSEnvironment.TargetVersion)
             {
@@ -129,20 +129,20 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 					case FSVersion.FS9:
                     // FS9 uses the model name and filename
                     var fi = new FileInfo(SourceFile);
-                    c.OpenElement("ModelData");
-                    c.Attribute("name", Guid.Fs9());
-                    c.Attribute("sourceFile", fi.Name);
-                    c.CloseElement("fileOffset", fileOffset);
+                    xml.OpenElement("ModelData");
+                    xml.Attribute("name", Guid.Fs9());
+                    xml.Attribute("sourceFile", fi.Name);
+                    xml.CloseElement("fileOffset", fileOffset);
                  break;
                 default:
-                    c.Comment("Model Name: " + base.Name);
-                    c.OpenElement("ModelData");
-                    c.Attribute("sourceFile", SourceFile);
-                    c.CloseElement("fileOffset", fileOffset);
+                    xml.Comment("Model Name: " + base.Name);
+                    xml.OpenElement("ModelData");
+                    xml.Attribute("sourceFile", SourceFile);
+                    xml.CloseElement("fileOffset", fileOffset);
                     break;
             }
 
-            return c.Output;
+            return xml.Output;
         }
 
 		/// <summary>
@@ -271,17 +271,17 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 		{
 			// need to convert from bytearray to string to use Instr and get the locations of some key strings - we convert this way because using Instr 
 			// on the byte array returns unexpected results
-			string temp = BitConverter.ToString(GetShortBytes(data, 5000000));
+			string hexText = BitConverter.ToString(GetShortBytes(data, 5000000));
 
 			riffPointer = 4;
 
 			// these calculations give the offset of the start of each block in the file.  The string is hex text so we have to divide by 3 to get the byte number (2 characters followed by a hyphen)
-			isftPointer = Strings.InStr(temp, "49-53-46-54-") / 3 + 4;
-			bboxPointer = Strings.InStr(temp, "42-42-4F-58-") / 3 + 4;
-			mdlhPointer = Strings.InStr(temp, "4D-44-4C-48-") / 3 + 4;
-			mdlgPointer = Strings.InStr(temp, "4D-44-4C-47-") / 3 + 4;
-			textPointer = Strings.InStr(temp, "54-45-58-54-") / 3 + 4;
-			namePointer = Strings.InStr(temp, "4D-44-4C-4E-") / 3 + 4;
+			isftPointer = Strings.InStr(hexText, "49-53-46-54-") / 3 + 4;
+			bboxPointer = Strings.InStr(hexText, "42-42-4F-58-") / 3 + 4;
+			mdlhPointer = Strings.InStr(hexText, "4D-44-4C-48-") / 3 + 4;
+			mdlgPointer = Strings.InStr(hexText, "4D-44-4C-47-") / 3 + 4;
+			textPointer = Strings.InStr(hexText, "54-45-58-54-") / 3 + 4;
+			namePointer = Strings.InStr(hexText, "4D-44-4C-4E-") / 3 + 4;
         }
 
 		private void GetSections(byte[] data)
@@ -364,8 +364,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 		{
             // The whole of RawData is handed to the reader as its length. The settings object is
             // built but never passed to the reader.
-            Stream str = new MemoryStream(RawData);
-			var reader = new BinaryReader(str);
+            Stream stream = new MemoryStream(RawData);
+			var reader = new BinaryReader(stream);
 			uint len = Convert.ToUInt32(RawData.Length);
 			var mdlReader = new MDLReader();
 

@@ -200,17 +200,17 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
         private void GenerateMultiEditView()
         {
-            FSPropertiesView d = GetView("MultiEdit");
-            d.Properties.Clear();
-            d.SceneryObject = this;
+            FSPropertiesView view = GetView("MultiEdit");
+            view.Properties.Clear();
+            view.SceneryObject = this;
 
             string key = "Comment";
-            d.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));
-            d[key] = Comment;
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));
+            view[key] = Comment;
 
             key = "ForceSkipCompile";
-            d.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));
-            d[key] = ForceSkipCompile;
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));
+            view[key] = ForceSkipCompile;
 
             // The user lock entry is only offered when the object is unlocked or locked by the
             // user, and it maps between LockStatus and LockStatusNU by member name, so both enums
@@ -218,38 +218,38 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             if (LockStatus == LockStatus.None || LockStatus == LockStatus.User)
             {
                 key = "ULock";
-                d.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));
-                d[key] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
+                view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));
+                view[key] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
             }
         }
 
         private void GenerateListerView()
         {
-            FSPropertiesView d = GetView("Lister");
-            d.Properties.Clear();
-            d.SceneryObject = this;
+            FSPropertiesView view = GetView("Lister");
+            view.Properties.Clear();
+            view.SceneryObject = this;
 
-            d.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));
-            d["NavTypeS"] = "NDB";
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));
+            view["NavTypeS"] = "NDB";
 
-            d.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Ident"));
-            d["Ident"] = Ident;
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Ident"));
+            view["Ident"] = Ident;
 
-            d.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Name"));
-            d["Name"] = NdbName;
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Name"));
+            view["Name"] = NdbName;
 
-            d.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("AirportID"));
-            d["AirportID"] = Airport;
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("AirportID"));
+            view["AirportID"] = Airport;
 
-            d.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("LockStatus"));
-            d["LockStatus"] = LockStatus;
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("LockStatus"));
+            view["LockStatus"] = LockStatus;
 
-            d.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Comment"));
-            d["Comment"] = this.Comment;
+            view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Comment"));
+            view["Comment"] = this.Comment;
 
-            string f = "ForceSkipCompile";
-            d.AddProperty(FSPropertySpecDictionary.GetPropertySpec(f));
-            d[f] = this.ForceSkipCompile.YesNo();
+            string property = "ForceSkipCompile";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+            view[property] = this.ForceSkipCompile.YesNo();
         }
 
         protected override void ProcessOnMultiEditSetValue(object sender, PropertyBagLib.PropertySpecEventArgs e)
@@ -405,27 +405,27 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         /// <returns>A serialised version of the SceneryObject.</returns>
         public string Serialize(FileInfo fileInfo)
         {
-            string[] i = new string[11];
-            i[0] = this.regionIdent.ID; // Region.
-            i[1] = this.latitude.Decimal.ToString(CultureInfo.InvariantCulture); // Latitude.
-            i[2] = this.longitude.Decimal.ToString(CultureInfo.InvariantCulture); // Longitude.
-            i[3] = "NDB"; // Text.
-            i[4] = this.Ident; // Id.
-            i[5] = this.NdbName; //Name.
-            i[6] = this.Frequency.ToString(CultureInfo.InvariantCulture); // Value.
-            i[7] = this.Airport; // Associated Airport.
+            string[] fields = new string[11];
+            fields[0] = this.regionIdent.ID; // Region.
+            fields[1] = this.latitude.Decimal.ToString(CultureInfo.InvariantCulture); // Latitude.
+            fields[2] = this.longitude.Decimal.ToString(CultureInfo.InvariantCulture); // Longitude.
+            fields[3] = "NDB"; // Text.
+            fields[4] = this.Ident; // Id.
+            fields[5] = this.NdbName; //Name.
+            fields[6] = this.Frequency.ToString(CultureInfo.InvariantCulture); // Value.
+            fields[7] = this.Airport; // Associated Airport.
 
             // The path is split on backslashes; the package is taken as the folder two levels
             // above the file and the layer as the file name. A path with fewer than three parts
             // throws.
-            string[] a = fileInfo.FullName.Split(new char[] { '\\' });
-            int j = a.Length;
-            i[8] = a[j - 3]; // Package.
-            i[9] = a[j - 1]; // Layer.
-            i[10] = string.Empty; // Complex String.
+            string[] pathParts = fileInfo.FullName.Split(new char[] { '\\' });
+            int partCount = pathParts.Length;
+            fields[8] = pathParts[partCount - 3]; // Package.
+            fields[9] = pathParts[partCount - 1]; // Layer.
+            fields[10] = string.Empty; // Complex String.
 
             // Fields are joined with "|", so a value that contains "|" moves every later field.
-            return string.Join("|", i);
+            return string.Join("|", fields);
         }
 
         /// <summary>

@@ -352,16 +352,16 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // variation. Invariant culture keeps the decimal point a dot so the pipe-delimited
             // form reads the same on any locale; magVar is rounded to one decimal, e.g. 3.14 gives
             // "3.1".
-            string[] work = new string[6];
+            string[] fields = new string[6];
 
-            work[0] = region.ID;
-            work[1] = waypointIdent.ID;
-            work[2] = ((int)waypointType).ToString();
-            work[3] = (latitude.Decimal).ToString(CultureInfo.InvariantCulture);
-            work[4] = (longitude.Decimal).ToString(CultureInfo.InvariantCulture);
-            work[5] = (magVar.Degrees).ToString("##0.0", CultureInfo.InvariantCulture);
+            fields[0] = region.ID;
+            fields[1] = waypointIdent.ID;
+            fields[2] = ((int)waypointType).ToString();
+            fields[3] = (latitude.Decimal).ToString(CultureInfo.InvariantCulture);
+            fields[4] = (longitude.Decimal).ToString(CultureInfo.InvariantCulture);
+            fields[5] = (magVar.Degrees).ToString("##0.0", CultureInfo.InvariantCulture);
 
-            return string.Join("|", work);
+            return string.Join("|", fields);
 
         }
 

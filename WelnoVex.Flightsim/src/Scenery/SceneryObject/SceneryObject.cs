@@ -351,12 +351,12 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                             lo = (LibraryObject)sb;
                         }
                     }
-                    string wrk;
-                    wrk = lo.Category;
+                    string category;
+                    category = lo.Category;
                     // Stock library objects are listed under the generic category name.
-                    if (wrk == "Stock") wrk = "LibraryObject";
+                    if (category == "Stock") category = "LibraryObject";
 
-                    view["SobjCategory"] = wrk;
+                    view["SobjCategory"] = category;
                     view["SobjName"] = lo.Name;
                     view.Properties.Add(Helpers.FSPropertySpecDictionary.GetPropertySpec("Scale"));
                     view["Scale"] = lo.Scale;
@@ -785,10 +785,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             localPointer = localPointer + 20;
             subRecordSize = subRecordSize - 20 ;
 
-            Int16 hexNumber = BitConverter.ToInt16(rawData, localPointer );
+            Int16 attachMarker = BitConverter.ToInt16(rawData, localPointer );
 
             // 10 10 - eg 511b 01000010 2d31de8f01380004  4b444f5f11000424030096258860a8000000080000
-            if (hexNumber == 4096 || hexNumber == 4098 )
+            if (attachMarker == 4096 || attachMarker == 4098 )
             {
                 // The 4-byte marker header is skipped; the attached record starts with its own id
                 // and size words.
@@ -1039,12 +1039,11 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         }
 
         /// <summary>
-        /// The parameter carries the window texture number; 103 is the highest value accepted for
-        /// FS9.
+        /// 103 is the highest window texture number accepted for FS9.
         /// </summary>
-        private Types.FSIssue gnbWindowTextureFault(int bottomTextureNumber, FSVersion compileVersion)
+        private Types.FSIssue gnbWindowTextureFault(int windowTextureNumber, FSVersion compileVersion)
         {
-            if (compileVersion == FSVersion.FS9 && bottomTextureNumber > 103)
+            if (compileVersion == FSVersion.FS9 && windowTextureNumber > 103)
             {
                 Types.FSIssue issue = new Types.FSIssue
                 {

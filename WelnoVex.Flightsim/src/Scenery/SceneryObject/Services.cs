@@ -223,16 +223,16 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // Thirteen fuels use bits 0-25; bits 26-31 of the DWORD are never read.
             for (int i = 0; i < 13; i++)
             {
-                int jasper = 0;
+                int fuelBits = 0;
                 // A zero field is skipped, which leaves the array slot at
                 // default(FuelAvailability), the enum's zero value.
-                if ((jasper = (int)(rawFuelData & mask)) != 0)
+                if ((fuelBits = (int)(rawFuelData & mask)) != 0)
                 {
                     // The masked bits are still in place, so they must be shifted back down to
                     // 0..3 before the cast. Example: i = 3 with bits 6-7 set to 10 gives 0x80, and
                     // 0x80 >> 6 = 2.
-                    jasper >>= (i * 2);
-                    fuelList[i] = (FuelAvailability)jasper;
+                    fuelBits >>= (i * 2);
+                    fuelList[i] = (FuelAvailability)fuelBits;
                 }
                 mask <<= 2;
             }
@@ -330,8 +330,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                 return string.Empty;
 
             XmlCode xml = new XmlCode(false);
-            XmlCode lineXml = new XmlCode(false);
-            XmlCode xmlStart = new XmlCode(false);
+            XmlCode startXml = new XmlCode(false);
+            XmlCode linesXml = new XmlCode(false);
 
             // The name attribute is the one passed true, unlike type; the flag's meaning lives in
             // XmlCode.
@@ -341,13 +341,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             foreach (SceneryBase o in items)
             {
                 if (o.Type == SceneryObjectType.BoundaryStart)
-                    lineXml.Include(o.Code(fileType));
+                    startXml.Include(o.Code(fileType));
                 else
-                    xmlStart.Include(o.Code(fileType));
+                    linesXml.Include(o.Code(fileType));
             }
 
-            xml.Include(lineXml.Output);
-            xml.Include(xmlStart.Output);
+            xml.Include(startXml.Output);
+            xml.Include(linesXml.Output);
 
             xml.CloseElement("Boundary");
 
@@ -496,8 +496,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                                 default:
                                     // Unrecognised point types are still kept as Unknown objects,
                                     // so the point count and later offsets stay aligned.
-                                    SceneryBase badEgg = SceneryFile.ObjectFactory.New(SceneryObjectType.Unknown, boundType.ToString(), boundaryBytes, localPointer, this);
-                                    items.Add(badEgg);
+                                    SceneryBase unknown = SceneryFile.ObjectFactory.New(SceneryObjectType.Unknown, boundType.ToString(), boundaryBytes, localPointer, this);
+                                    items.Add(unknown);
                                     break;
                             }
                         }
@@ -505,10 +505,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                         for (int i = 0; i < items.Count; i++)
                             if (items[i].Type == SceneryObjectType.BoundaryStart)
                             {
-                                SceneryElement.BoundaryStart start1 = (SceneryElement.BoundaryStart)items[i];
-                                start1.Latitude = latitude.Value;
-                                start1.Longitude = longitude.Value;
-                                items[i] = start1;
+                                SceneryElement.BoundaryStart boundaryStart = (SceneryElement.BoundaryStart)items[i];
+                                boundaryStart.Latitude = latitude.Value;
+                                boundaryStart.Longitude = longitude.Value;
+                                items[i] = boundaryStart;
                             }
                         break;
 

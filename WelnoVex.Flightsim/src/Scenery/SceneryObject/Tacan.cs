@@ -121,22 +121,20 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
 		public override void SaveState()
 		{
-			// temp refers to this object, so the snapshot is stored in this.currentState.
-			Tacan temp = this;
-			temp.currentState = new Tacan();
+			currentState = new Tacan();
 			
-			temp.currentState.w.Meters=w.Meters;
-			temp.currentState.latitude.Decimal=latitude.Decimal;
-			temp.currentState.longitude.Decimal=longitude.Decimal;
-			temp.currentState.ManualLocationEdit=ManualLocationEdit;
-			temp.currentState.heading=heading;
-			temp.currentState.Channel=Channel;
-			temp.currentState.MagVar=MagVar;
-			temp.currentState.TacanIdent=TacanIdent;
-			temp.currentState.TacanName=TacanName;
-			temp.currentState.Range=Range;
-			temp.currentState.Region=Region;
-			temp.currentState.DMEOnly=DMEOnly;
+			currentState.w.Meters=w.Meters;
+			currentState.latitude.Decimal=latitude.Decimal;
+			currentState.longitude.Decimal=longitude.Decimal;
+			currentState.ManualLocationEdit=ManualLocationEdit;
+			currentState.heading=heading;
+			currentState.Channel=Channel;
+			currentState.MagVar=MagVar;
+			currentState.TacanIdent=TacanIdent;
+			currentState.TacanName=TacanName;
+			currentState.Range=Range;
+			currentState.Region=Region;
+			currentState.DMEOnly=DMEOnly;
 			
 			SaveCommonItems(currentState);
 
@@ -181,45 +179,45 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
 		private void GenerateMultiEditView()
 		{
-			FSPropertiesView pv=(FSPropertiesView) GetView("MultiEdit");
-			pv.Properties.Clear();
-			pv.SceneryObject=(SceneryBase)this;
-			string v="Comment";
-			pv.AddProperty(FSPropertySpecDictionary.GetPropertySpec(v));
-			pv[v]=Comment;
+			FSPropertiesView view=(FSPropertiesView) GetView("MultiEdit");
+			view.Properties.Clear();
+			view.SceneryObject=(SceneryBase)this;
+			string property="Comment";
+			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+			view[property]=Comment;
 			
-			v="ForceSkipCompile";
-			pv.AddProperty(FSPropertySpecDictionary.GetPropertySpec(v));
-			pv[v]=ForceSkipCompile;
+			property="ForceSkipCompile";
+			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+			view[property]=ForceSkipCompile;
 
 			if (LockStatus==Enumerations.LockStatus.None || LockStatus==Enumerations.LockStatus.User)
 			{
-				v="ULock";
-				pv.AddProperty(FSPropertySpecDictionary.GetPropertySpec(v));
+				property="ULock";
+				view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
 				// LockStatus and LockStatusNU are mapped by member name, so both enums must share
 				// the names used here.
-				pv[v]=(Enumerations.LockStatusNU)Enum.Parse(typeof(Enumerations.LockStatusNU),LockStatus.ToString());
+				view[property]=(Enumerations.LockStatusNU)Enum.Parse(typeof(Enumerations.LockStatusNU),LockStatus.ToString());
 				
 			}
 		}
 		private void GenerateListerView()
 		{
-			FSPropertiesView pv=(FSPropertiesView)GetView("Lister");
-			pv.Properties.Clear();
-			pv.SceneryObject=(SceneryBase)this;
-			pv.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));
-			pv["NavTypeS"]="Tacan";
-			pv.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Ident"));
-			pv["Ident"]=TacanIdent;
-			pv.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Name"));
-			pv["Name"]=TacanName;
-			pv.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("LockStatus"));
-			pv["LockStatus"]=LockStatus;
-			pv.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Comment"));
-			pv["Comment"]=Comment;
-			string v="ForceSkipCompile";
-			pv.AddProperty(FSPropertySpecDictionary.GetPropertySpec(v));
-			pv[v]=ForceSkipCompile.YesNo();
+			FSPropertiesView view=(FSPropertiesView)GetView("Lister");
+			view.Properties.Clear();
+			view.SceneryObject=(SceneryBase)this;
+			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));
+			view["NavTypeS"]="Tacan";
+			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Ident"));
+			view["Ident"]=TacanIdent;
+			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Name"));
+			view["Name"]=TacanName;
+			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("LockStatus"));
+			view["LockStatus"]=LockStatus;
+			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Comment"));
+			view["Comment"]=Comment;
+			string property="ForceSkipCompile";
+			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+			view[property]=ForceSkipCompile.YesNo();
 
 
 		}
@@ -236,8 +234,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 					Comment=(string)e.Value;
 					break;
 				case "ULock":
-					Enumerations.LockStatusNU t=(Enumerations.LockStatusNU)e.Value;
-					LockStatus=(Enumerations.LockStatus)Enum.Parse(typeof(Enumerations.LockStatus),t.ToString());
+					Enumerations.LockStatusNU lockStatusNU=(Enumerations.LockStatusNU)e.Value;
+					LockStatus=(Enumerations.LockStatus)Enum.Parse(typeof(Enumerations.LockStatus),lockStatusNU.ToString());
 					break;
 				
 			} //endswitch
@@ -290,17 +288,17 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 			longitude.Bgl=BitConverter.ToInt32(rawData,6);
 			latitude.Bgl=BitConverter.ToInt32(rawData,10);
 			w.Bgl=BitConverter.ToInt32(rawData,14);
-			int num=BitConverter.ToInt32(rawData,18);
-			Flags tbf=new Flags();
-			string tchar="X";
+			int channelNumber=BitConverter.ToInt32(rawData,18);
+			Flags flags=new Flags();
+			string band="X";
 			// Bit 0 of byte 22 selects the band. For example, 17 with the bit set gives "17Y", and
 			// with it clear gives "17X".
-			if (tbf.Get(rawData[22],0))
+			if (flags.Get(rawData[22],0))
 			{
-				tchar="Y";
+				band="Y";
 			} //endif
-			channel=num.ToString()+tchar;
-			dmeOnly=tbf.Get(rawData[22],1);
+			channel=channelNumber.ToString()+band;
+			dmeOnly=flags.Get(rawData[22],1);
 			// Bit 1 is stored as the opposite of DME-only, so a set bit means a full TACAN.
 			dmeOnly=! dmeOnly;
 			range.Bgl=BitConverter.ToSingle(rawData,23);
@@ -309,7 +307,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 			uint t1=BitConverter.ToUInt32(rawData,35);
 			// Only the low 10 bits of the dword at offset 35 hold the region.
 			regionIdent.Bgl=(int)BitMath.Unpack(t1,0,10);
-			byte[] t2=BitMath.CopySubArray(rawData,69,recordSize-69);
+			byte[] nameBytes=BitMath.CopySubArray(rawData,69,recordSize-69);
 			// The name fills the rest of the record from offset 69. For example, recordSize 80
 			// gives 11 bytes.
 			tacanName = FSConvert.Bytes2String(rawData,69,recordSize-69);
@@ -321,14 +319,14 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 				AddBglProperty("longitude",6,Enumerations.DataType.DWord,longitude.DDM);
 				AddBglProperty("latitude",10,Enumerations.DataType.DWord,latitude.DDM);
 				AddBglProperty("altitude",14,Enumerations.DataType.DWord,FSFormat.AltitudeFeet(w));
-				AddBglProperty("channel",18,Enumerations.DataType.DWord,num.ToString());
-				AddBglProperty("band",22,Enumerations.DataType.PackedByte,0,1,tchar);
+				AddBglProperty("channel",18,Enumerations.DataType.DWord,channelNumber.ToString());
+				AddBglProperty("band",22,Enumerations.DataType.PackedByte,0,1,band);
 				AddBglProperty("dmeOnly",22,Enumerations.DataType.PackedByte,1,1,dmeOnly.ToString());
 				AddBglProperty("range",23,Enumerations.DataType.Float,range.NauticalMiles.ToString()+"NM");
 				AddBglProperty("magVar",27,Enumerations.DataType.Float,magvar.ToString());
 				AddBglProperty("ident",31,Enumerations.DataType.DWord,tacanIdent.ID);
 				AddBglProperty("region",35,Enumerations.DataType.PackedDWord,0,10,regionIdent.ID);
-				AddBglProperty("name",69,Enumerations.DataType.String,t2,FSUtil.CleanInvalidCharacters(tacanName).ToUpper());
+				AddBglProperty("name",69,Enumerations.DataType.String,nameBytes,FSUtil.CleanInvalidCharacters(tacanName).ToUpper());
 				
 				
 			}
@@ -370,10 +368,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 			// Two beacons are duplicates when both region and ident match, ignoring case.
 			if (comparedTo.Type!=Enumerations.SceneryObjectType.Tacan) { return false; } //endif
 			
-			Tacan t=(Tacan)comparedTo;
-			if (t.Region.ToUpper()!=Region.ToUpper()) { return false; } //endif
+			Tacan other=(Tacan)comparedTo;
+			if (other.Region.ToUpper()!=Region.ToUpper()) { return false; } //endif
 			
-			return (t.TacanIdent.ToUpper()==TacanIdent.ToUpper());
+			return (other.TacanIdent.ToUpper()==TacanIdent.ToUpper());
 		}
 		#endregion
 		#region Validation

@@ -201,26 +201,26 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
          FSPropertiesView View = GetView("MultiEdit");
          View.Properties.Clear();
          View.SceneryObject = this;
-         var Name = "Comment";
-         View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(Name));
-         View[Name] = Comment;
-         Name = "ForceSkipCompile";
-         View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(Name));
-         View[Name] = ForceSkipCompile;
+         var property = "Comment";
+         View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+         View[property] = Comment;
+         property = "ForceSkipCompile";
+         View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+         View[property] = ForceSkipCompile;
 
          if (LockStatus == LockStatus.None || LockStatus == LockStatus.User)
          {
-            Name = "ULock";
-            View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(Name));
+            property = "ULock";
+            View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
             // LockStatusNU and LockStatus are converted by member name. Parse throws if a name
             // exists in only one of the two enums.
-            View[Name] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
+            View[property] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
          }
       }
 
       private void GenerateListerView()
       {
-         var Name = string.Empty;
+         var property = string.Empty;
          FSPropertiesView View = GetView("Lister");
          View.Properties.Clear();
 
@@ -238,9 +238,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
          View.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Comment"));
          View["Comment"] = Comment;
 
-         Name = "ForceSkipCompile";
-         View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(Name));
-         View[Name] = ForceSkipCompile.YesNo();
+         property = "ForceSkipCompile";
+         View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
+         View[property] = ForceSkipCompile.YesNo();
       }
 
       protected override void ProcessOnMultiEditSetValue(object sender, PropertySpecEventArgs e)
@@ -413,12 +413,12 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
       {
          do
          {
-            int RecordType = BitConverter.ToInt16(rawData, localPointer);
+            int subRecordType = BitConverter.ToInt16(rawData, localPointer);
 
             if (FSUtil.AddBglProperties)
             {
                string PropertyString = string.Empty;
-               switch (RecordType)
+               switch (subRecordType)
                {
                   case 0x14:
                      PropertyString = "Localizer";
@@ -434,7 +434,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                      break;
                }
                AddBglProperty(PropertyString, "");
-               AddBglProperty("  Id", localPointer, DataType.Word, RecordType + " (" + RecordType.ToString("X") + ")");
+               AddBglProperty("  Id", localPointer, DataType.Word, subRecordType + " (" + subRecordType.ToString("X") + ")");
             }
 
             localPointer += 2;
@@ -444,28 +444,28 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             if (localPointer + 4 > rawData.Length)
                break;
 
-            // RecordSize counts the 6-byte header (2-byte type plus 4-byte size), so the payload
-            // is RecordSize - 6 bytes and the header starts at localPointer - 6.
-            var RecordSize = BitConverter.ToInt32(rawData, localPointer);
+            // subRecordSize counts the 6-byte header (2-byte type plus 4-byte size), so the payload
+            // is subRecordSize - 6 bytes and the header starts at localPointer - 6.
+            var subRecordSize = BitConverter.ToInt32(rawData, localPointer);
 
             if (FSEnvironment.CallingApplicationName == "bglexplorer")
-               AddBglProperty("  Size", localPointer, DataType.DWord, RecordSize.ToString());
+               AddBglProperty("  Size", localPointer, DataType.DWord, subRecordSize.ToString());
 
             localPointer += 4; // skip over record length at this point
 
             // A size under 6 or a payload running past the buffer ends parsing here, so a corrupt
             // length can never push ByteArray.Get or the payload reads beyond rawData.
-            if (RecordSize < 6 || RecordSize - 6 > rawData.Length - localPointer)
+            if (subRecordSize < 6 || subRecordSize - 6 > rawData.Length - localPointer)
                break;
 
-            switch (RecordType)
+            switch (subRecordType)
             {
                // The localizer record is read field by field: a 2-byte word that is skipped, then
                // heading and width as floats, 10 bytes in all. The pointer is not advanced by
-               // RecordSize - 6, so a longer localizer record would leave the pointer inside its
+               // subRecordSize - 6, so a longer localizer record would leave the pointer inside its
                // payload.
                case 0x14:
-                  var LocalPointer = localPointer;
+                  var localizerStart = localPointer;
                   localPointer += 2;
                   heading = BitConverter.ToSingle(rawData, localPointer);
                   localPointer += 4;
@@ -474,9 +474,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
                   if (FSEnvironment.CallingApplicationName == "bglexplorer")
                   {
-                     AddBglProperty("  Unknown", LocalPointer, DataType.Word, "??");
-                     AddBglProperty("  Heading", LocalPointer + 2, DataType.Float, FSFormat.Angle(heading));
-                     AddBglProperty("  Width", LocalPointer + 6, DataType.Float, width.ToString());
+                     AddBglProperty("  Unknown", localizerStart, DataType.Word, "??");
+                     AddBglProperty("  Heading", localizerStart + 2, DataType.Float, FSFormat.Angle(heading));
+                     AddBglProperty("  Width", localizerStart + 6, DataType.Float, width.ToString());
                   }
                   break;
 
@@ -484,46 +484,46 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                   // The glideslope and DME children receive their whole record, header included,
                   // and an absolute file offset made from this record's offset plus the header
                   // position.
-                  glideSlope = new GlideSlope("Glideslope", ByteArray.Get(rawData, localPointer - 6, RecordSize), offset + localPointer - 6, this);
-                  var LocalPointer1 = localPointer;
+                  glideSlope = new GlideSlope("Glideslope", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
+                  var glideSlopeStart = localPointer;
 
                   if (FSEnvironment.CallingApplicationName == "bglexplorer")
                   {
-                     AddBglProperty("  Unknown", LocalPointer1, DataType.Word, "??");
-                     AddBglProperty("  Longitude", LocalPointer1 + 2, DataType.DWord, glideSlope.Longitude);
-                     AddBglProperty("  Latitude", LocalPointer1 + 6, DataType.DWord, glideSlope.Latitude);
-                     AddBglProperty("  Altitude", LocalPointer1 + 10, DataType.DWord, glideSlope.Altitude.ToString());
-                     AddBglProperty("  Range", LocalPointer1 + 14, DataType.Float, glideSlope.Range.ToString());
-                     AddBglProperty("  Pitch", LocalPointer1 + 18, DataType.Float, FSFormat.Angle(glideSlope.Pitch));
+                     AddBglProperty("  Unknown", glideSlopeStart, DataType.Word, "??");
+                     AddBglProperty("  Longitude", glideSlopeStart + 2, DataType.DWord, glideSlope.Longitude);
+                     AddBglProperty("  Latitude", glideSlopeStart + 6, DataType.DWord, glideSlope.Latitude);
+                     AddBglProperty("  Altitude", glideSlopeStart + 10, DataType.DWord, glideSlope.Altitude.ToString());
+                     AddBglProperty("  Range", glideSlopeStart + 14, DataType.Float, glideSlope.Range.ToString());
+                     AddBglProperty("  Pitch", glideSlopeStart + 18, DataType.Float, FSFormat.Angle(glideSlope.Pitch));
                   }
-                  localPointer += RecordSize - 6;
+                  localPointer += subRecordSize - 6;
                   break;
 
                case 0x16:
-                  dme = new DME("DME", ByteArray.Get(rawData, localPointer - 6, RecordSize), offset + localPointer - 6, this);
+                  dme = new DME("DME", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
 
                   if (FSEnvironment.CallingApplicationName == "bglexplorer")
                   {
-                     var LocalPointer2 = localPointer;
-                     AddBglProperty("  Unknown", LocalPointer2, DataType.Word, "??");
-                     AddBglProperty("  Longitude", LocalPointer2 + 2, DataType.DWord, dme.Longitude.ToString());
-                     AddBglProperty("  Latitude", LocalPointer2 + 6, DataType.DWord, dme.Latitude.ToString());
-                     AddBglProperty("  Altitude", LocalPointer2 + 10, DataType.DWord, dme.Altitude.ToString());
-                     AddBglProperty("  Range", LocalPointer2 + 14, DataType.Float, dme.Range.ToString());
+                     var dmeStart = localPointer;
+                     AddBglProperty("  Unknown", dmeStart, DataType.Word, "??");
+                     AddBglProperty("  Longitude", dmeStart + 2, DataType.DWord, dme.Longitude.ToString());
+                     AddBglProperty("  Latitude", dmeStart + 6, DataType.DWord, dme.Latitude.ToString());
+                     AddBglProperty("  Altitude", dmeStart + 10, DataType.DWord, dme.Altitude.ToString());
+                     AddBglProperty("  Range", dmeStart + 14, DataType.Float, dme.Range.ToString());
                   }
 
-                  localPointer += RecordSize - 6;
+                  localPointer += subRecordSize - 6;
                   break;
 
                case 0x19:
-                  vorName = FSConvert.Bytes2String(rawData, localPointer, RecordSize - 6);
+                  vorName = FSConvert.Bytes2String(rawData, localPointer, subRecordSize - 6);
                   if (FSEnvironment.CallingApplicationName == "bglexplorer")
-                     AddBglProperty("  name", localPointer, DataType.String, ByteArray.Get(rawData, localPointer, RecordSize - 6), vorName);
-                  localPointer += RecordSize - 6;
+                     AddBglProperty("  name", localPointer, DataType.String, ByteArray.Get(rawData, localPointer, subRecordSize - 6), vorName);
+                  localPointer += subRecordSize - 6;
                   break;
 
                case 0x25:
-                  localPointer += RecordSize - 6;
+                  localPointer += subRecordSize - 6;
                   break;
 
                // Types 0x17 and 0x18 do not advance the pointer past their payload, so the next
