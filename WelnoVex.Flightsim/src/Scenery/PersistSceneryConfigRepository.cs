@@ -236,8 +236,7 @@ namespace WelnoVex.Flightsim.Scenery
             string extension = "bak";
 
             string backupFileName = Path.Combine(folderName, fileNameBase + "." + extension);
-            MessageArgs results = backupManager.FileBackup(FileName, backupFileName);
-            return results;
+            return backupManager.FileBackup(FileName, backupFileName);
         }
 
         /// <summary>

@@ -230,8 +230,7 @@ namespace WelnoVex.Flightsim.Scenery
                                 else
                                 {
                                     // copy the saved value back to this objects field
-                                    object savedValue = hybridDictionary[GetFieldName(field)];
-                                    field.SetValue(this, savedValue);
+                                    field.SetValue(this, hybridDictionary[GetFieldName(field)]);
                                 }
                             }
                         }
@@ -313,8 +312,7 @@ namespace WelnoVex.Flightsim.Scenery
                                 else
                                 {
                                     // copy the saved value back to this objects field
-                                    object savedValue = hybridDictionary[GetFieldName(field)];
-                                    field.SetValue(this, savedValue);
+                                    field.SetValue(this, hybridDictionary[GetFieldName(field)]);
                                 }
                             }
                         }

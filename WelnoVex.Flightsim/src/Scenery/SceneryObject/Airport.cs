@@ -430,9 +430,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject {
 						break;
 					case 171:
 						fsVersion = "P35";
-						trafficScalar = (int)BitConverter.ToUInt16(rawData, 52);
-						ushort intSlope = BitConverter.ToUInt16(rawData, 54);
-						sloped = (intSlope == 1);
+						trafficScalar = BitConverter.ToUInt16(rawData, 52);
+						sloped = (BitConverter.ToUInt16(rawData, 54) == 1);
 						localPointer = 60;
 						break;
 				}
@@ -506,8 +505,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject {
 							break;
 						case AirportElementID.P34Taxipath:
 						case AirportElementID.Taxipath:
-							Scenery.SceneryObject.AirportRecord.TaxiPathCollection taxiway1 = new Scenery.SceneryObject.AirportRecord.TaxiPathCollection("Taxiway Paths", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this, subRecordType);
-							items.Add(taxiway1);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiPathCollection("Taxiway Paths", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this, subRecordType));
 							break;
 						case AirportElementID.Start:
 							Scenery.SceneryObject.AirportRecord.Start start = new Scenery.SceneryObject.AirportRecord.Start(string.Empty, ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
@@ -522,20 +520,16 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject {
 							items.Add(com);
 							break;
 						case AirportElementID.Taxipoint:
-							Scenery.SceneryObject.AirportRecord.TaxiPointCollection taxiway2 = new Scenery.SceneryObject.AirportRecord.TaxiPointCollection("Taxiway Points", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
-							items.Add(taxiway2);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiPointCollection("Taxiway Points", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this));
 							break;
 						case AirportElementID.Parking:
-							Scenery.SceneryObject.AirportRecord.TaxiParkingCollection taxiway3 = new Scenery.SceneryObject.AirportRecord.TaxiParkingCollection("Taxiway Parking", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
-							items.Add(taxiway3);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiParkingCollection("Taxiway Parking", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this));
 							break;
 						case AirportElementID.ParkingX:
-							Scenery.SceneryObject.AirportRecord.TaxiParkingCollection taxiway4 = new Scenery.SceneryObject.AirportRecord.TaxiParkingCollection("Taxiway Parking", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
-							items.Add(taxiway4);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiParkingCollection("Taxiway Parking", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this));
 							break;
 						case AirportElementID.Taxiname:
-							Scenery.SceneryObject.AirportRecord.TaxiNameCollection taxiway5 = new Scenery.SceneryObject.AirportRecord.TaxiNameCollection("Taxiway Names", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
-							items.Add(taxiway5);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiNameCollection("Taxiway Names", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this));
 							break;
 						case AirportElementID.Apron:
 							// if this is an airport for fs7+ we dont need to check alternate records because we know where apron2 is
@@ -603,16 +597,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject {
 							items.Add(deleteAirport);
 							break;
 						case AirportElementID.P35Taxipoint:
-							Scenery.SceneryObject.AirportRecord.TaxiPointCollection taxiway6 = new Scenery.SceneryObject.AirportRecord.TaxiPointCollection("Taxiway Points", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
-							items.Add(taxiway6);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiPointCollection("Taxiway Points", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this));
 							break;
 						case AirportElementID.P35Parking:
-							Scenery.SceneryObject.AirportRecord.TaxiParkingCollection taxiway7 = new Scenery.SceneryObject.AirportRecord.TaxiParkingCollection("Taxiway Parking", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this);
-							items.Add(taxiway7);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiParkingCollection("Taxiway Parking", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this));
 							break;
 						case AirportElementID.P35Taxipath:
-							Scenery.SceneryObject.AirportRecord.TaxiPathCollection taxiway8 = new Scenery.SceneryObject.AirportRecord.TaxiPathCollection("Taxiway Paths", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this, subRecordType);
-							items.Add(taxiway8);
+							items.Add(new Scenery.SceneryObject.AirportRecord.TaxiPathCollection("Taxiway Paths", ByteArray.Get(rawData, localPointer - 6, subRecordSize), offset + localPointer - 6, this, subRecordType));
 							break;
 						case AirportElementID.P35Apron:
 							// if this is an airport for fs7+ we dont need to check alternate records because we know where apron2 is

@@ -99,8 +99,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // The value at offset 4 is where the attach point name starts inside the record, and
             // the name runs from there to the end of the record.
             int i = BitConverter.ToInt16(rawData, 4);
-            int size = attachedObjectSize - i;
-            attachpointName = Helper.FSConvert.Bytes2String(rawData, i, size);
+            attachpointName = Helper.FSConvert.Bytes2String(rawData, i, attachedObjectSize - i);
             pitch = BitConverter.ToInt16(rawData, 6) / 182;
             bank = BitConverter.ToInt16(rawData, 8) / 182;
             heading = BitConverter.ToInt16(rawData, 10) / 182;

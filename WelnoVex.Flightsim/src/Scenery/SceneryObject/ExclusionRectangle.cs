@@ -108,7 +108,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         public override void Do( bool cascade ) {
             foreach ( SceneryBase item in items ) item.Do( true );
             SaveState();
-            undoStack.Push( currentState as SceneryBase );
+            undoStack.Push( currentState );
             redoStack.Clear();
         }
 
@@ -120,7 +120,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             if ( undoStack.Count <= 0 ) return;
             foreach ( SceneryBase item in items ) item.Undo( true );
             SaveState();
-            redoStack.Push( currentState as SceneryBase );
+            redoStack.Push( currentState );
             currentState = (ExclusionRectangle)undoStack.Pop();
             RestoreState();
         }
@@ -129,7 +129,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             if ( redoStack.Count <= 0 ) return;
             foreach ( SceneryBase item in items ) item.Redo( true );
             SaveState();
-            undoStack.Push( currentState as SceneryBase );
+            undoStack.Push( currentState );
             currentState = (ExclusionRectangle)redoStack.Pop();
             RestoreState();
         }
@@ -218,7 +218,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             multiEditView.AddProperty( FSPropertySpecDictionary.GetPropertySpec( property ) );
             // LockStatus and LockStatusNU are converted by member name, so both enums must keep
             // matching names.
-            multiEditView[property] = (LockStatusNU)Enum.Parse( typeof( LockStatusNU ), 
+            multiEditView[property] = Enum.Parse( typeof( LockStatusNU ), 
                 LockStatus.ToString() );
         }
 
@@ -598,11 +598,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         [Category( "Exclude" )]
         public FSPoint NWPoint {
             get {
-                FSPoint p = new FSPoint() {
+                return new FSPoint() {
                     Latitude = latNW,
                     Longitude = lonNW,
                 };
-                return p;
             }
             set {
                 latNW = value.Latitude;
@@ -615,11 +614,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         [Category( "Exclude" )]
         public FSPoint SEPoint {
             get {
-                FSPoint p = new FSPoint() {
+                return new FSPoint() {
                     Latitude = latSE,
                     Longitude = lonSE,
                 };
-                return p;
             }
             set {
                 latSE = value.Latitude;

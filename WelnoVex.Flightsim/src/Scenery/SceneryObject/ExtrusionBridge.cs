@@ -84,10 +84,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
             foreach (SceneryBase item in items)
             {
-                var t = item.Type;
                 var code = item.Code(fileType);
                 // Child types other than these three are left out of the output.
-                switch (t)
+                switch (item.Type)
                 {
                     case SceneryObjectType.AltitudeSampleLocation:
                         alts.Include(code);

@@ -192,7 +192,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                 multiView.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
                 // LockStatusNU is converted by member name. That needs the same names in both
                 // enums.
-                multiView[property] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU),this.LockStatus.ToString());
+                multiView[property] = Enum.Parse(typeof(LockStatusNU),this.LockStatus.ToString());
             }
         }
 
@@ -274,7 +274,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             base.Decompile(rawdata);
 
             // The heading word maps 0..65280 onto 0..360 degrees. For example, 32640 gives 180.
-            this.heading = (double) BitConverter.ToUInt16(rawdata, 5) * 360d / 65280d;
+            this.heading = BitConverter.ToUInt16(rawdata, 5) * 360d / 65280d;
             this.markerType = (MarkerType)rawdata[7];
             this.longitude.Bgl = BitConverter.ToInt32(rawdata, 8);	//byte 8 to 11
             this.latitude.Bgl = BitConverter.ToInt32(rawdata, 12);		//byte 12 to 15

@@ -371,10 +371,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
 			var settings = new ObjectReaderSettings { UseCondition = ConditionOption.UseValid };
             
-			var ctr = mdlReader.ReadStream(reader, len);
-            
-
-			return ctr;
+			return mdlReader.ReadStream(reader, len);
 		}
 
         public bool ObjectModelIsValid()

@@ -219,7 +219,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             {
                 key = "ULock";
                 view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(key));
-                view[key] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
+                view[key] = Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
             }
         }
 

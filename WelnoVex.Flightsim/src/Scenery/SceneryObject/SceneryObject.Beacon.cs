@@ -133,9 +133,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
             // The beacon kind is not a separate field; it is taken from the record id, each of the
             // six values giving one pairing of type and base.
-            short sw1 = BitConverter.ToInt16(rawData, 0);
-
-            switch (sw1)
+            switch (BitConverter.ToInt16(rawData, 0))
             {
                 case 501:
                     beaconType = BeaconType.CIVILIAN;

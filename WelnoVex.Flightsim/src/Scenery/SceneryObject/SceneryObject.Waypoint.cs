@@ -180,7 +180,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                 View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
                 // LockStatusNU is matched to LockStatus by enum name, so both enums must share the
                 // Unlocked and User member names.
-                View[propertyName] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
+                View[propertyName] = Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
             }
         }
 
@@ -230,10 +230,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                     break;
 
                 case "ULock":
-                    LockStatusNU lx = (LockStatusNU)e.Value;
                     // Converted back by name; a LockStatusNU member with no LockStatus counterpart
                     // makes Enum.Parse throw.
-                    LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), lx.ToString());
+                    LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), ((LockStatusNU)e.Value).ToString());
                     break;
             }
 

@@ -404,9 +404,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         protected override void  ProcessOnMultiEditSetValue(object sender, PropertySpecEventArgs e)
         {
  	        base.ProcessOnMultiEditSetValue(sender, e);
-            string prop = e.Property.Name;
 
-            switch (prop)
+            switch (e.Property.Name)
             {
                 case "ForceSkipCompile":
                     ForceSkipCompile = (bool)e.Value;
@@ -794,12 +793,12 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                 // and size words.
                 localPointer = localPointer + 4;
 
-                Int16 id = (Int16)BitConverter.ToInt16(rawData, localPointer);
+                Int16 id = BitConverter.ToInt16(rawData, localPointer);
 
                 // A negative id ends parsing without adding anything.
                 if (id < 0) return;
 
-                Int16 size = (Int16)BitConverter.ToInt16(rawData, localPointer+2);
+                Int16 size = BitConverter.ToInt16(rawData, localPointer+2);
 
                 SceneryBase s = Scenery.SceneryFile.ObjectFactory.New(SceneryObjectType.AttachedObject, string.Empty, ByteArray.Empty,offset + localPointer, this);
                 // The attached object gets fsVersion as an int so it can choose its own layout;
@@ -1022,7 +1021,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // 123 raises an error.
             if (compileVersion == FSVersion.FS9 && bottomTextureNumber > 122)
             {
-                Types.FSIssue issue = new Types.FSIssue
+                return new Types.FSIssue
                 {
                     Actions = new Types.FSIssueActions{AutoFix = true, QuickEdit = true, Delete = true} ,
                     AutoFixAction = "Delete " + this.Name,
@@ -1033,7 +1032,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                     Severity = Types.FSIssueSeverity.Error,
                     SceneryElement = this.Items[0]                        
                 };
-                return issue;
             }
             return null;
         }
@@ -1045,7 +1043,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
         {
             if (compileVersion == FSVersion.FS9 && windowTextureNumber > 103)
             {
-                Types.FSIssue issue = new Types.FSIssue
+                return new Types.FSIssue
                 {
                     Actions = new Types.FSIssueActions { AutoFix = true, QuickEdit = true, Delete = true },
                     AutoFixAction = "Delete " + this.Name,
@@ -1056,7 +1054,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                     Severity = Types.FSIssueSeverity.Error,
                     SceneryElement = this.Items[0]
                 };
-                return issue;
             }
             return null;
         }

@@ -179,9 +179,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 
 		private void GenerateMultiEditView()
 		{
-			FSPropertiesView view=(FSPropertiesView) GetView("MultiEdit");
+			FSPropertiesView view=GetView("MultiEdit");
 			view.Properties.Clear();
-			view.SceneryObject=(SceneryBase)this;
+			view.SceneryObject=this;
 			string property="Comment";
 			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
 			view[property]=Comment;
@@ -196,15 +196,15 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 				view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
 				// LockStatus and LockStatusNU are mapped by member name, so both enums must share
 				// the names used here.
-				view[property]=(Enumerations.LockStatusNU)Enum.Parse(typeof(Enumerations.LockStatusNU),LockStatus.ToString());
+				view[property]=Enum.Parse(typeof(Enumerations.LockStatusNU),LockStatus.ToString());
 				
 			}
 		}
 		private void GenerateListerView()
 		{
-			FSPropertiesView view=(FSPropertiesView)GetView("Lister");
+			FSPropertiesView view=GetView("Lister");
 			view.Properties.Clear();
-			view.SceneryObject=(SceneryBase)this;
+			view.SceneryObject=this;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("NavTypeS"));
 			view["NavTypeS"]="Tacan";
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Ident"));
@@ -225,7 +225,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 		protected override void ProcessOnMultiEditSetValue (object sender, PropertySpecEventArgs e)
 		{
 			base.ProcessOnMultiEditSetValue(sender,e);
-			switch (e.Property.Name.ToString())
+			switch (e.Property.Name)
 			{
 				case "ForceSkipCompile":
 					ForceSkipCompile=(bool)e.Value;
@@ -304,9 +304,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
 			range.Bgl=BitConverter.ToSingle(rawData,23);
 			magvar.Bgl=BitConverter.ToSingle(rawData,27);
 			tacanIdent.Bgl=BitConverter.ToUInt32(rawData,31);
-			uint t1=BitConverter.ToUInt32(rawData,35);
 			// Only the low 10 bits of the dword at offset 35 hold the region.
-			regionIdent.Bgl=(int)BitMath.Unpack(t1,0,10);
+			regionIdent.Bgl=(int)BitMath.Unpack(BitConverter.ToUInt32(rawData,35),0,10);
 			byte[] nameBytes=BitMath.CopySubArray(rawData,69,recordSize-69);
 			// The name fills the rest of the record from offset 69. For example, recordSize 80
 			// gives 11 bytes.

@@ -214,7 +214,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             View.AddProperty(FSPropertySpecDictionary.GetPropertySpec(property));
             // LockStatusNU and LockStatus are converted by member name. Parse throws if a name
             // exists in only one of the two enums.
-            View[property] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
+            View[property] = Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
          }
       }
 
@@ -402,11 +402,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             AddBglProperty("airportIdent", 36, DataType.PackedDWord, 11, 31, airportID.ID);
          }
 
-         var LocalPointer = 40;
          // Sub-records start right after the fixed 40-byte header and exist only when the record
          // is longer than that.
          if (rawData.Length > 40)
-            ProcessSubRecords(rawData, LocalPointer);
+            ProcessSubRecords(rawData, 40);
       }
 
       private int ProcessSubRecords(Byte[] rawData, int localPointer)
@@ -542,8 +541,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // then prefixed with the airport ident, for example "09L" becomes the airport ident
             // followed by "09L".
             var RunwayDesignator = WelnoVex.General.Common.NthField(vorName, " ", 999);
-            var DesignatorLength = RunwayDesignator.Length;
-            switch (DesignatorLength)
+            switch (RunwayDesignator.Length)
             {
                case 1:
                   RunwayDesignator = "0" + RunwayDesignator;
