@@ -535,7 +535,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject {
 							// if this is an airport for fs7+ we dont need to check alternate records because we know where apron2 is
 							int altPointer = localPointer + subRecordSize - 6;
 							// first byte is 0x30, 0x41 , 0xB0 for whatever reason, 00110000, 01000001, 10110000 apron_alt
-							if (rawData[altPointer] == 48 || rawData[altPointer] == 65 || rawData[altPointer] == 0xB0) {
+							if (rawData[altPointer] == (byte)AirportElementID.Apron2 || rawData[altPointer] == 65 || rawData[altPointer] == (byte)AirportElementID.P35Apron2) {
 								// check for additional apron2 record for fs7+
 								int altRecordSize = BitConverter.ToInt32(rawData, altPointer + 2);
 								// Bounds the second record against the bytes left after the first
@@ -609,7 +609,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject {
 							// if this is an airport for fs7+ we dont need to check alternate records because we know where apron2 is
 							int altPointer2 = localPointer + subRecordSize - 6;
 							// first byte is 0x30, 0x41 , 0xB0 for whatever reason, 00110000, 01000001, 10110000 apron_alt
-							if (rawData[altPointer2] == 48 || rawData[altPointer2] == 65 || rawData[altPointer2] == 0xB0) {
+							if (rawData[altPointer2] == (byte)AirportElementID.Apron2 || rawData[altPointer2] == 65 || rawData[altPointer2] == (byte)AirportElementID.P35Apron2) {
 								// check for additional apron2 record for fs7+
 								int altRecordSize = BitConverter.ToInt32(rawData, altPointer2 + 2);
 								if (altRecordSize < 0 || altRecordSize > rawData.Length - (localPointer - 6) - subRecordSize)

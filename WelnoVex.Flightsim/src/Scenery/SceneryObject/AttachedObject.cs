@@ -106,7 +106,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             // The header is 24 bytes, or 44 when the version-10 probability and randomness fields
             // at offsets 40 and 42 are present.
             int headerSize = 24;
-            if (fsVersion == 10)
+            if (fsVersion == (int)FSVersion.FSX)
             {
                 // The stored value is an unsigned 16-bit fraction of 65535, so 65535 gives 1.0 and
                 // 32768 gives about 0.5.

@@ -372,7 +372,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
             {
                 // An optional name subrecord may follow the fixed 40-byte block; it is only read
                 // when the word at offset 40 equals 25.
-                if (BitConverter.ToUInt16(rawData, 40) == 25)
+                if (BitConverter.ToUInt16(rawData, 40) == (ushort)AirportRecord.AirportElementID.Name)
                 {
                     // The subrecord size counts its own 6-byte header (2-byte id plus 4-byte
                     // size), so the string length is size minus 6; for example a size of 14 gives

@@ -428,7 +428,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                   case 0x16:
                      PropertyString = "DME";
                      break;
-                  case 0x19:
+                  case (int)AirportRecord.AirportElementID.Name:
                      PropertyString = "Name";
                      break;
                }
@@ -514,7 +514,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject
                   localPointer += subRecordSize - 6;
                   break;
 
-               case 0x19:
+               case (int)AirportRecord.AirportElementID.Name:
                   vorName = FSConvert.Bytes2String(rawData, localPointer, subRecordSize - 6);
                   if (FSEnvironment.CallingApplicationName == "bglexplorer")
                      AddBglProperty("  name", localPointer, DataType.String, ByteArray.Get(rawData, localPointer, subRecordSize - 6), vorName);
