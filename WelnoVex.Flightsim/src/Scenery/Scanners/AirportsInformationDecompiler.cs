@@ -85,10 +85,10 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 					});
                     return new List<FSNameRecord>();
 				}
-				headerSize = 20 * header.SectionCount;
+				int pointerTableSize = 20 * header.SectionCount;
 				
-				rData = new byte[headerSize];
-				f.Read(rData, 0, headerSize);
+				rData = new byte[pointerTableSize];
+				f.Read(rData, 0, pointerTableSize);
 				var bPos = 0;
 				for (var i = 0; i < header.SectionCount; ++i)
 				{

@@ -128,9 +128,9 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                     }
                     var sceneryFile = new SceneryFile(file, FileType.BGL);
                     List<FSNameRecord> result = sceneryFile.DecompileAirportsList(file);
-                    foreach (FSNameRecord name1 in result)
+                    foreach (FSNameRecord nameRecord in result)
                     {
-                        var record = new FSAirportInformationRecord { NameRecord = name1, SceneryArea = area, IsStock = isStock };
+                        var record = new FSAirportInformationRecord { NameRecord = nameRecord, SceneryArea = area, IsStock = isStock };
                         // Files ending in .adedis are still listed but marked disabled; only .bgl
                         // counts as enabled.
                         record.Enabled = fileInfo.Extension.ToLower() == ".bgl"; 

@@ -89,8 +89,8 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             {
                 fsPath += "\\";
             }
-            string[] stockFilePaths1 = File.ReadAllLines(FSEnvironment.VersionFolder + "\\stockFolders.dat");
-            foreach (string s in stockFilePaths1)
+            string[] stockFolderNames = File.ReadAllLines(FSEnvironment.VersionFolder + "\\stockFolders.dat");
+            foreach (string s in stockFolderNames)
             {
                 // Lines starting with ';' in stockFolders.dat are comments.
                 if (s.StartsWith(";"))
@@ -99,15 +99,15 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 }
                 // Each entry names a folder under Scenery, and that folder's nested scenery
                 // subfolder is what gets scanned.
-                string f = string.Format("{0}Scenery\\{1}\\scenery\\", fsPath, s);
+                string folderPath = string.Format("{0}Scenery\\{1}\\scenery\\", fsPath, s);
                 {
                     if (FSEnvironment.FsxBased)
                     {
-                        this.ProcessFsxFolder(f);
+                        this.ProcessFsxFolder(folderPath);
                     }
                     else
                     {
-                        this.ProcessFs9Folder(f);
+                        this.ProcessFs9Folder(folderPath);
                     }
                 }
             }

@@ -48,11 +48,11 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 				filter.Version != FSVersion.P34 &&
 				filter.Version != FSVersion.P35)
 			{
-				 MessageArgs mxx = new MessageArgs();
-				 mxx.Status = MessageType.Error;
-				 mxx.Message = "FS version type" + filter.Version.ToString() + " not valid. Should be FS9, FSX or P3D";
-				Message.NewMessage(mxx);
-				return mxx;
+				 MessageArgs errorMessage = new MessageArgs();
+				 errorMessage.Status = MessageType.Error;
+				 errorMessage.Message = "FS version type" + filter.Version.ToString() + " not valid. Should be FS9, FSX or P3D";
+				Message.NewMessage(errorMessage);
+				return errorMessage;
 			}
 #endregion
 
@@ -221,13 +221,13 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 			}
 			catch (Exception ex)
 			{
-				var mxx = new MessageArgs
+				var errorMessage = new MessageArgs
 				{
 					Status = MessageType.Error,
 					Message = ex.Message + area.AreaID
 				};
-				Message.NewMessage(mxx);
-				return mxx;
+				Message.NewMessage(errorMessage);
+				return errorMessage;
 			}
 			return new MessageArgs
 			{
@@ -274,13 +274,13 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 			}
 			catch (Exception ex)
 			{
-				var mxx = new MessageArgs
+				var errorMessage = new MessageArgs
 				        {
 				            Status = MessageType.Error,
 				            Message = ex.Message + worldSceneryArea.AreaID
 				        };
-				Message.NewMessage(mxx);
-				return mxx;
+				Message.NewMessage(errorMessage);
+				return errorMessage;
 			}
 			return new MessageArgs(MessageType.OK, "Area Processed OK", string.Empty);
 		}
@@ -325,13 +325,13 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 			}
 			catch (Exception ex)
 			{
-				var mxx = new MessageArgs
+				var errorMessage = new MessageArgs
 				{
 					Status = MessageType.Error,
 					Message = ex.Message + stockSceneryArea.AreaID
 				};
-				Message.NewMessage(mxx);
-				return mxx;
+				Message.NewMessage(errorMessage);
+				return errorMessage;
 			}
 			return new MessageArgs(MessageType.OK, "Area Processed OK", string.Empty);
 		}

@@ -212,10 +212,10 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
         private void ProcessFile(System.IO.FileInfo fileInfo)
         {
             //does the file exist in the baseline list?
-            FSStockFileChecksumRecord v;
-            // v stays null for an unknown name; the ContainsKey check below returns before v is
+            FSStockFileChecksumRecord baselineRecord;
+            // baselineRecord stays null for an unknown name; the ContainsKey check below returns before baselineRecord is
             // used.
-            this.baseDictionary.TryGetValue(fileInfo.FullName.ToLower(), out v);
+            this.baseDictionary.TryGetValue(fileInfo.FullName.ToLower(), out baselineRecord);
 
             if (this.baseDictionary.ContainsKey(fileInfo.FullName.ToLower()) == false)
             {
@@ -224,11 +224,11 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             }
 
             //is the file size different
-            if (fileInfo.Length != v.Length)
+            if (fileInfo.Length != baselineRecord.Length)
             {
                 // A size change is reported only as size changed; no checksum is computed for it.
-                v.Matched = true; //to prevent from showing as a missing file test
-                sizeChangedFiles.Add(v.ShortFolder + "  " + v.Name);           
+                baselineRecord.Matched = true; //to prevent from showing as a missing file test
+                sizeChangedFiles.Add(baselineRecord.ShortFolder + "  " + baselineRecord.Name);           
                 return; 
             }
 
@@ -236,12 +236,12 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             //this is the most common problem with developers writing over the top of files they shouldn't with editing tools.
             string fileChecksum = Common.Common.CalculateMD5(fileInfo.FullName);
             // Equal size but a different MD5 checksum means the content has changed.
-            if (fileChecksum != v.Checksum)
+            if (fileChecksum != baselineRecord.Checksum)
             {
-                v.Matched = true; //to prevent from showing as a missing file
-                contentChangedFiles.Add(v.ShortFolder + "  " + v.Name);                
+                baselineRecord.Matched = true; //to prevent from showing as a missing file
+                contentChangedFiles.Add(baselineRecord.ShortFolder + "  " + baselineRecord.Name);                
             }
-            else v.Matched = true;              
+            else baselineRecord.Matched = true;              
         }
 
         /// <summary>

@@ -226,20 +226,20 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			view.Properties.Clear();
 			view.SceneryObject = this;
 
-			var name = "Comment";
-			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(name));
-			view[name] = Comment;
+			var propertyName = "Comment";
+			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+			view[propertyName] = Comment;
 
-			name = "ULock";
+			propertyName = "ULock";
 		    
-		    view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(name));
+		    view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
 		    // Converted by member name, so every LockStatus name must also exist in LockStatusNU
 		    // or Enum.Parse throws.
-		    view[name] = (LockStatusNU) Enum.Parse(typeof (LockStatusNU), LockStatus.ToString());
+		    view[propertyName] = (LockStatusNU) Enum.Parse(typeof (LockStatusNU), LockStatus.ToString());
 
-			name = "Heading";
-			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(name));
-			view[name] = Heading;
+			propertyName = "Heading";
+			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+			view[propertyName] = Heading;
 
 		}
 

@@ -272,15 +272,15 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			string[] allData = data.GetData(typeof(string[])) as string[];
 			if (allData != null)
 			{
-				List<string> scrapped = new List<string>();
-				scrapped.AddRange(FSUtil.SubArray(allData, 0, 2));
+				List<string> keptData = new List<string>();
+				keptData.AddRange(FSUtil.SubArray(allData, 0, 2));
 				// Drops the four header fields and the vertex strings: with a vertex count of 3 at
 				// index 3, indices 4 to 6 hold vertices and copying resumes at 7. Indices 0 to 2
 				// are kept ahead of that tail.
 				int startIndex = 4 + int.Parse(allData[3]);
 				int endIndex = allData.Length - 1;
-				scrapped.AddRange(FSUtil.SubArray(allData, startIndex, endIndex));
-				GpAllData = scrapped.ToArray();
+				keptData.AddRange(FSUtil.SubArray(allData, startIndex, endIndex));
+				GpAllData = keptData.ToArray();
 
 				// Parsed from the rebuilt array, so index 1 must still be the width after the
 				// vertex entries are cut out.

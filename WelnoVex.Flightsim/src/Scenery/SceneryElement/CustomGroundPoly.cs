@@ -257,14 +257,14 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			string[] allData = data.GetData(typeof(string[])) as string[];
 			if (allData != null)
 			{
-				List<string> scrapped = new List<string>();
+				List<string> keptData = new List<string>();
 				// Keeps indices 0 to 2, then resumes after the vertex block; with 4 vertices at
 				// index 3 copying restarts at index 8.
-				scrapped.AddRange(FSUtil.SubArray(allData, 0, 2));
+				keptData.AddRange(FSUtil.SubArray(allData, 0, 2));
 				int startIndex = 4 + int.Parse(allData[3]);
 				int endIndex = allData.Length - 1;
-				scrapped.AddRange(FSUtil.SubArray(allData, startIndex, endIndex));
-				gpAllData = scrapped.ToArray();
+				keptData.AddRange(FSUtil.SubArray(allData, startIndex, endIndex));
+				gpAllData = keptData.ToArray();
 			}
 		}
 

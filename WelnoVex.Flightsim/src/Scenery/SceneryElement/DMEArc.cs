@@ -114,10 +114,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
       ident.Bgl = BitConverter.ToUInt32(rawData, 0);
       // Bytes 4 to 7 pack two values into one word: the region in bits 0 to 10 and the airport
       // ident in bits 11 to 31.
-      uint temp = BitConverter.ToUInt32(rawData, 4);
+      uint packedRegionAirport = BitConverter.ToUInt32(rawData, 4);
       // The region occupies the low 11 bits, so its raw value ranges from 0 to 2047.
-      region.Bgl = (int)BitMath.Unpack(temp, 0, 10);
-      airportIdent.Bgl = BitMath.Unpack(temp, 11, 31);
+      region.Bgl = (int)BitMath.Unpack(packedRegionAirport, 0, 10);
+      airportIdent.Bgl = BitMath.Unpack(packedRegionAirport, 11, 31);
       //
       // radial
       radial = BitConverter.ToInt32(rawData, 8);

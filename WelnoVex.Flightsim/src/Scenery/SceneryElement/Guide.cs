@@ -188,21 +188,21 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
             view.SceneryObject = this;
 
-            string pn = "Comment";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(pn));
-            view[pn] = this.Comment;
+            string propertyName = "Comment";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = this.Comment;
 
-            pn = "ULock";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(pn));
+            propertyName = "ULock";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
             // The lock status is moved between LockStatus and LockStatusNU by member name, so both
             // enums need matching member names or Enum.Parse throws.
-            view[pn] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
+            view[propertyName] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
 
-            pn = "Heading";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(pn));
+            propertyName = "Heading";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
             // The editor shows heading to one decimal place, but a value typed back in goes
             // through the normalising setter.
-            view[pn] = Math.Round(Heading, 1);
+            view[propertyName] = Math.Round(Heading, 1);
         }
 
         void GenerateListerView()
@@ -240,10 +240,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                     this.Comment = (string)e.Value;
                     break;
                 case "ULock":
-                    LockStatusNU l = (LockStatusNU)e.Value;
+                    LockStatusNU uLock = (LockStatusNU)e.Value;
                     // Converts back by name in the same way; a LockStatusNU member with no
                     // matching LockStatus name throws here.
-                    this.LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), l.ToString());
+                    this.LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), uLock.ToString());
                     break;
                 case "Heading":
                     this.Heading = (double)e.Value;
@@ -457,13 +457,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
             view.SceneryObject = this;
 
-            string pn = "Comment";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(pn));
-            view[pn] = this.Comment;
+            string propertyName = "Comment";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = this.Comment;
 
-            pn = "ULock";
-            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(pn));
-            view[pn] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
+            propertyName = "ULock";
+            view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
+            view[propertyName] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
         }
 
         void GenerateListerView()
@@ -498,8 +498,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                     this.Comment = (string)e.Value;
                     break;
                 case "ULock":
-                    LockStatusNU l = (LockStatusNU)e.Value;
-                    this.LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), l.ToString());
+                    LockStatusNU uLock = (LockStatusNU)e.Value;
+                    this.LockStatus = (LockStatus)Enum.Parse(typeof(LockStatus), uLock.ToString());
                     break;
             }
         }

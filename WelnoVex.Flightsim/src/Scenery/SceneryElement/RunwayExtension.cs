@@ -208,10 +208,10 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		{
 			base.Decompile(rawData);
 
-			// The id word sets both type and end through getName; the end is not stored elsewhere
+			// The id word sets both type and end through DecodeExtensionId; the end is not stored elsewhere
 			// in the record.
 			extensionID = BitConverter.ToInt16(rawData, 0);
-            getName();
+            DecodeExtensionId();
 
 			surface = (RunwaySurface)BitConverter.ToInt16(rawData, 6);
 			length.Meters = BitConverter.ToSingle(rawData, 8);
@@ -227,7 +227,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
             AddBglProperty("width", 12, DataType.Float, width.Feet.ToString("######0.0F"));
 		}
 
-        private void getName()
+        private void DecodeExtensionId()
         {
             // Ids 5 to 10 pair up as primary then secondary for offset threshold, blast pad and
             // overrun; e.g. 8 is the secondary blast pad.

@@ -174,31 +174,31 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 				// true.
 				var f = new Flags();
 
-				bool a = f.Get(data, 0);
-				bool b = f.Get(data, 1);
-				bool c = f.Get(data, 2);
-				bool d = f.Get(data, 3);
+				bool edgeBit0 = f.Get(data, 0);
+				bool edgeBit1 = f.Get(data, 1);
+				bool centerBit0 = f.Get(data, 2);
+				bool centerBit1 = f.Get(data, 3);
 
 				edgeLights = RunwayLightType.NONE;
 
-				if (a && !b)
+				if (edgeBit0 && !edgeBit1)
 					edgeLights = RunwayLightType.LOW;
 
-				if (!a & b)
+				if (!edgeBit0 & edgeBit1)
 					edgeLights = RunwayLightType.MEDIUM;
 
-				if (a & b)
+				if (edgeBit0 & edgeBit1)
 					edgeLights = RunwayLightType.HIGH;
 
 				centerLights = RunwayLightType.NONE;
 
-				if (c && !d)
+				if (centerBit0 && !centerBit1)
 					centerLights = RunwayLightType.LOW;
 
-				if (!c & d)
+				if (!centerBit0 & centerBit1)
 					centerLights = RunwayLightType.MEDIUM;
 
-				if (c & d)
+				if (centerBit0 & centerBit1)
 					centerLights = RunwayLightType.HIGH;
 
 				// Bit 4 is the red centre flag; bits 5 to 7 are ignored.

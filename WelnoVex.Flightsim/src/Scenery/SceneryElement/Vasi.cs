@@ -257,7 +257,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
             vasiLocation = (VasiLocation)BitConverter.ToInt16(rawData, 0);
             // This must run right after vasiLocation is read. It sets name, runwayEnd and
             // runwaySide from the two location bits.
-            getNames();
+            SetEndAndSideFromLocation();
 
             // 6-7 type
             vasiType = (VasiType)BitConverter.ToInt16(rawData, 6);
@@ -294,7 +294,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
         /// Unknown location values only change the name. runwayEnd and runwaySide keep their
         /// earlier values.
         /// </summary>
-        private void getNames()
+        private void SetEndAndSideFromLocation()
         {
             switch(this.vasiLocation)
             {

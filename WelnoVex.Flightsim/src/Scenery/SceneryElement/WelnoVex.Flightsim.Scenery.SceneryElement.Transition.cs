@@ -103,18 +103,18 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			Name = "Transition: " + fixIdent.ID;
 			// The fixed part is 20 bytes. A DME transition carries a 16-byte arc next, so its legs
 			// record starts at 36 instead.
-			int i2 = 20;
+			int pos = 20;
 			if (transitionType == WelnoVex.Flightsim.Enumerations.TransitionType.DME)
 			{
 				int a = 16;
-				dmeArc = new DMEArc("DmeArc", ByteArray.Get(rawData, i2, a), offset + i2, this);
+				dmeArc = new DMEArc("DmeArc", ByteArray.Get(rawData, pos, a), offset + pos, this);
 				items.Add(dmeArc);
-				i2 = 36;
+				pos = 36;
 			}
 			// Data that ends exactly after the fixed part (and arc) has no legs record, so no legs
 			// are added.
-			if (rawData.Length == i2) return;
-			transitionLegID = BitConverter.ToInt16(rawData, i2);
+			if (rawData.Length == pos) return;
+			transitionLegID = BitConverter.ToInt16(rawData, pos);
 			// The legs record must carry id 47. Any other value throws, so a misplaced offset
 			// fails here rather than being read as legs.
 			if (transitionLegID != 47)
@@ -124,13 +124,13 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			// The count in the legs record replaces the byte read at offset 7. Each leg is 44
 			// bytes after an 8-byte record header. For example, a DME transition with 3 legs reads
 			// legs at offsets 44, 88 and 132.
-			legCount = BitConverter.ToInt16(rawData, i2 + 6);
-			i2 += 8;
-			for (int index1 = 0; index1 < legCount; index1++)
+			legCount = BitConverter.ToInt16(rawData, pos + 6);
+			pos += 8;
+			for (int legIndex = 0; legIndex < legCount; legIndex++)
 			{
-				Leg element = new Leg("", WelnoVex.Flightsim.Enumerations.SceneryObjectType.TransitionLeg, ByteArray.Get(rawData, i2, 44), offset + i2, this);
+				Leg element = new Leg("", WelnoVex.Flightsim.Enumerations.SceneryObjectType.TransitionLeg, ByteArray.Get(rawData, pos, 44), offset + pos, this);
 				items.Add(element);
-				i2 += 44;
+				pos += 44;
 			}
 		}
 		public void Sort()
