@@ -34,7 +34,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             this.airportsInformationRepository = new AirportsInformationRepository();
             // The load result is not checked here; errors reach the caller through the shared
             // message service.
-            MessageArgs message = this.airportsInformationRepository.Load(FSEnvironment.SceneryConfigRepository, this.filter);
+            this.airportsInformationRepository.Load(FSEnvironment.SceneryConfigRepository, this.filter);
             return this.scanMessages;
         }
 
@@ -146,7 +146,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
             // Unlike ScanForAirports, this always excludes stock airport files.
             this.filter = new FilterStockFiles(FSEnvironment.TargetVersion, false, false, false);
             this.airportsInformationRepository = new AirportsInformationRepository();
-            messageArgs = this.airportsInformationRepository.Load(this.sceneryConfigRepository, this.filter);
+            this.airportsInformationRepository.Load(this.sceneryConfigRepository, this.filter);
             return this.scanMessages;
         }
 

@@ -213,8 +213,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 // On the FS9 path, only models whose version is FS9 are written out.
                 if (localMdl.ModelVersion == "FS9")
                 {
-                    string line = localMdl.Serialize(localFileInfo);
-                    this.modelWriter.WriteLine(line);
+                    this.modelWriter.WriteLine(localMdl.Serialize(localFileInfo));
                 }
                 localMdl.Dispose();
             }
@@ -233,8 +232,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 
                 var localMdl = (SceneryObject.Model) obj;
                 {
-                    string line = localMdl.Serialize(localFileInfo);
-                    this.modelWriter.WriteLine(line);
+                    this.modelWriter.WriteLine(localMdl.Serialize(localFileInfo));
                 }
                 localMdl.Dispose();
             }

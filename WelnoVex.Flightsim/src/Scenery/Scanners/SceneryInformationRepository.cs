@@ -313,10 +313,9 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
 				{
 				    var fInfo = new System.IO.FileInfo(fullFileName);
 				    var extType = fInfo.Extension.ToLower();
-				    string niceFileName = fInfo.Name;
 					if (extType != ".bgl" && extType != ".adedis")
 					    continue;
-					if (!filter.FileIsValidForStockSceneryObjects(niceFileName))
+					if (!filter.FileIsValidForStockSceneryObjects(fInfo.Name))
 					{
 					    continue;
 					}

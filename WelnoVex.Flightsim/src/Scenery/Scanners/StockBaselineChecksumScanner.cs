@@ -206,8 +206,7 @@ namespace WelnoVex.Flightsim.Scenery.Scanners
                 else
                 {
                     // The whole path below Scenery, so deeper folders keep every level.
-                    string s = folder.FullName.Substring(baseInfo.FullName.Length + 1);
-                    nameList.Add(s);
+                    nameList.Add(folder.FullName.Substring(baseInfo.FullName.Length + 1));
                 }
             }
 

@@ -235,7 +235,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		    view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
 		    // Converted by member name, so every LockStatus name must also exist in LockStatusNU
 		    // or Enum.Parse throws.
-		    view[propertyName] = (LockStatusNU) Enum.Parse(typeof (LockStatusNU), LockStatus.ToString());
+		    view[propertyName] = Enum.Parse(typeof (LockStatusNU), LockStatus.ToString());
 
 			propertyName = "Heading";
 			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));

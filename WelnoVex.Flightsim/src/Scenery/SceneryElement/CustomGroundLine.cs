@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Globalization;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
@@ -138,8 +137,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		public override void GenerateView(string viewName)
 		{
 			// for benefit of views visible, or otherwise
-			string key = viewName.ToUpper();
-			switch (key)
+			switch (viewName.ToUpper())
 			{
 				case "LISTER":
 					GenerateListerView();
@@ -149,7 +147,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
 		private void GenerateListerView()
 		{
-			FSPropertiesView view = GetView("Lister") as FSPropertiesView;
+			FSPropertiesView view = GetView("Lister");
 			view.Properties.Clear();
 			view.SceneryObject = this;
 			if (!IsValid)
@@ -192,9 +190,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			if (skipCompile)
 				return string.Empty;
 
-			StringBuilder sbCode = new StringBuilder();
-
-			return sbCode.ToString();
+			return string.Empty;
 		}
 
 		public override string DisplayText(PrintTextType textType)

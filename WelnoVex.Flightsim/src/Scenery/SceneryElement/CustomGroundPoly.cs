@@ -136,8 +136,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		public override void GenerateView(string viewName)
 		{
 			// for benefit of views visible, or otherwise
-			string key = viewName.ToUpper();
-			switch (key)
+			switch (viewName.ToUpper())
 			{
 				case "LISTER":
 					GenerateListerView();
@@ -147,7 +146,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
 		private void GenerateListerView()
 		{
-			FSPropertiesView view = GetView("Lister") as FSPropertiesView;
+			FSPropertiesView view = GetView("Lister");
 			view.Properties.Clear();
 			view.SceneryObject = this;
 			if (!IsValid)
@@ -182,9 +181,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			if (skipCompile)
 				return string.Empty;
 
-			string sCode = string.Empty;
-
-			return sCode;
+			return string.Empty;
 		}
 
 		public override string DisplayText(PrintTextType textType)

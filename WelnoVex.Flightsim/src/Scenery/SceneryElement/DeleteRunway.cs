@@ -68,7 +68,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
     /// </summary>
     public override void Decompile(byte[] rawData)
 		{
-			Flags flags = new Flags();
     }
 
     #region Public Properties

@@ -196,7 +196,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
             view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
             // The lock status is moved between LockStatus and LockStatusNU by member name, so both
             // enums need matching member names or Enum.Parse throws.
-            view[propertyName] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
+            view[propertyName] = Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
 
             propertyName = "Heading";
             view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
@@ -463,7 +463,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
             propertyName = "ULock";
             view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
-            view[propertyName] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
+            view[propertyName] = Enum.Parse(typeof(LockStatusNU), this.LockStatus.ToString());
         }
 
         void GenerateListerView()
@@ -565,7 +565,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
         /// </summary>
         public SceneryBase GetData()
         {
-            DMEArc arc = new DMEArc
+            return new DMEArc
             {
                 Ident = this.Ident,
                 Region = this.Region,
@@ -573,8 +573,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                 Distance = this.Distance,
                 Radial = this.Radial
             };
-
-            return arc;
         }
 
         [Category("DMEArc")]

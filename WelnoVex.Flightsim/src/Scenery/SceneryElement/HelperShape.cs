@@ -120,8 +120,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		public override void GenerateView(string viewName)
 		{
 			// for benefit of views visible, or otherwise
-			string key = viewName.ToUpper();
-			switch (key)
+			switch (viewName.ToUpper())
 			{
 				case "LISTER":
 					GenerateListerView();
@@ -134,7 +133,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
 		private void GenerateMultiEditView()
 		{
-			FSPropertiesView view = GetView("MultiEdit") as FSPropertiesView;
+			FSPropertiesView view = GetView("MultiEdit");
 			// Cleared on each build, unlike the Lister view, so repeated builds do not stack
 			// duplicate rows.
 			view.Properties.Clear();
@@ -148,7 +147,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
 			// Converted by member name, so LockStatus and LockStatusNU must keep matching names or
 			// Enum.Parse throws.
-			view[propertyName] = (LockStatusNU)Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
+			view[propertyName] = Enum.Parse(typeof(LockStatusNU), LockStatus.ToString());
 
 			propertyName = "Heading";
 			view.AddProperty(FSPropertySpecDictionary.GetPropertySpec(propertyName));
@@ -158,7 +157,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
 		private void GenerateListerView()
 		{
-			FSPropertiesView view = GetView("Lister") as FSPropertiesView;
+			FSPropertiesView view = GetView("Lister");
 			view.Properties.Clear();
 			view.SceneryObject = this;
 			view.Properties.Add(FSPropertySpecDictionary.GetPropertySpec("Latitude"));
@@ -178,8 +177,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		protected override void ProcessOnMultiEditSetValue(object sender, PropertySpecEventArgs e)
 		{
 			base.ProcessOnMultiEditSetValue(sender, e);
-			string key = e.Property.Name;
-			switch (key)
+			switch (e.Property.Name)
 			{
 				case "SkipCompile":
 					this.SkipCompile = (bool)e.Value;

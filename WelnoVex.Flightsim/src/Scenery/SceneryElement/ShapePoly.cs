@@ -378,23 +378,17 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 
                 public DataObject SerializeForTsCreate()
                 {
-                        DataObject shapePolyDat = new DataObject();
-
-                        return shapePolyDat;
+                        return new DataObject();
                 }
 
                 public DataObject SerializeForTsEdit()
                 {
-                        DataObject shapePolyDat = new DataObject();
-
-                        return shapePolyDat;
+                        return new DataObject();
                 }
 
                 public DataObject SerializeForTsUpdate()
                 {
-                        DataObject shapePolyDat = new DataObject();
-
-                        return shapePolyDat;
+                        return new DataObject();
                 }
 
                 public void DeSerializeFromTsEditor(DataObject data)

@@ -91,7 +91,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                                                   "Vertex " + c.ToString(),
                                                   ByteArray.Get(rawData, p, 8),
                                                   offset + p,
-                                                  this) as SceneryBase;
+                                                  this);
                 items.Add(o);
                 p += 8;
             }          

@@ -92,8 +92,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 			legCount = rawData[7];
 			// Fix type is bits 0-4 of the dword at offset 8, and the fix ident is bits 5-31 of the
 			// same dword.
-			int i = BitConverter.ToInt32(rawData, 8);
-			fixType = (WelnoVex.Flightsim.Enumerations.FixType)(int)General.BitMath.Unpack(i, 0, 4);
+			fixType = (WelnoVex.Flightsim.Enumerations.FixType)General.BitMath.Unpack(BitConverter.ToInt32(rawData, 8), 0, 4);
 			fixIdent.Bgl = General.BitMath.Unpack(BitConverter.ToUInt32(rawData, 8), 5, 31);
 			// The dword at offset 12 packs the region in bits 0-10 and the airport ident in bits
 			// 11-31.

@@ -296,7 +296,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
                 // id takes two dwords; count, offset and size are the last three dwords of both.
                 int entrySize = ((section.SectionID & 0x10000) | 0x40000) >> 14;
                 if (section.subSectionCount < 0 || section.sectionOffset < 0
-                    || (long)section.sectionOffset + (long)section.subSectionCount * entrySize > RawData.Length)
+                    || section.sectionOffset + (long)section.subSectionCount * entrySize > RawData.Length)
                     return Fail(string.Format("section {0} runs past the end of the file", section.SectionType));
                 for (int i = 0; i < section.subSectionCount; i++)
                 {
