@@ -321,7 +321,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                                         if (DefinedUnits.Altitude == AltitudeUnits.Meters)
                                                 output = output + vertex.Altitude.ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
                                         else
-                                                output = output + (vertex.Altitude / 3.2808399200439453).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
+                                                output = output + (vertex.Altitude / FSConvert.FeetPerMeter).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
                                 }
                                 else
                                 {
@@ -346,7 +346,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
                                 if (DefinedUnits.Altitude == AltitudeUnits.Meters)
                                         output = output + v.Altitude.ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
                                 else
-                                        output = output + (v.Altitude / 3.2808399200439453).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        output = output + (v.Altitude / FSConvert.FeetPerMeter).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
                         }
                         else
                         {

@@ -31,7 +31,6 @@ namespace WelnoVex.Flightsim.Scenery.SceneryFile
         LCLookup=0x006f,
         AirportSummaryP35 = 0x00AA,
 
-        // DCL_177
         Tacan=0x00A0
     }
 }
