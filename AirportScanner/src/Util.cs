@@ -123,14 +123,14 @@ namespace Airport_Scanner {
             string results = String.Empty;
             RegistryKey HKLM = Registry.LocalMachine;
 
-            var val = HKLM.OpenSubKey(@"Software\Wow6432Node\Microsoft\Microsoft Games\Flight Simulator\10.0");
-            if (val != null && val.GetValue("SetupPath") != null) {
-                results = (string)val.GetValue("SetupPath");
+            var key = HKLM.OpenSubKey(@"Software\Wow6432Node\Microsoft\Microsoft Games\Flight Simulator\10.0");
+            if (key != null && key.GetValue("SetupPath") != null) {
+                results = (string)key.GetValue("SetupPath");
             }
             // The native key is read second, so when both keys exist its SetupPath wins.
-            val = HKLM.OpenSubKey(@"Software\Microsoft\Microsoft Games\flight simulator\10.0");
-            if (val != null && val.GetValue("SetupPath") != null) {
-                results = (string)val.GetValue("SetupPath");
+            key = HKLM.OpenSubKey(@"Software\Microsoft\Microsoft Games\flight simulator\10.0");
+            if (key != null && key.GetValue("SetupPath") != null) {
+                results = (string)key.GetValue("SetupPath");
             }
             // An empty string means neither key gave a path.
             return results;

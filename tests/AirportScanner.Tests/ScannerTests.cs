@@ -228,8 +228,8 @@ namespace AirportScanner.Tests
         [Fact]
         public void ModelFootprintIsStoredAndReadBackFromTheDatabase()
         {
-            byte[] index = BglWriter.ModelData(modelGuid, "hangar_test", 30, 40, 12);
-            var model = new Model("hangar_test", index.Skip(24).ToArray(), 0, null);
+            byte[] modelData = BglWriter.ModelData(modelGuid, "hangar_test", 30, 40, 12);
+            var model = new Model("hangar_test", modelData.Skip(24).ToArray(), 0, null);
             ModelFootprintDatabaseManager.Open();
             model.GetTriangles(false);
             ModelFootprintDatabaseManager.Close();

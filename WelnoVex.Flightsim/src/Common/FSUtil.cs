@@ -29,8 +29,7 @@ namespace WelnoVex.Flightsim.Helpers
             }
             catch (FormatException)
             {
-                string v1 = input.Replace('.', ',');
-                return double.Parse(v1);
+                return double.Parse(input.Replace('.', ','));
             }
         }
 

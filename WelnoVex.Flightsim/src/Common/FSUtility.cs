@@ -20,10 +20,10 @@ namespace WelnoVex.Flightsim.Helpers
 		/// </summary>
 		public static double BglAngleToDegrees(Int32 fsAngle)
 		{
-			double d1 = fsAngle * 360.0 / 65536.0;
+			double degrees = fsAngle * 360.0 / 65536.0;
 
-			if (d1 < 0) d1 += 360;
-			return d1;
+			if (degrees < 0) degrees += 360;
+			return degrees;
 		}
 
 		public static double DegreesToRadians(double degrees)
@@ -74,13 +74,13 @@ namespace WelnoVex.Flightsim.Helpers
 		/// </summary>
 		public static string ConvertBitString(string bitString, bool stripTerminators)
 		{
-			string[] len = bitString.Split('-');
+			string[] hexPairs = bitString.Split('-');
 			int i;
 			StringBuilder sb = new StringBuilder();
 
-			foreach (string chr in len)
+			foreach (string pair in hexPairs)
 			{
-				i = Convert.ToInt32(Microsoft.VisualBasic.Conversion.Val("&H" + chr));
+				i = Convert.ToInt32(Microsoft.VisualBasic.Conversion.Val("&H" + pair));
 				sb.Append(Microsoft.VisualBasic.Strings.Chr(i));
 			}
 			string result = sb.ToString();
@@ -381,15 +381,15 @@ namespace WelnoVex.Flightsim.Helpers
 		/// <returns>The Bearing</returns>
 		public static double Bearing(Types.FSPoint startPoint, Types.FSPoint endPoint)
 		{
-			double DrjA = FSConvert.DegreesToRadians(startPoint.Latitude.Decimal);
+			double latARad = FSConvert.DegreesToRadians(startPoint.Latitude.Decimal);
 			// Longitudes are negated to match the formula, which takes west as positive.
-			double DrnA = FSConvert.DegreesToRadians((startPoint.Longitude.Decimal) * -1);
+			double lonARad = FSConvert.DegreesToRadians((startPoint.Longitude.Decimal) * -1);
 
-			double DrjB = FSConvert.DegreesToRadians(endPoint.Latitude.Decimal);
-			double DrnB = FSConvert.DegreesToRadians((endPoint.Longitude.Decimal) * -1);
+			double latBRad = FSConvert.DegreesToRadians(endPoint.Latitude.Decimal);
+			double lonBRad = FSConvert.DegreesToRadians((endPoint.Longitude.Decimal) * -1);
 
-			double theta = Math.Atan2(Math.Sin(DrnA - DrnB) * Math.Cos(DrjB), Math.Cos(DrjA) * Math.Sin(DrjB)
-				- Math.Sin(DrjA) * Math.Cos(DrjB) * Math.Cos(DrnA - DrnB));
+			double theta = Math.Atan2(Math.Sin(lonARad - lonBRad) * Math.Cos(latBRad), Math.Cos(latARad) * Math.Sin(latBRad)
+				- Math.Sin(latARad) * Math.Cos(latBRad) * Math.Cos(lonARad - lonBRad));
 
 			double twoPI = 2.0 * Math.PI;
 
@@ -409,28 +409,28 @@ namespace WelnoVex.Flightsim.Helpers
 		/// <returns></returns>
 		public static Types.FSPoint TerminalCoordinates(Types.FSPoint startPoint, double distance, double bearing)
 		{
-			double DrjA = FSConvert.DegreesToRadians(startPoint.Latitude.Decimal);
-			double DrnA = FSConvert.DegreesToRadians((startPoint.Longitude.Decimal) * -1);
+			double latARad = FSConvert.DegreesToRadians(startPoint.Latitude.Decimal);
+			double lonARad = FSConvert.DegreesToRadians((startPoint.Longitude.Decimal) * -1);
 
 			// Distance in metres becomes an arc angle in radians.
-			double BmD = FSConvert.MetersToDrad(distance);
-			double Thd = FSConvert.DegreesToRadians(bearing);
+			double distanceRad = FSConvert.MetersToDrad(distance);
+			double bearingRad = FSConvert.DegreesToRadians(bearing);
 
-			double DrjB = Math.Asin(Math.Sin(DrjA) * Math.Cos(BmD) + Math.Cos(DrjA) * Math.Sin(BmD) * Math.Cos(Thd));
-			double temp = Math.Atan2(Math.Sin(Thd) * Math.Sin(BmD) * Math.Cos(DrjA), Math.Cos(BmD) - Math.Sin(DrjA) * Math.Sin(DrjB));
+			double latBRad = Math.Asin(Math.Sin(latARad) * Math.Cos(distanceRad) + Math.Cos(latARad) * Math.Sin(distanceRad) * Math.Cos(bearingRad));
+			double deltaLon = Math.Atan2(Math.Sin(bearingRad) * Math.Sin(distanceRad) * Math.Cos(latARad), Math.Cos(distanceRad) - Math.Sin(latARad) * Math.Sin(latBRad));
 			double twoPI = 2.0 * Math.PI;
-			double DrnB;
-			double NewDrNorthPole;
+			double lonBRad;
+			double shiftedLon;
 
-			NewDrNorthPole = DrnA - temp + Math.PI;
+			shiftedLon = lonARad - deltaLon + Math.PI;
 			// Wraps the new longitude into -pi up to, but not including, pi before negating it
 			// back.
-			DrnB = NewDrNorthPole - twoPI * Math.Floor((NewDrNorthPole) / twoPI) - Math.PI;
+			lonBRad = shiftedLon - twoPI * Math.Floor((shiftedLon) / twoPI) - Math.PI;
 			Types.FSPoint endPoint = new Types.FSPoint();
 
-			endPoint.Latitude.Decimal = FSConvert.RadiansToDegrees(DrjB);
+			endPoint.Latitude.Decimal = FSConvert.RadiansToDegrees(latBRad);
 	
-			endPoint.Longitude.Decimal = FSConvert.RadiansToDegrees(DrnB) * -1;
+			endPoint.Longitude.Decimal = FSConvert.RadiansToDegrees(lonBRad) * -1;
 	
 			return endPoint;
 		}
@@ -500,31 +500,31 @@ namespace WelnoVex.Flightsim.Helpers
 		/// <param name="bottomRight">The bottom right.</param>
 		public static void PolyBoundingBox(Types.FSPoint[] polyPoints, ref Types.FSPoint topLeft, ref Types.FSPoint bottomRight)
 		{
-			double SMLat = -90;
-			double NMLat = 90;
-			double WMLon = -180;
-			double EMLon = 180;
+			double maxLat = -90;
+			double minLat = 90;
+			double maxLon = -180;
+			double minLon = 180;
 			int pointLen = polyPoints.Length - 1;
 
-			// After the loop SMLat holds the largest latitude, NMLat the smallest, WMLon the
-			// largest longitude and EMLon the smallest. With an empty array the start values are
+			// After the loop maxLat holds the largest latitude, minLat the smallest, maxLon the
+			// largest longitude and minLon the smallest. With an empty array the start values are
 			// returned.
 			for (int i = 0; i <= pointLen; i++)
 			{
-				// Work out is this latitude further south than previous one
-				if (polyPoints[i].Latitude.Decimal > SMLat) SMLat = polyPoints[i].Latitude.Decimal;
-				// North most
-				if (polyPoints[i].Latitude.Decimal < NMLat) NMLat = polyPoints[i].Latitude.Decimal;
-				// West most
-				if (polyPoints[i].Longitude.Decimal > WMLon) WMLon = polyPoints[i].Longitude.Decimal;
-				// East most
-				if (polyPoints[i].Longitude.Decimal < EMLon) EMLon = polyPoints[i].Longitude.Decimal;
+				// Largest latitude so far
+				if (polyPoints[i].Latitude.Decimal > maxLat) maxLat = polyPoints[i].Latitude.Decimal;
+				// Smallest latitude so far
+				if (polyPoints[i].Latitude.Decimal < minLat) minLat = polyPoints[i].Latitude.Decimal;
+				// Largest longitude so far
+				if (polyPoints[i].Longitude.Decimal > maxLon) maxLon = polyPoints[i].Longitude.Decimal;
+				// Smallest longitude so far
+				if (polyPoints[i].Longitude.Decimal < minLon) minLon = polyPoints[i].Longitude.Decimal;
 			}
 
-			topLeft.Latitude.Decimal = SMLat;
-			topLeft.Longitude.Decimal = EMLon;
-			bottomRight.Latitude.Decimal = NMLat;
-			bottomRight.Longitude.Decimal = WMLon;
+			topLeft.Latitude.Decimal = maxLat;
+			topLeft.Longitude.Decimal = minLon;
+			bottomRight.Latitude.Decimal = minLat;
+			bottomRight.Longitude.Decimal = maxLon;
 		}
 
 		/// <summary>
@@ -559,16 +559,16 @@ namespace WelnoVex.Flightsim.Helpers
 		/// <returns>Distance</returns>
 		public static double Distance(Types.FSPoint startPoint, Types.FSPoint endPoint)
 		{
-			double DRjA = FSConvert.DegreesToRadians(startPoint.Latitude.Decimal);
-			double DRnA = FSConvert.DegreesToRadians((startPoint.Longitude.Decimal) * -1);
+			double latARad = FSConvert.DegreesToRadians(startPoint.Latitude.Decimal);
+			double lonARad = FSConvert.DegreesToRadians((startPoint.Longitude.Decimal) * -1);
 
-			double DRjB = FSConvert.DegreesToRadians(endPoint.Latitude.Decimal);
-			double DRnB = FSConvert.DegreesToRadians((endPoint.Longitude.Decimal) * -1);
+			double latBRad = FSConvert.DegreesToRadians(endPoint.Latitude.Decimal);
+			double lonBRad = FSConvert.DegreesToRadians((endPoint.Longitude.Decimal) * -1);
 
 			// Haversine terms; the result is an arc angle converted to metres.
-			double firstpart = Math.Pow(Math.Sin((DRjA - DRjB) / 2), 2);
-			double secondpart = Math.Pow(Math.Sin((DRnA - DRnB) / 2), 2);
-			double thirdpart = (Math.Cos(DRjA) * Math.Cos(DRjB)) * secondpart;
+			double firstpart = Math.Pow(Math.Sin((latARad - latBRad) / 2), 2);
+			double secondpart = Math.Pow(Math.Sin((lonARad - lonBRad) / 2), 2);
+			double thirdpart = (Math.Cos(latARad) * Math.Cos(latBRad)) * secondpart;
 
 			double distcalc = 2 * Math.Asin(Math.Sqrt(firstpart + thirdpart));
 
@@ -585,8 +585,8 @@ namespace WelnoVex.Flightsim.Helpers
 		{
 
 			// fX is taken as metres east and fY as metres north.
-			double R1 = 40007000; //Earth polar circonference in metres
-			double R2 = 40075000; //Earth equatorial circonference in metres
+			double polarCircumference = 40007000; //Earth polar circonference in metres
+			double equatorialCircumference = 40075000; //Earth equatorial circonference in metres
 			double tx;
 			double ty;
 			double t;
@@ -594,9 +594,9 @@ namespace WelnoVex.Flightsim.Helpers
 			double trLat = fLat * Math.PI / 180;
 			double trLon = fLon * Math.PI / 180;
 
-			tx = fX / R2 * 2 * Math.PI;
+			tx = fX / equatorialCircumference * 2 * Math.PI;
 			// With fY = 1000, ty = 1000 / 40007000 * 2 pi, about 0.000157 rad or 0.009 degrees.
-			ty = fY / R1 * 2 * Math.PI;
+			ty = fY / polarCircumference * 2 * Math.PI;
 
 			double tdlon;
 
@@ -974,15 +974,15 @@ namespace WelnoVex.Flightsim.Helpers
 			string padStr = string.Empty;
 			// Positive padlen pads on the right, negative on the left. pad is repeated once per
 			// missing character, so a longer pad gives a longer result.
-			int strLen = Math.Abs(padlen) - str.ToString().Length;
+			int padCount = Math.Abs(padlen) - str.ToString().Length;
 
-			if (strLen < 1)
+			if (padCount < 1)
 			{
 				// Cannot pad cause no space
 				return str.ToString();
 			}
 			// Create pad string
-			for (int i = 0; i < strLen; i++)
+			for (int i = 0; i < padCount; i++)
 			{
 				padStr = (string)(padStr + pad);
 			}

@@ -122,10 +122,10 @@ namespace WelnoVex.Flightsim.IssueHandling
 
                     //For sceneryBase types that do not need processing validators can be created here.
                     default:
-                        IObjectValidator v1 = item.Validator();
-                        if (v1 != null)
+                        IObjectValidator itemValidator = item.Validator();
+                        if (itemValidator != null)
                         {
-                            validators.Add(v1);
+                            validators.Add(itemValidator);
                         }
                         break;
                 }
@@ -165,11 +165,11 @@ namespace WelnoVex.Flightsim.IssueHandling
             {
                 // Only ILS children of a runway get validators; other child types are skipped.
                 if (childItem.Type != SceneryObjectType.Ils) continue;
-                IObjectValidator v1 = childItem.Validator();
+                IObjectValidator ilsValidator = childItem.Validator();
 
-                if (v1 != null)
+                if (ilsValidator != null)
                 {
-                    validators.Add(v1);
+                    validators.Add(ilsValidator);
                 }
             }
         }
@@ -193,12 +193,12 @@ namespace WelnoVex.Flightsim.IssueHandling
         {
             // Settings are read from a folder named after the target version under the application
             // folder, so each version keeps its own tool paths.
-            string p = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+            string settingsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                                                         FSEnvironment.TargetVersion.ToString());
 
-            p = Path.Combine(p, "settings.ini");
+            settingsPath = Path.Combine(settingsPath, "settings.ini");
 
-            settings = new Ini(p);
+            settings = new Ini(settingsPath);
 
             //Setup a new dictionary
 
@@ -686,18 +686,18 @@ namespace WelnoVex.Flightsim.IssueHandling
                     continue;
                 }
 
-                // found stays true only when no listed runway has a primary ID equal to the path's
-                // runway ID. Only in that case does the code go on to raise the issue.
-                bool found = true;
-                foreach (KeyValuePair<string, RunwayValidator> valid in runwayList)
+                // runwayMissing stays true only when no listed runway has a primary ID equal to the
+                // path's runway ID. Only in that case does the code go on to raise the issue.
+                bool runwayMissing = true;
+                foreach (KeyValuePair<string, RunwayValidator> runwayEntry in runwayList)
                 {
-                    if (v.RunwayID == valid.Value.PrimaryRunwayID)
+                    if (v.RunwayID == runwayEntry.Value.PrimaryRunwayID)
                     {
-                        found = false;
+                        runwayMissing = false;
                     }
                 }
 
-                if (!found) continue;
+                if (!runwayMissing) continue;
 
 
                 FSIssue issue = new FSIssue
@@ -1025,19 +1025,19 @@ namespace WelnoVex.Flightsim.IssueHandling
                 // 4 is the best status. Lower indexes are worse, and 0 means errors. Ignored
                 // issues never lower the result. With no dictionary, or an empty one, the status
                 // is 4.
-                int IssueIndex = 4;
+                int lowestSeverityIndex = 4;
                 if (issueDictionary == null)
                 {
-                    return IssueIndex;
+                    return lowestSeverityIndex;
                 }
-                foreach (KeyValuePair<string, FSIssue> valid in issueDictionary)
+                foreach (KeyValuePair<string, FSIssue> issueEntry in issueDictionary)
                 {
-                    if (valid.Value.SeverityIndex < IssueIndex && valid.Value.Status != IssueStatus.Ignored)
+                    if (issueEntry.Value.SeverityIndex < lowestSeverityIndex && issueEntry.Value.Status != IssueStatus.Ignored)
                     {
-                        IssueIndex = valid.Value.SeverityIndex;
+                        lowestSeverityIndex = issueEntry.Value.SeverityIndex;
                     }
                 }
-                return IssueIndex;
+                return lowestSeverityIndex;
             }
         }
         public static FSIssueSeverity IssueStatusLevel

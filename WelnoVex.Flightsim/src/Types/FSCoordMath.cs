@@ -29,7 +29,7 @@ namespace WelnoVex.Flightsim.Types
 
         public static double MetersPerDegreeOfLatitude(CoordMathMethod method)
         {
-            double fk_mplat = 0.0;
+            double metersPerDegree = 0.0;
             switch (method)
             {
                 case CoordMathMethod.Geodesy:
@@ -38,7 +38,7 @@ namespace WelnoVex.Flightsim.Types
                         // from 0,0 to 1,0.
                         FSPoint start = new FSPoint(0.0, 0.0);
                         FSPoint end = new FSPoint(1.0, 0.0);
-                        fk_mplat = DistanceBetweenPoints(start, end, method);
+                        metersPerDegree = DistanceBetweenPoints(start, end, method);
                         break;
                     }
                 // Returns 0, which makes DegreesPerMeterOfLatitude divide by zero and give
@@ -47,21 +47,21 @@ namespace WelnoVex.Flightsim.Types
                     break;
                 case CoordMathMethod.ApproxSpherical:
                 case CoordMathMethod.FS9:
-                    fk_mplat = EarthMinRad;
+                    metersPerDegree = EarthMinRad;
                     break;
             }
-            return fk_mplat;
+            return metersPerDegree;
         }
 
 		public static double MetersPerDegreeOfLongitude(CoordMathMethod method, double latitude)
 		{
-            double fk_mddeg = 0.0;
+            double metersPerDegree = 0.0;
             switch (method)
             {
                 case CoordMathMethod.Geodesy:
                     FSPoint start = new FSPoint(latitude, 0.0);
                     FSPoint end = new FSPoint(latitude, 1.0);
-                    fk_mddeg = DistanceBetweenPoints(start, end, method);
+                    metersPerDegree = DistanceBetweenPoints(start, end, method);
                     break;
                 case CoordMathMethod.GeoFramework:
                     break;
@@ -69,10 +69,10 @@ namespace WelnoVex.Flightsim.Types
                 case CoordMathMethod.FS9:
                     // The per-degree length shrinks with cos(latitude), e.g. about 55660 m at 60
                     // degrees, and falls to about 0 at the poles.
-                    fk_mddeg = EarthMaxRad * Math.Cos(FSConvert.DegreesToRadians(latitude));
+                    metersPerDegree = EarthMaxRad * Math.Cos(FSConvert.DegreesToRadians(latitude));
                     break;
             }
-			return fk_mddeg;
+			return metersPerDegree;
 		}
     
         /// <summary>
@@ -91,7 +91,7 @@ namespace WelnoVex.Flightsim.Types
 
         public static double DistanceBetweenPoints(FSPoint start, FSPoint end, CoordMathMethod method)
         {
-            double distt = 0.0;
+            double distance = 0.0;
             switch (method)
             {
                 case CoordMathMethod.Geodesy:
@@ -103,7 +103,7 @@ namespace WelnoVex.Flightsim.Types
                                                                           new Angle(start.Longitude.Decimal));
                         GlobalCoordinates g_end = new GlobalCoordinates(new Angle(end.Latitude.Decimal),
                                                                         new Angle(end.Longitude.Decimal));
-                        distt = gc.CalculateGeodeticCurve(reference, g_start, g_end).EllipsoidalDistance;
+                        distance = gc.CalculateGeodeticCurve(reference, g_start, g_end).EllipsoidalDistance;
                         break;
                     }
                 case CoordMathMethod.GeoFramework:
@@ -111,8 +111,8 @@ namespace WelnoVex.Flightsim.Types
                 case CoordMathMethod.ApproxSpherical:
                 case CoordMathMethod.FS9:
                     double lat1 = FSConvert.DegreesToRadians(start.Latitude.Decimal);
-                    // Longitudes are negated (west positive) here; lines 309 and 313 undo this so
-                    // the result is in the usual sign convention.
+                    // Longitudes are negated (west positive) here. Nothing undoes this: only
+                    // cos(lon1 - lon2) uses them, and negating both leaves that unchanged.
                     double lon1 = FSConvert.DegreesToRadians(start.Longitude.Decimal) * -1.0;
                     double lat2 = FSConvert.DegreesToRadians(end.Latitude.Decimal);
                     double lon2 = FSConvert.DegreesToRadians(end.Longitude.Decimal) * -1.0;
@@ -121,10 +121,10 @@ namespace WelnoVex.Flightsim.Types
                     // identical or nearly identical points, so it is held at 1 (distance 0).
                     double dist = Math.Acos(Math.Min(1.0, (Math.Sin(lat1) * Math.Sin(lat2)) + (Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon1 - lon2))));
 
-                    distt = FSConvert.DradtoMeters(dist);
+                    distance = FSConvert.DradtoMeters(dist);
                     break;
             }
-            return distt;
+            return distance;
 		}
 
         public static double DistanceBetweenPoints(SceneryBase start, SceneryBase end, CoordMathMethod method)
@@ -168,8 +168,7 @@ namespace WelnoVex.Flightsim.Types
                             double angle = Math.Atan2(Math.Sin(lon1 - lon2) * Math.Cos(lat2), Math.Cos(lat1) * Math.Sin(lat2) - Math.Sin(lat1) * Math.Cos(lat2) * Math.Cos(lon1 - lon2));
                             // Folds atan2's range of -pi to pi into 0 to 2pi, e.g. -pi/2 becomes
                             // 3pi/2, which is 270 degrees.
-                            double ifh_brg = angle - (2 * Math.PI * Math.Floor(angle / (2 * Math.PI)));
-                            bear = FSConvert.RadiansToDegrees(ifh_brg);
+                            bear = FSConvert.RadiansToDegrees(angle - (2 * Math.PI * Math.Floor(angle / (2 * Math.PI))));
                     break;
             }
 			return bear;
@@ -201,13 +200,13 @@ namespace WelnoVex.Flightsim.Types
 						double lat1 = FSConvert.DegreesToRadians(start.Latitude.Decimal);
 						double lon1 = FSConvert.DegreesToRadians(start.Longitude.Decimal) * -1.0;
 						double rad = FSConvert.MetersToDrad(distance);
-						double rtmt_trk = FSConvert.DegreesToRadians(bearing);
+						double bearingRadians = FSConvert.DegreesToRadians(bearing);
 
-						double rad_lat2 = Math.Asin(Math.Sin(lat1) * Math.Cos(rad) + Math.Cos(lat1) * Math.Sin(rad) * Math.Cos(rtmt_trk));
+						double rad_lat2 = Math.Asin(Math.Sin(lat1) * Math.Cos(rad) + Math.Cos(lat1) * Math.Sin(rad) * Math.Cos(bearingRadians));
                         // Adding pi, taking the remainder and subtracting pi wraps the longitude
                         // into -pi to pi. C# % keeps the dividend's sign, so inputs below -pi are
                         // left outside that range.
-                        double rad_lon2 = ((lon1 - Math.Asin(Math.Sin(rtmt_trk) * Math.Sin(rad) / Math.Cos(rad_lat2)) + Math.PI) % (2.0 * Math.PI)) - Math.PI;
+                        double rad_lon2 = ((lon1 - Math.Asin(Math.Sin(bearingRadians) * Math.Sin(rad) / Math.Cos(rad_lat2)) + Math.PI) % (2.0 * Math.PI)) - Math.PI;
 
                         FSPoint point1 = new FSPoint();
                         point1.Latitude.Decimal = FSConvert.RadiansToDegrees(rad_lat2);
@@ -235,19 +234,19 @@ namespace WelnoVex.Flightsim.Types
 			PointD xy = new PointD();
 			// X is east and Y is north, both in metres from start to end.
 			xy.Y = (end.Latitude.Decimal - start.Latitude.Decimal) * MetersPerDegreeOfLatitude(method);
-            double mpldr;
+            double metersPerDegreeOfLongitude;
             // FS9 scales longitude at the start latitude, while other methods use the end
             // latitude; XOffsetBetweenTwoLongitudes must keep the same rule so the two methods
             // agree.
             if (method == CoordMathMethod.FS9)
             {
-                mpldr = MetersPerDegreeOfLongitude(method, start.Latitude.Decimal);
+                metersPerDegreeOfLongitude = MetersPerDegreeOfLongitude(method, start.Latitude.Decimal);
             }
             else
             {
-                mpldr = MetersPerDegreeOfLongitude(method, end.Latitude.Decimal);
+                metersPerDegreeOfLongitude = MetersPerDegreeOfLongitude(method, end.Latitude.Decimal);
             }
-			xy.X = (end.Longitude.Decimal - start.Longitude.Decimal) * mpldr;
+			xy.X = (end.Longitude.Decimal - start.Longitude.Decimal) * metersPerDegreeOfLongitude;
 
 			return xy;
         }
@@ -304,10 +303,10 @@ namespace WelnoVex.Flightsim.Types
         /// </summary>
         public static FSPoint IncrementCoordinatesByOffsetXY(FSPoint start, PointD offset, CoordMathMethod method)
         {
-            FSPoint point1 = new FSPoint();
-            point1.Latitude.Decimal = start.Latitude.Decimal + (offset.Y * DegreesPerMeterOfLatitude(method));
-            point1.Longitude.Decimal = start.Longitude.Decimal + (offset.X * DegreesPerMeterOfLongitude(method, start.Latitude.Decimal));
-            return point1;
+            FSPoint result = new FSPoint();
+            result.Latitude.Decimal = start.Latitude.Decimal + (offset.Y * DegreesPerMeterOfLatitude(method));
+            result.Longitude.Decimal = start.Longitude.Decimal + (offset.X * DegreesPerMeterOfLongitude(method, start.Latitude.Decimal));
+            return result;
         }
                 
         public static PointD ToPointD(this System.Drawing.PointF input)

@@ -30,25 +30,25 @@ namespace WelnoVex.Flightsim.Types
             // Fields are pipe-separated: 0 record type, 1 latitude, 2 longitude, 4 ident, 5 name,
             // 6 frequency, 7 airport, 8 and 9 scenery folder and file. Index 3 is never read. With
             // fewer than ten fields this throws IndexOutOfRangeException.
-            string[] tmpArr = data.Split('|');
-            RecordType = tmpArr[0];
+            string[] fields = data.Split('|');
+            RecordType = fields[0];
 
-            double dubSink;
-            // TryParse uses the current culture. On failure it sets dubSink to 0, so an unreadable
+            double parsed;
+            // TryParse uses the current culture. On failure it sets parsed to 0, so an unreadable
             // coordinate becomes 0 instead of an error.
-            Double.TryParse(tmpArr[1], out dubSink);
-            latitude.Decimal = dubSink;
-            Double.TryParse(tmpArr[2], out dubSink);
-            longitude.Decimal = dubSink;
-            Ident = tmpArr[4];
-            Name = tmpArr[5];
+            Double.TryParse(fields[1], out parsed);
+            latitude.Decimal = parsed;
+            Double.TryParse(fields[2], out parsed);
+            longitude.Decimal = parsed;
+            Ident = fields[4];
+            Name = fields[5];
             // Parses straight into the field, which becomes 0 on failure.
-            double.TryParse(tmpArr[6], out frequency);
-            AirportID = tmpArr[7];
+            double.TryParse(fields[6], out frequency);
+            AirportID = fields[7];
 
             // For example, fsPath "C:\FS" with fields "a" and "b" gives
             // "C:\FS\scenery\a\scenery\b".
-            string path = fsPath + "\\scenery\\" + tmpArr[8] + "\\scenery\\" + tmpArr[9];
+            string path = fsPath + "\\scenery\\" + fields[8] + "\\scenery\\" + fields[9];
            FileData = new FileInfo(path);
         }
 

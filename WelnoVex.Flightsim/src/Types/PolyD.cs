@@ -52,10 +52,10 @@ namespace WelnoVex.Flightsim.Types
 
             xmlCode.OpenElement("Poly");
 
-            foreach (var t in PointDList)
+            foreach (var point in PointDList)
             {
                 // Each point writes its own XML, which is inserted here in list order.
-                xmlCode.Include(t.Code());
+                xmlCode.Include(point.Code());
             }
 
             xmlCode.CloseElement("Poly");

@@ -85,10 +85,10 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
             {
                 return;
             }
-            var char1 = this.Label.Substring(this.Label.Length - 1, 1);
+            var lastChar = this.Label.Substring(this.Label.Length - 1, 1);
             // Here finding a type letter is the failure: a label ending in, for example, l is
             // flagged.
-            if (!controlChars.Contains(char1))
+            if (!controlChars.Contains(lastChar))
             {
                 return;
             }
@@ -123,11 +123,11 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
                 return;
             }
 
-            var char1 = this.Label.Substring(0, 1);
+            var firstChar = this.Label.Substring(0, 1);
 
             // This is the reverse of the end check. The first character must be a type letter, so
             // a label starting with a digit is flagged.
-            if (controlChars.Contains(char1))
+            if (controlChars.Contains(firstChar))
             {
                 return;
             }

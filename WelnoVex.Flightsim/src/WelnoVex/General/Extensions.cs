@@ -38,12 +38,12 @@ namespace WelnoVex.General
         /// </summary>
         public static string Fs9(this Guid value)
         {
-            string q = value.ToString("N");
+            string digits = value.ToString("N");
             int[] order = { 0, 1, 2, 3, 6, 7, 4, 5, 11, 10, 9, 8, 15, 14, 13, 12 };
             string result = string.Empty;
             foreach (int pair in order)
             {
-                result += q.Substring(pair * 2, 2);
+                result += digits.Substring(pair * 2, 2);
             }
             return result;
         }
