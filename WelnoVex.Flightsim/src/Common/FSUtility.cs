@@ -147,9 +147,7 @@ namespace WelnoVex.Flightsim.Helpers
 		{
 			//  This one says: if you want to turn a string including chars > 127 into a bunch of bytes,
 			//  then this will do it.
-			System.Text.Encoding enc = System.Text.Encoding.ASCII;
-			byte[] buff = enc.GetBytes(input);
-			return buff;
+			return System.Text.Encoding.ASCII.GetBytes(input);
 		}
 
 		/// <summary>
@@ -984,7 +982,7 @@ namespace WelnoVex.Flightsim.Helpers
 			// Create pad string
 			for (int i = 0; i < padCount; i++)
 			{
-				padStr = (string)(padStr + pad);
+				padStr += pad;
 			}
 			if (padlen >= 0) return str + padStr;
 			return padStr + str;

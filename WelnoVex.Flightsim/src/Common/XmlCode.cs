@@ -247,12 +247,7 @@ namespace WelnoVex.Flightsim.Common
 
             // The ampersand must be replaced first; otherwise the & in entities added later would
             // be escaped again, as in &amp;lt;.
-            string value = input.Replace("&", "&amp;");
-            string value2 = value.Replace("<", "&lt;");
-            value = value2.Replace(">", "&gt;");
-            value2 = value.Replace("\"", "&quot;");
-            value = value2.Replace("'", "&apos;");
-            return value;
+            return input.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&apos;");
         }
 
         public string Output

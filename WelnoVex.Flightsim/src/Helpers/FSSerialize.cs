@@ -269,9 +269,7 @@ namespace WelnoVex.Flightsim.Helpers
 
       public static char Unicode2Char(Separator separator)
          {
-         int t = (int)separator;
-
-         return Unicode2Char(t);
+         return Unicode2Char((int)separator);
          }
 
       /// <summary>

@@ -78,11 +78,9 @@ namespace WelnoVex.Flightsim.Helpers
         /// </summary>
         public PropertySpec GeneratePropertySpec()
         {
-            PropertySpec pSpec = new PropertySpec(this.Name, this.Type, this.Category, this.Description);
+            PropertySpec spec = new PropertySpec(this.Name, this.Type, this.Category, this.Description);
             // Slot order: 0 display name, 1 read-only, 2 converter, 3 editor, 4 refresh.
-            pSpec.Attributes = new Attribute[5];
-
-            PropertySpec spec = pSpec;
+            spec.Attributes = new Attribute[5];
 
             spec.Attributes[0] = new DisplayNameAttribute(this.DisplayName);
             spec.Attributes[1] = new ReadOnlyAttribute(false);

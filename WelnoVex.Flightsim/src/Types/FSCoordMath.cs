@@ -208,10 +208,8 @@ namespace WelnoVex.Flightsim.Types
                         // left outside that range.
                         double rad_lon2 = ((lon1 - Math.Asin(Math.Sin(bearingRadians) * Math.Sin(rad) / Math.Cos(rad_lat2)) + Math.PI) % (2.0 * Math.PI)) - Math.PI;
 
-                        FSPoint point1 = new FSPoint();
-                        point1.Latitude.Decimal = FSConvert.RadiansToDegrees(rad_lat2);
-                        point1.Longitude.Decimal = FSConvert.RadiansToDegrees(rad_lon2) * -1.0;
-                        point = point1;
+                        point.Latitude.Decimal = FSConvert.RadiansToDegrees(rad_lat2);
+                        point.Longitude.Decimal = FSConvert.RadiansToDegrees(rad_lon2) * -1.0;
                     break;
             }
 			return point;

@@ -48,8 +48,7 @@ namespace WelnoVex.Flightsim.Types
 
             // For example, fsPath "C:\FS" with fields "a" and "b" gives
             // "C:\FS\scenery\a\scenery\b".
-            string path = fsPath + "\\scenery\\" + fields[8] + "\\scenery\\" + fields[9];
-           FileData = new FileInfo(path);
+           FileData = new FileInfo(fsPath + "\\scenery\\" + fields[8] + "\\scenery\\" + fields[9]);
         }
 
         #endregion

@@ -53,7 +53,7 @@ namespace WelnoVex.Flightsim.Types
         {
             get
             {
-                FSPoint position = new FSPoint()
+                return new FSPoint()
                 {
                     Latitude =
                     {
@@ -64,7 +64,6 @@ namespace WelnoVex.Flightsim.Types
                         Decimal = Longitude
                     }
                 };
-                return position;
             }
         }
     }
@@ -122,8 +121,7 @@ namespace WelnoVex.Flightsim.Types
         {
             get
             {
-                string tKey = sceneryArea.Layer.ToString("0000") + fileData.Name;
-                return tKey;
+                return sceneryArea.Layer.ToString("0000") + fileData.Name;
             }
         }
 
@@ -374,8 +372,7 @@ namespace WelnoVex.Flightsim.Types
             {
                 // For example, Folder "World" and Filename "x.bgl" give
                 // FSPath\Scenery\World\scenery\x.bgl.
-                string path = Path.Combine(FSEnvironment.FSPath, "Scenery\\" + Folder + "\\scenery\\" + Filename);
-                return path;
+                return Path.Combine(FSEnvironment.FSPath, "Scenery\\" + Folder + "\\scenery\\" + Filename);
             }
         }
     }
