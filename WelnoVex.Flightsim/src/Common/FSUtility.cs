@@ -682,8 +682,8 @@ namespace WelnoVex.Flightsim.Helpers
 			Types.FSPoint tempPoint = new Types.FSPoint();
 			// Positive Y moves south here. The longitude scale uses the new latitude just worked
 			// out.
-			tempPoint.Latitude.Decimal = referencePoint.Latitude.Decimal - (point.Y/111130.55555555556);
-			tempPoint.Longitude.Decimal = referencePoint.Longitude.Decimal + (point.X/(111319.44444444444 * Math.Cos((FSConvert.DegreesToRadians(tempPoint.Latitude.Decimal)))));
+			tempPoint.Latitude.Decimal = referencePoint.Latitude.Decimal - (point.Y/Types.FSCoordMath.EarthMinRad);
+			tempPoint.Longitude.Decimal = referencePoint.Longitude.Decimal + (point.X/(Types.FSCoordMath.EarthMaxRad * Math.Cos((FSConvert.DegreesToRadians(tempPoint.Latitude.Decimal)))));
 			return tempPoint;
 		}
 
@@ -691,7 +691,7 @@ namespace WelnoVex.Flightsim.Helpers
 		{
 			// To convert a latitude angle into a mathematical Y, simply multiply by 111130.  This estimate is
 			// accurate to +/- 30 metres, which is enough to meet our needs.
-			const double metreLat = 111130.55555555556;
+			const double metreLat = Types.FSCoordMath.EarthMinRad;
 			// 0.01 degrees of latitude gives about 1111.3 metres.
 			return (latitude - refLatitude) * metreLat;
 		}
@@ -700,7 +700,7 @@ namespace WelnoVex.Flightsim.Helpers
 		{
 			// To convert longitude angle into a mathematical X involves multiplying by 111319.cos (latitude)
 			// This estimate is accurate to +/- 60 metres, which is enough to meet our needs.
-			const double metreLon = 111319.44444444444;
+			const double metreLon = Types.FSCoordMath.EarthMaxRad;
 			// Metres per degree of longitude shrink with cos(latitude): at 60 degrees it is about
 			// 55660.
 			return (longitude - refLongitude) * (metreLon * Math.Cos((FSConvert.DegreesToRadians(latitude))));

@@ -117,12 +117,9 @@ namespace WelnoVex.Flightsim.Enumerations
         None,
         CustomGroundPoly,
         CustomGroundLine,
-        // DCL_158
         Comment,
-        // DCL_165
         P3DObject_19,
 
-        // DCL_177
         Tacan
     }
 }

@@ -45,7 +45,7 @@ namespace WelnoVex.Flightsim.Helpers
       public static string SerializeDimension(this double value)
          {
          if (Common.DefinedUnits.Dimension == DimensionUnits.Feet)
-            value /= 3.28083992F;
+            value /= FSConvert.FeetPerMeter;
 
          return Serialize(value);
          }
@@ -53,7 +53,7 @@ namespace WelnoVex.Flightsim.Helpers
       public static string SerializeAltitude(this double value)
          {
          if (Common.DefinedUnits.Altitude == AltitudeUnits.Feet)
-            value /= 3.28083992F;
+            value /= FSConvert.FeetPerMeter;
 
          return Serialize(value);
          }
@@ -61,7 +61,7 @@ namespace WelnoVex.Flightsim.Helpers
       public static string SerializeParkingRadius(this Double value)
          {
          if (Common.DefinedUnits.Parking == ParkingUnits.Feet)
-            value /= 3.28083992F;
+            value /= FSConvert.FeetPerMeter;
 
          return Serialize(value);
          }
@@ -71,7 +71,7 @@ namespace WelnoVex.Flightsim.Helpers
          switch (Common.DefinedUnits.Distance)
             {
             case DistanceUnits.Feet:
-                  value /= 3.28083992F;
+                  value /= FSConvert.FeetPerMeter;
                break;
             case DistanceUnits.NM:
                   // Nautical miles to metres. For example, 2 NM gives 3704 m.
@@ -133,7 +133,7 @@ namespace WelnoVex.Flightsim.Helpers
          double val = value.DeSerializeDouble();
 
          if (Common.DefinedUnits.Dimension == DimensionUnits.Feet)
-            val *= 3.28083992F;
+            val *= FSConvert.FeetPerMeter;
 
          return val;
          }
@@ -143,7 +143,7 @@ namespace WelnoVex.Flightsim.Helpers
          double val = value.DeSerializeDouble();
 
          if (Common.DefinedUnits.Altitude == AltitudeUnits.Feet)
-            val *= 3.28083992F;
+            val *= FSConvert.FeetPerMeter;
 
          return val;
          }
@@ -155,7 +155,7 @@ namespace WelnoVex.Flightsim.Helpers
          switch (Common.DefinedUnits.Distance)
             {
             case DistanceUnits.Feet:
-                  val *= 3.28083992F;
+                  val *= FSConvert.FeetPerMeter;
                break;
             case DistanceUnits.NM:
                   // Metres to nautical miles. For example, 3704 m gives 2 NM.
@@ -171,7 +171,7 @@ namespace WelnoVex.Flightsim.Helpers
          double val = value.DeSerializeDouble();
 
          if (Common.DefinedUnits.Parking == ParkingUnits.Feet)
-            val *= 3.28083992F;
+            val *= FSConvert.FeetPerMeter;
 
          return val;
          }

@@ -994,15 +994,15 @@ namespace WelnoVex.Flightsim.IssueHandling
                 // Any index outside 0 to 4 shows grey.
                 switch (IssueStatusIndex)
                 {
-                    case 0:
+                    case (int)FSIssueSeverity.Error:
                         return Color.Red;
-                    case 1:
+                    case (int)FSIssueSeverity.Warning:
                         return Color.Orange;
-                    case 2:
+                    case (int)FSIssueSeverity.Advisory:
                         return Color.FromArgb(0, 204, 255);
-                    case 3:
+                    case (int)FSIssueSeverity.Comment:
                         return Color.FromArgb(0, 204, 255);
-                    case 4:
+                    case (int)FSIssueSeverity.None:
                         return Color.LawnGreen;
                     default:
                         return Color.DarkGray;
@@ -1015,7 +1015,7 @@ namespace WelnoVex.Flightsim.IssueHandling
             {
                 // This is true only when at least one issue that is not ignored has severity index
                 // 0.
-                return IssueStatusIndex == 0;
+                return IssueStatusIndex == (int)FSIssueSeverity.Error;
             }
         }
         public static int IssueStatusIndex
@@ -1025,7 +1025,7 @@ namespace WelnoVex.Flightsim.IssueHandling
                 // 4 is the best status. Lower indexes are worse, and 0 means errors. Ignored
                 // issues never lower the result. With no dictionary, or an empty one, the status
                 // is 4.
-                int lowestSeverityIndex = 4;
+                int lowestSeverityIndex = (int)FSIssueSeverity.None;
                 if (issueDictionary == null)
                 {
                     return lowestSeverityIndex;

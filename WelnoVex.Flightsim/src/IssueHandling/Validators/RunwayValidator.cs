@@ -30,9 +30,9 @@ namespace WelnoVex.Flightsim.IssueHandling.Validators
             this.Width = pWidth;
             // Width and Length are stored in metres whatever unit the user picked, because the
             // limits below are metric. Dividing by feet per metre turns 100 ft into about 30.48 m.
-            if (Common.DefinedUnits.Dimension == DimensionUnits.Feet) this.Width /= 3.2808399200439453;
+            if (Common.DefinedUnits.Dimension == DimensionUnits.Feet) this.Width /= FSConvert.FeetPerMeter;
             this.Length = pLength;
-            if (Common.DefinedUnits.Dimension == DimensionUnits.Feet) this.Length /= 3.2808399200439453;
+            if (Common.DefinedUnits.Dimension == DimensionUnits.Feet) this.Length /= FSConvert.FeetPerMeter;
             this.Heading = pHeading;
         }
 
