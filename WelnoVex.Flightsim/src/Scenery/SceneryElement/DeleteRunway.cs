@@ -5,7 +5,6 @@ using ProtoBuf;
 using WelnoVex.Flightsim.Common;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
-using WelnoVex.General;
 using WelnoVex.Flightsim.Enumerations;
 
 namespace WelnoVex.Flightsim.Scenery.SceneryElement
