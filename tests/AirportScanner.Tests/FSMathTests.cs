@@ -1,3 +1,4 @@
+using System.Drawing;
 using WelnoVex.Flightsim.Enumerations;
 using WelnoVex.Flightsim.Helpers;
 using WelnoVex.Flightsim.Types;
@@ -19,7 +20,7 @@ namespace AirportScanner.Tests
         }
 
         [Fact]
-        public void DistanceAndBearingOnTheSphere()
+        public void DistanceAndBearingOnTheSphereAndOnThePlane()
         {
             FSPoint origin = new FSPoint(0.0, 0.0);
 
@@ -28,6 +29,16 @@ namespace AirportScanner.Tests
             Assert.Equal(90.0, FSMath.Bearing(origin, new FSPoint(0.0, 1.0)), 9);
             Assert.Equal(0.0, FSMath.Bearing(origin, new FSPoint(1.0, 0.0)), 9);
             Assert.Equal(270.0, FSMath.Bearing(origin, new FSPoint(0.0, -1.0)), 9);
+            // On the plane, longitude is X and latitude Y.
+            Assert.Equal(90.0, FSMath.BearingBetweenPoints2D(new PointF(0, 0), new PointF(1, 0)), 9);
+            Assert.Equal(0.0, FSMath.BearingBetweenPoints2D(new PointF(0, 0), new PointF(0, 1)), 9);
+            Assert.Equal(270.0, FSMath.BearingBetweenPoints2D(new PointF(0, 0), new PointF(-1, 0)), 9);
+        }
+
+        [Fact]
+        public void StringBytesGiveTheCodeOfEveryCharacter()
+        {
+            Assert.Equal("41-42-43-", FSConvert.String2StringBytes("ABC", "-"));
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using WelnoVex.Flightsim.Scenery.SceneryElement;
 using WelnoVex.Flightsim.Scenery.SceneryFile;
 using WelnoVex.Flightsim.Scenery.SceneryObject;
 using WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord;
+using WelnoVex.Flightsim.Types;
 using Xunit;
 
 namespace AirportScanner.Tests
@@ -42,10 +43,13 @@ namespace AirportScanner.Tests
             Assert.Equal(2, airport.Items.OfType<TaxiPointCollection>().Single().Items.Count);
             Assert.Single(airport.Items.OfType<Start>());
             Assert.Single(airport.Items.OfType<Com>());
+            // The runway's default approach lights of an end keep that end once a system is chosen.
+            runway.SecondaryApproachLights.LightType = ApproachLightType.MALSR;
 
             string xml = airport.Code(FileType.XML);
             foreach (string expected in new[] { "ident=\"EGLL\"", "name=\"Heathrow\"", "lat=\"51.477", "lon=\"-0.4613", "alt=\"25M\"",
-                "<Runway", "surface=\"ASPHALT\"", "number=\"09\"", "length=\"3900M\"", "<TaxiwayParking", "radius=\"20M\"" })
+                "<Runway", "surface=\"ASPHALT\"", "number=\"09\"", "length=\"3900M\"", "<TaxiwayParking", "radius=\"20M\"",
+                "<ApproachLights\r\nend=\"SECONDARY\"\r\nsystem=\"MALSR\"" })
                 Assert.Contains(expected, xml);
         }
 
@@ -133,6 +137,33 @@ namespace AirportScanner.Tests
             sceneryObject.Redo(false);
             sceneryObject.Redo(false);
             Assert.Equal(new[] { 45.0, 2.0 }, new[] { sceneryObject.Heading, ((LibraryObject)sceneryObject.Items[0]).Scale });
+        }
+
+        [Fact]
+        public void ATaxiwaySignsPitchBankAndTheirFlagsAreUndoneAndRedone()
+        {
+            var sign = new TaxiwaySign { Label = "A" };
+
+            // What a MultiEdit row does before it sets the value.
+            sign.Do(false);
+            sign.Pitch = 2;
+            sign.Bank = 3;
+            sign.IsAgl = sign.ClampPitch = sign.ClampBank = true;
+            sign.Undo(false);
+            Assert.Equal(new object[] { 0.0, 0.0, false, false, false }, new object[] { sign.Pitch, sign.Bank, sign.IsAgl, sign.ClampPitch, sign.ClampBank });
+            sign.Redo(false);
+            Assert.Equal(new object[] { 2.0, 3.0, true, true, true }, new object[] { sign.Pitch, sign.Bank, sign.IsAgl, sign.ClampPitch, sign.ClampBank });
+        }
+
+        [Fact]
+        public void ABackgroundImagesCornersLieHalfItsWidthEastOrWestAndHalfItsHeightNorthOrSouth()
+        {
+            var image = new BackGroundImage { Width = 200, Height = 100, Position = new FSPoint(0.0, 0.0) };
+
+            // On the equator a metre is nearly the same part of a degree north and east.
+            Assert.Equal(-2.0, image.TopLeft.Longitude.Decimal / image.TopLeft.Latitude.Decimal, 1);
+            Assert.Equal(-2.0, image.BottomRight.Longitude.Decimal / image.BottomRight.Latitude.Decimal, 1);
+            Assert.True(image.TopLeft.Latitude.Decimal > 0 && image.BottomRight.Longitude.Decimal > 0);
         }
     }
 }

@@ -136,7 +136,7 @@ namespace WelnoVex.Flightsim.Helpers
 		public static string String2StringBytes(string input, string separator)
 		{
 			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < input.Length - 1; i++)
+			for (int i = 0; i < input.Length; i++)
 			{
 				sb.Append(Convert.ToInt32(input[i]).ToString("X") + separator);
 			}
@@ -244,9 +244,9 @@ namespace WelnoVex.Flightsim.Helpers
         {
             // Angle from a to b.
             double angle = FSConvert.RadiansToDegrees(Math.Atan2(end.Y - start.Y, end.X - start.X));
-            // Atan2 measures from the +X axis; subtracting 90 and folding with BoxBearing turns it
-            // into a 0 to 360 bearing.
-            return BoxBearing(angle - 90);
+            // Atan2 measures anticlockwise from the +X axis (east, with longitude as X and latitude
+            // as Y); 90 less it, folded with BoxBearing, is the clockwise bearing from north, 0 to 360.
+            return BoxBearing(90 - angle);
         }
 
 		// Calculate the BGL tile folder ID

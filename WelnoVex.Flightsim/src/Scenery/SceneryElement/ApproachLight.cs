@@ -51,11 +51,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
     public ApproachLight(RunwayEnd end, SceneryBase pParent)
     {
       parent = pParent;
+      constructor(string.Empty);
       this.RunwayEnd=end;
       LightType = ApproachLightType.NONE;
-      // constructor resets runwayEnd to NOT_SET, so the end passed in here does not survive this
-      // call.
-      constructor(string.Empty);
     }
 		public ApproachLight(string objectName, byte[] rawData, int offset, SceneryBase parent)
 		{

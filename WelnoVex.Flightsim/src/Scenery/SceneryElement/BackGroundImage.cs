@@ -76,9 +76,9 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		/// </summary>
 		public FSPoint BottomRight
 		{
-			// Computed on every read from Position, offset by half the height and minus half the
-			// width; with the 100 x 100 default the offset is (50, -50).
-			get { return this.Position.IncrementCoordinatesByOffsetXY(new PointD(Height / 2, -Width / 2), FSEnvironment.CoordMathMethod); }
+			// Computed on every read from Position, offset east by half the width and south by half
+			// the height; with the 100 x 100 default the offset is (50, -50).
+			get { return this.Position.IncrementCoordinatesByOffsetXY(new PointD(Width / 2, -Height / 2), FSEnvironment.CoordMathMethod); }
 			set { this.bottomRight = value; }
 		}
 
@@ -154,7 +154,7 @@ namespace WelnoVex.Flightsim.Scenery.SceneryElement
 		{
 			// Mirrors BottomRight with the offset signs flipped, so for 100 x 100 it is (-50, 50)
 			// and the two corners sit symmetric about Position.
-			get { return this.Position.IncrementCoordinatesByOffsetXY(new PointD(-Height / 2, Width / 2), FSEnvironment.CoordMathMethod); }
+			get { return this.Position.IncrementCoordinatesByOffsetXY(new PointD(-Width / 2, Height / 2), FSEnvironment.CoordMathMethod); }
 			set { this.topLeft = value; }
 		}
 

@@ -120,8 +120,8 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 
 		public override void SaveState()
 		{
-			// The snapshot holds position, heading, altitude and the description fields only;
-			// pitch, bank, AGL and the clamp flags are not saved, so undo does not revert them.
+			// The snapshot holds position, heading, altitude, pitch, bank, their flags and the
+			// description fields.
 			currentState = new TaxiwaySign();
 			currentState.w.Meters = w.Meters;
 			currentState.latitude.Decimal = latitude.Decimal;
@@ -132,6 +132,11 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 			currentState.size = size;
 			currentState.justification = justification;
 			currentState.label = label;
+			currentState.isAgl = isAgl;
+			currentState.pitch = pitch;
+			currentState.clampPitch = clampPitch;
+			currentState.bank = bank;
+			currentState.clampBank = clampBank;
 			
 			SaveCommonItems(currentState);
 		}
@@ -147,6 +152,11 @@ namespace WelnoVex.Flightsim.Scenery.SceneryObject.AirportRecord
 			size = currentState.size;
 			justification = currentState.justification;
 			label = currentState.label;
+			isAgl = currentState.isAgl;
+			pitch = currentState.pitch;
+			clampPitch = currentState.clampPitch;
+			bank = currentState.bank;
+			clampBank = currentState.clampBank;
 			
 			RestoreCommonItems(currentState);
 		}
